@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class FlashOnOff : MonoBehaviour {
+
+	Renderer rend;
+
+	string twe;
+
+	public int upTime = 45;
+	public int downTime = 15;
+
+	private float rnd;
+
+	void Awake(){
+		rend = GetComponent<Renderer> (); 
+		// Key is unique per instance so each sprite's blink timer is scheduled under its own name.
+		twe = GetInstanceID ().ToString()+"flash";
+	}
+	void OnEnable () {
+		TurnOn ();
+	}
+
+	void TurnOn(){
+		// A pending timer can fire after destroy or disable; this check ends the on/off loop then.
+		if (this == null || !enabled) {
+			return;
+		}
+		rend.enabled = true;
+		PuppetMaster.WaitToDo (TurnOff, upTime, twe);
+	}
+	void TurnOff(){
+		if (this == null || !enabled) {
+			return;
+		}
+		rend.enabled = false;
+		PuppetMaster.WaitToDo (TurnOn, downTime, twe);
+	}
+
+
+}
