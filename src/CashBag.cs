@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+using DG.Tweening.Core;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GAFInternal.Core;
+using UnityEngine.SocialPlatforms;
+public class CashBag : Base {
+	public float money;
+	protected Vector3 posToGo;
+	protected virtual void OnInstantiate() { }
+	protected virtual void PopMe() { }
+	protected virtual void PopMe2() { }
+	public virtual void Go() { }
+	protected bool onBagThere() { return default(bool); }
+}

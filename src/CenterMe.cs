@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+using DG.Tweening.Core;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GAFInternal.Core;
+using UnityEngine.SocialPlatforms;
+public class CenterMe : MonoBehaviour {
+	public float rightMost;
+	public int enabledTime;
+	public void GetRends() { }
+	public void UpdateMe() { }
+}

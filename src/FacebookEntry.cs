@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+using DG.Tweening.Core;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GAFInternal.Core;
+using UnityEngine.SocialPlatforms;
+public class FacebookEntry {
+	public int rank;
+	public GameObject GetGameObject(GameObject prefab) { return default(GameObject); }
+}
