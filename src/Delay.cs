@@ -1,13 +1,17 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// A pending action of a puppet: it runs when its frames left (time) reach zero.
+/// </summary>
 public class Delay {
 	public float time;
-	public void ExecuteNow() { }
+	public Action action;
+	public string id;
+	public UpdatePhase phase;
+	public Puppet owner;
+
+	public void ExecuteNow() {
+		owner.Remove(this);
+		action();
+	}
 }

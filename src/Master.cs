@@ -1,14 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+/// <summary>
+/// The game-wide event hub and the store's seasonal flags.
+/// </summary>
 public static class Master {
-	public static Caller caller;
+	public static Caller caller = new Caller();
 	public static bool isSale;
 	public static bool isHolidayEvent;
 	public static bool isContentUpdate;

@@ -1,22 +1,87 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// The interface's registry: items by object name (found in the scene, active or not, or loaded as a
+/// page prefab from Resources "Pages/name"), page groups, and the number and time formats.
+/// </summary>
 public static class UI {
-	public static Caller caller;
+	public static Caller caller = new Caller();
 	public static Camera camera;
-	public static Component Get(string name) { return default(Component); }
-	public static T Get<T>(string name, bool unknownFlag = false) { return default(T); }
-	public static UIPage GetPage(string name, bool unknownFlag = false) { return default(UIPage); }
-	public static UIButton GetButton(string name) { return default(UIButton); }
-	public static void HideGroup(string group, bool instant, bool pushHistory) { }
-	public static void PreloadPage(string name) { }
-	public static void PointTo(string name, GameObject pointer) { }
-	public static string spacify(long number) { return default(string); }
-	public static string Timify(int seconds) { return default(string); }
+	static Dictionary<string, UIItem> items = new Dictionary<string, UIItem>();
+
+	internal static void Register(UIItem item) { items[item.name] = item; }
+
+	public static Component Get(string name) {
+		UIItem item;
+		if (items.TryGetValue(name, out item) && item != null) return item;
+		foreach (UIItem found in FindAll()) {
+			if (found.name == name) {
+				items[name] = found;
+				return found;
+			}
+		}
+		return null;
+	}
+
+	public static T Get<T>(string name, bool load = false) {
+		Component c = load ? GetPage(name, true) : Get(name);
+		return c == null ? default(T) : c.GetComponent<T>();
+	}
+
+	// With load, a page that isn't in the scene is made from its prefab, hidden until shown.
+	public static UIPage GetPage(string name, bool load = false) {
+		Component c = Get(name);
+		if (c == null && load) {
+			GameObject prefab = Resources.Load("Pages/" + name) as GameObject;
+			if (prefab != null && prefab.GetComponent<UIItem>() != null) {
+				GameObject page = Object.Instantiate(prefab);
+				page.name = name;
+				page.SetActive(false);
+				items[name] = page.GetComponent<UIItem>();
+				c = page.transform;
+			}
+		}
+		return c == null ? null : c.GetComponent<UIPage>();
+	}
+
+	public static UIButton GetButton(string name) { return Get<UIButton>(name); }
+
+	public static void HideGroup(string group, bool instant, bool pushHistory) {
+		foreach (UIItem item in FindAll()) {
+			if (item.group == group && item is UIPage) ((UIPage)item).Hide(instant, pushHistory);
+		}
+	}
+
+	public static void PreloadPage(string name) { GetPage(name, true); }
+
+	// The pointer (a finger) goes onto the item and shows.
+	public static void PointTo(string name, GameObject pointer) {
+		Component target = Get(name);
+		if (target == null || pointer == null) return;
+		pointer.transform.position = target.transform.position;
+		pointer.SetActive(true);
+	}
+
+	static List<UIItem> FindAll() {
+		List<UIItem> all = new List<UIItem>();
+		foreach (GameObject root in Engine.Roots()) all.AddRange(root.GetComponentsInChildren<UIItem>(true));
+		return all;
+	}
+
+	// Thousands separated by spaces: 1234567 gives "1 234 567".
+	public static string spacify(long number) {
+		string digits = (number < 0 ? -number : number).ToString();
+		string result = "";
+		for (int i = 0; i < digits.Length; i++) {
+			if (i > 0 && (digits.Length - i) % 3 == 0) result += " ";
+			result += digits[i];
+		}
+		return (number < 0 ? "-" : "") + result;
+	}
+
+	// Minutes and seconds: 75 gives "1:15".
+	public static string Timify(int seconds) {
+		return seconds / 60 + ":" + (seconds % 60).ToString("00");
+	}
 }

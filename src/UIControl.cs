@@ -1,12 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+/// <summary>
+/// Whether the interface answers the player's taps.
+/// </summary>
 public static class UIControl {
-	public static bool canControl;
+	public static bool canControl = true;
 }

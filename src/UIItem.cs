@@ -1,12 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
-public class UIItem : MonoBehaviour {
 
+/// <summary>
+/// An object of the interface, found by its name through UI.Get; `group` lets UI.HideGroup hide it
+/// with the others of its group.
+/// </summary>
+public class UIItem : MonoBehaviour {
+	public string group;
+
+	protected virtual void Awake() {
+		UI.Register(this);
+	}
 }

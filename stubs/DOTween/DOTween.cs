@@ -18,6 +18,8 @@ public abstract class Tweener : DG.Tweening.Tween {
 
 }
 public static class DOTween {
+	public static void ManualUpdate(float deltaTime, float unscaledDeltaTime) { }
+	public static int KillAll(bool complete = false) { return 0; }
 	public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) { return default(Tweener); }
 	public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) { return default(Tweener); }
 	public static Tweener To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration) { return default(Tweener); }
