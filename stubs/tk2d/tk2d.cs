@@ -1,47 +1,194 @@
+// Stand-in for 2D Toolkit (tk2d): sprites that remember their sprite name, colour, scale and clip
+// rectangle, a text mesh that holds its text and gives its renderer bounds that follow the text,
+// a sprite animator that remembers the clip it plays, and the current platform ("1x").
+// Written from the game's calls only; no art is drawn.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+
 public class tk2dBaseSprite : MonoBehaviour {
-	public Color color { get; set; }
-	public Vector3 scale { get; set; }
-	public tk2dSpriteDefinition CurrentSprite { get; set; }
-	public void SetSprite(string spriteName) { }
+	Color _color = new Color(1f, 1f, 1f, 1f);
+	Vector3 _scale = new Vector3(1f, 1f, 1f);
+	tk2dSpriteDefinition _currentSprite = new tk2dSpriteDefinition();
+
+	public Color color {
+		get { return _color; }
+		set { _color = value; }
+	}
+	public Vector3 scale {
+		get { return _scale; }
+		set { _scale = value; }
+	}
+	// The definition of the sprite shown; its name is the last name given to SetSprite
+	// (empty until then). Any name is accepted: missing art is a blank placeholder.
+	public tk2dSpriteDefinition CurrentSprite {
+		get { return _currentSprite; }
+	}
+	public void SetSprite(string spriteName) {
+		// A new definition each time, so copies made by Instantiate never share a changing one.
+		tk2dSpriteDefinition def = new tk2dSpriteDefinition();
+		def.name = spriteName;
+		_currentSprite = def;
+	}
 }
+
 public class tk2dSprite : tk2dBaseSprite {
-
 }
+
+// A sprite drawn only inside a rectangle given in fractions of its size (0..1 on each axis).
 public class tk2dClippedSprite : tk2dBaseSprite {
-	public Vector2 clipTopRight { get; set; }
-	public Vector2 clipBottomLeft { get; set; }
+	Vector2 _clipTopRight = new Vector2(1f, 1f);
+	Vector2 _clipBottomLeft = new Vector2(0f, 0f);
+
+	public Vector2 clipTopRight {
+		get { return _clipTopRight; }
+		set { _clipTopRight = value; }
+	}
+	public Vector2 clipBottomLeft {
+		get { return _clipBottomLeft; }
+		set { _clipBottomLeft = value; }
+	}
 }
+
 public class tk2dSlicedSprite : tk2dBaseSprite {
-
 }
+
 public class tk2dSpriteDefinition {
-	public string name;
+	public string name = "";
 }
-public class tk2dTextMesh : MonoBehaviour {
-	public string text { get; set; }
-	public Color color { get; set; }
-	public Vector3 scale { get; set; }
-	public TextAnchor anchor { get; set; }
-	public int wordWrapWidth { get; set; }
-	public tk2dFontData font { get; set; }
-	public MeshFilter meshFilter { get; set; }
-	public Mesh mesh { get; set; }
-}
-public class tk2dFontData : MonoBehaviour {
 
+// A bitmap-font text. Its renderer's bounds follow the text: each character is glyphWidth wide
+// and each line lineHeight high (before scale), and the box sits around the origin as the
+// anchor says (left/centre/right, upper/middle/lower).
+public class tk2dTextMesh : MonoBehaviour, IBoundsSource {
+	public const float glyphWidth = 20f;
+	public const float lineHeight = 30f;
+
+	string _text = "";
+	Color _color = new Color(1f, 1f, 1f, 1f);
+	Vector3 _scale = new Vector3(1f, 1f, 1f);
+	TextAnchor _anchor;
+	int _wordWrapWidth;
+	tk2dFontData _font;
+	MeshFilter _meshFilter;
+	Mesh _mesh;
+
+	public string text {
+		get { return _text; }
+		set { _text = value == null ? "" : value; }
+	}
+	public Color color {
+		get { return _color; }
+		set { _color = value; }
+	}
+	public Vector3 scale {
+		get { return _scale; }
+		set { _scale = value; }
+	}
+	public TextAnchor anchor {
+		get { return _anchor; }
+		set { _anchor = value; }
+	}
+	// 0: no wrapping.
+	public int wordWrapWidth {
+		get { return _wordWrapWidth; }
+		set { _wordWrapWidth = value; }
+	}
+	public tk2dFontData font {
+		get { return _font; }
+		set { _font = value; }
+	}
+	// The filter the text is drawn through (LocalizedTextMesh gives it a new one when it switches
+	// back from a Unity TextMesh).
+	public MeshFilter meshFilter {
+		get { return _meshFilter; }
+		set { _meshFilter = value; }
+	}
+	// The mesh the text builds, made the first time it is asked for.
+	public Mesh mesh {
+		get {
+			if (_mesh == null) {
+				_mesh = new Mesh();
+				_mesh.name = "tk2dTextMesh";
+			}
+			return _mesh;
+		}
+	}
+
+	// Number of lines and characters of the longest line of the text.
+	void Measure(out int lines, out int longest) {
+		string[] parts = _text.Split('\n');
+		lines = parts.Length;
+		longest = 0;
+		for (int i = 0; i < parts.Length; i++) {
+			int len = parts[i].TrimEnd('\r').Length;
+			if (len > longest) {
+				longest = len;
+			}
+		}
+		if (_text.Length == 0) {
+			lines = 0;
+		}
+	}
+
+	public Bounds localBounds {
+		get {
+			int lines;
+			int longest;
+			Measure(out lines, out longest);
+			float w = longest * glyphWidth * _scale.x;
+			float h = lines * lineHeight * _scale.y;
+			// The anchor's name says where the origin is: "UpperLeft", "MiddleCenter", "LowerRight"...
+			string a = _anchor.ToString().ToLower();
+			float cx = 0f;
+			float cy = 0f;
+			if (a.Contains("left")) {
+				cx = w / 2f;
+			} else if (a.Contains("right")) {
+				cx = -w / 2f;
+			}
+			if (a.Contains("upper")) {
+				cy = -h / 2f;
+			} else if (a.Contains("lower")) {
+				cy = h / 2f;
+			}
+			return new Bounds(new Vector3(cx, cy, 0f), new Vector3(Math.Abs(w), Math.Abs(h), 0f));
+		}
+	}
 }
+
+// A font asset; its name (the Object name) is what LocalizedTextMesh tests.
+public class tk2dFontData : MonoBehaviour {
+}
+
 public class tk2dSpriteAnimator : MonoBehaviour {
-	public void Play(string name) { }
+	string _currentClipName;
+	int _playCount;
+
+	// The clip last asked to play (null before any), and how many Play calls were made.
+	public string CurrentClipName {
+		get { return _currentClipName; }
+	}
+	public int playCount {
+		get { return _playCount; }
+	}
+	public void Play(string name) {
+		_currentClipName = name;
+		_playCount++;
+	}
 }
+
 public class tk2dSystem {
-	public static string CurrentPlatform { get; set; }
+	static string _currentPlatform = "1x";
+
+	// "1x" unless the host sets another ("2x" makes MissionDisplayFlash double its sprite).
+	public static string CurrentPlatform {
+		get { return _currentPlatform; }
+		set { _currentPlatform = value; }
+	}
+}
+
+namespace UnityEngine {
+	// TEMP: the engine declares this
+	public interface IBoundsSource { Bounds localBounds { get; } }
 }
