@@ -1,22 +1,51 @@
+// Stand-in for the Kongregate SDK's API object (namespace Kongregate): one instance whose stats
+// and analytics keep everything submitted to them, for the host and tests to read. Nothing is
+// sent anywhere.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
+
 namespace Kongregate {
+
 public class KongregateAPI {
-	public static KongregateAPI GetAPI() { return default(KongregateAPI); }
-	public IStats Stats { get; set; }
-	public IAnalytics Analytics { get; set; }
+	static KongregateAPI api;
+
+	KongregateStats stats = new KongregateStats();
+	KongregateAnalytics analytics = new KongregateAnalytics();
+
+	// The one API object, made the first time it is asked for.
+	public static KongregateAPI GetAPI() {
+		if (api == null) {
+			api = new KongregateAPI();
+		}
+		return api;
+	}
+	public KongregateStats Stats {
+		get { return stats; }
+	}
+	public KongregateAnalytics Analytics {
+		get { return analytics; }
+	}
 }
-public interface IStats {
-	void Submit(string statName, long value);
+
+public class KongregateStats {
+	// stat name -> last value submitted
+	public Dictionary<string, long> values = new Dictionary<string, long>();
+	// every submission, in order
+	public List<KeyValuePair<string, long>> submissions = new List<KeyValuePair<string, long>>();
+
+	public void Submit(string statName, long value) {
+		values[statName] = value;
+		submissions.Add(new KeyValuePair<string, long>(statName, value));
+	}
 }
-public interface IAnalytics {
-	void AddEvent(string collection, Dictionary<string, object> fields);
+
+public class KongregateAnalytics {
+	// every event, in order: collection name and its fields
+	public List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
+
+	public void AddEvent(string collection, Dictionary<string, object> fields) {
+		events.Add(new KeyValuePair<string, Dictionary<string, object>>(collection, fields));
+	}
 }
+
 }
