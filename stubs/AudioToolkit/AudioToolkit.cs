@@ -80,10 +80,3 @@ public static class AudioController {
 		return aud;
 	}
 }
-
-namespace UnityEngine {
-	// TEMP: the engine declares this
-	public static partial class Engine {
-		public static T Offstage<T>(Func<T> make) { return make(); }
-	}
-}

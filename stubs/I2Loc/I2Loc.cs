@@ -114,10 +114,3 @@ public class Localize : MonoBehaviour {
 }
 
 }
-
-namespace UnityEngine {
-	// TEMP: the engine declares this
-	public static partial class Engine {
-		public static void SendToAll(string message, object arg) { }
-	}
-}

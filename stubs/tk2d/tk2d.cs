@@ -187,8 +187,3 @@ public class tk2dSystem {
 		set { _currentPlatform = value; }
 	}
 }
-
-namespace UnityEngine {
-	// TEMP: the engine declares this
-	public interface IBoundsSource { Bounds localBounds { get; } }
-}
