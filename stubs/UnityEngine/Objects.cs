@@ -377,7 +377,7 @@ internal static class Engine {
 	static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
 		for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (f.IsNotSerialized) continue;
+				if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 				object v = f.GetValue(from);
 				if (v == null || v is Delegate) continue;
 				if (v is Object || v is Array || v is IList || v is string || v.GetType().IsValueType) f.SetValue(to, CopyValue(v, map));
