@@ -1,9 +1,6 @@
 using System;
 using DG.Tweening;
 using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
 using I2.Loc;
 using UnityEngine;
 

@@ -1,12 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using DG.Tweening.Core;
-using CodeStage.AntiCheat.ObscuredTypes;
-using GAFInternal.Core;
-using UnityEngine.SocialPlatforms;
 public class TimedMission2 : Mission2 {
 	public float currentTime;
 }
