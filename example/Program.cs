@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // The engine's part: for each job it builds what the job's scene and prefabs would hold, runs the game's
@@ -9,7 +10,10 @@ public static partial class Program {
 	static readonly SortedDictionary<string, Action<Options>> jobs = new SortedDictionary<string, Action<Options>>();
 
 	public static int Main(string[] args) {
-		Register();
+		foreach (MethodInfo m in typeof(Program).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)) {
+			JobAttribute job = m.GetCustomAttribute<JobAttribute>();
+			if (job != null) jobs[job.name] = (Action<Options>)m.CreateDelegate(typeof(Action<Options>));
+		}
 		if (args.Length == 0 || !jobs.ContainsKey(args[0])) {
 			Console.WriteLine("usage: dotnet run --project example -- <job> [name=value ...]");
 			Console.WriteLine("jobs: " + string.Join(", ", jobs.Keys));
@@ -23,8 +27,6 @@ public static partial class Program {
 		return 0;
 	}
 
-	static void Job(string name, Action<Options> run) { jobs[name] = run; }
-
 	public static void Print(string name, object value) { Console.WriteLine(name + ": " + value); }
 
 	// Finds or makes the object at a "child/grandchild" path under parent (a new root when parent is
@@ -33,7 +35,7 @@ public static partial class Program {
 	static GameObject Obj(GameObject parent, string path, params Type[] components) {
 		GameObject go = parent;
 		foreach (string part in path.Split('/')) {
-			Transform found = go == null ? null : go.transform.Find(part);
+			Transform found = go != null ? go.transform.Find(part) : GameObject.Find(part) != null ? GameObject.Find(part).transform : null;
 			GameObject next = found != null ? found.gameObject : new GameObject(part);
 			if (found == null && go != null) next.transform.SetParent(go.transform, false);
 			go = next;
@@ -60,6 +62,13 @@ public static partial class Program {
 		go.SetActive(true);
 		return go;
 	}
+}
+
+// Marks a method of Program as the job of that name.
+[AttributeUsage(AttributeTargets.Method)]
+public class JobAttribute : Attribute {
+	public readonly string name;
+	public JobAttribute(string name) { this.name = name; }
 }
 
 public class Options {

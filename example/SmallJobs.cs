@@ -4,12 +4,9 @@ using UnityEngine;
 
 // Jobs of the small behaviours: scripts that the engine runs on their own object.
 public static partial class Program {
-	static void Register() {
-		Job("flashonoff", FlashOnOffJob);
-	}
-
 	// FlashOnOff blinks its renderer: upTime frames on, downTime frames off. Mistake: disable=N turns the
 	// component off at frame N, which ends the loop.
+	[Job("flashonoff")]
 	static void FlashOnOffJob(Options o) {
 		int frames = o.Int("frames", 120), disableAt = o.Int("disable", -1);
 		FlashOnOff flash = null;

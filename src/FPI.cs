@@ -2,8 +2,49 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class FPI {
+/// <summary>
+/// The game's hub and its start: the first scene's boot object. It creates the game's lasting parts
+/// (timers, save, missions, the ad/billing service) and ticks the game's clock.
+/// </summary>
+public class FPI : MonoBehaviour {
 	public static FPI inst;
+	int lastSecond;
+
+	void Awake() {
+		inst = this;
+		DontDestroyOnLoad(gameObject);
+		loto = new Loto();
+		PuppetMaster.GetStaticPuppet(GameState.None);
+		GameMaster.Initialize();
+		SaveObject.Load();
+		Master.caller.Call("SaveUpdated");
+		MissionSave missions = SaveObject.Get<MissionSave>();
+		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
+		Master.caller.Listen("PauseGame", () => { if (MissionMaster2.started) MissionMaster2.PauseGameplaySession(); });
+		Master.caller.Listen("ResumeGame", () => { if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession(); });
+		gameObject.AddComponent<KongregateGameObject>();
+	}
+
+	// The game's clock: now advances, the sale and ad countdowns run down (in seconds), and
+	// "UpdateTime" is called each second.
+	void Update() {
+		Times times = SaveObject.Get<Times>();
+		float dt = Time.deltaTime;
+		times.now += dt;
+		if (SaveObject.Get<Progress>().flashUnlocked && times.nextSale > 0) {
+			times.nextSale -= dt;
+			if (times.nextSale <= 0) FlashSale.DecideForADiscount();
+		}
+		if (times.saleFinish > 0) {
+			times.saleFinish = Mathf.Max(0, times.saleFinish - dt);
+			if (times.saleFinish <= 0) FlashSale.FinishSale();
+		}
+		if (times.adMultRechargeTimeLeft > 0) times.adMultRechargeTimeLeft = Mathf.Max(0, times.adMultRechargeTimeLeft - dt);
+		if ((int)times.now != lastSecond) {
+			lastSecond = (int)times.now;
+			Master.caller.Call("UpdateTime");
+		}
+	}
 	public static float moneyMultWithNewGame;
 	public static int amountOfAssignedCandies;
 	public static GameObject pointer;

@@ -1,9 +1,19 @@
 using UnityEngine;
 
-public class GameHelper {
+/// <summary>
+/// The level's helper, in the level scene: its Awake starts the run (the run's puppet and stats, the
+/// missions' gameplay session).
+/// </summary>
+public class GameHelper : MonoBehaviour {
 	public static GameHelper instance;
 	public static void SetAddGummySpawnTime() { }
-	public static void EndSession() { }
+
+	// The run is over: the missions' gameplay session ends and the helper goes with the level.
+	public static void EndSession() {
+		if (MissionMaster2.started) MissionMaster2.EndGameplaySession();
+		instance = null;
+	}
+
 	public float generalSpeed;
 	public Camera camera;
 	public bool canFinish;
@@ -12,9 +22,19 @@ public class GameHelper {
 	public int riftLevel;
 	public Transform levelContainer;
 	public AudioObject portalLoop;
-	public Shaker shaker;
+	public Shaker shaker = new Shaker();
 	public bool hasAlreadyPlayedCookinator;
 	public bool reverseScreen;
+
+	void Awake() {
+		instance = this;
+		GameMaster.allPlaysPuppet = GetComponent<Puppet>();
+		if (GameMaster.allPlaysPuppet == null) GameMaster.allPlaysPuppet = gameObject.AddComponent<Puppet>();
+		GameMaster.playerStats = new PlayerStatsJB();
+		Master.caller.Call("newGameplaySession");
+		MissionMaster2.BeginGameplaySession();
+	}
+
 	public void GameEndCutscene() { }
 	public void UpdateLastBossHealth(float percent, bool instant) { }
 	public void UpdateMyHealth(float percent, bool instant) { }

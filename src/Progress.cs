@@ -12,7 +12,7 @@ public class Progress {
 	public long candyDustThisGame;
 	public ObscuredInt candyGiveaway;
 	public int cashMultFromNewGameLevel;
-	public List<string> characters;
+	public List<string> characters = new List<string>();
 	public bool checkedGlitchForStuff;
 	public bool checkedRecipesForStuff;
 	public bool consumablesAvailable;
@@ -77,6 +77,6 @@ public class Progress {
 	public bool timeTravelSeen;
 	public bool timeTravelUnlocked;
 	public int tokenMultiplierLevel;
-	public List<string> unlockedRecipes;
+	public List<string> unlockedRecipes = new List<string>();
 	public bool wasInSale;
 }

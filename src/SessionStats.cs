@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// What the next session plays: the level scene to load.
+/// </summary>
 public class SessionStats : MonoBehaviour {
-	public string currentLevel;
+	public string currentLevel = "Level1";
 }

@@ -4,7 +4,7 @@ public class Times {
 	public float adMultRechargeTimeLeft;
 	public float adTime;
 	public float cwTime;
-	public List<string> flashSold;
+	public List<string> flashSold = new List<string>();
 	public double lastSaleFinishUpdate;
 	public float nextSale;
 	public double now;

@@ -79,7 +79,7 @@ public class MonoBehaviour : Behaviour {
 
 public sealed class GameObject : Object {
 	[NonSerialized] internal List<Component> components = new List<Component>();
-	[NonSerialized] internal bool activeSelf = true, inScene, live, keepOnLoad;
+	[NonSerialized] internal bool active = true, inScene, live, keepOnLoad;
 	[NonSerialized] Transform _transform;
 	public GameObject() : this("New Game Object") { }
 	public GameObject(string name) {
@@ -90,10 +90,16 @@ public sealed class GameObject : Object {
 		if (Engine.offstage == 0) Engine.AddRoot(this);
 	}
 	public Transform transform { get { return _transform; } }
+	// The first live object of that name.
+	public static GameObject Find(string name) {
+		foreach (GameObject go in Engine.LiveObjects()) if (go.name == name) return go;
+		return null;
+	}
+	public bool activeSelf { get { return active; } }
 	public bool activeInHierarchy { get { return activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
 	public void SetActive(bool value) {
-		if (activeSelf == value) return;
-		activeSelf = value;
+		if (active == value) return;
+		active = value;
 		Engine.Refresh(this);
 	}
 	public T GetComponent<T>() {
@@ -356,7 +362,7 @@ internal static class Engine {
 
 	static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map) {
 		GameObject copy = new GameObject(src.name);
-		copy.activeSelf = src.activeSelf;
+		copy.active = src.active;
 		map[src] = copy;
 		map[src.transform] = copy.transform;
 		foreach (Component c in src.components) {
