@@ -97,8 +97,9 @@ public struct Quaternion {
 		set { this = Euler(value); }
 	}
 	static float Deg(float rad) { float d = Mathf.Repeat(rad * Mathf.Rad2Deg, 360f); return d > 359.9995f ? 0 : d; }
-	public static Quaternion operator *(Quaternion a, Quaternion b) {
-		a = a.Normalized; b = b.Normalized;
+	public static Quaternion operator *(Quaternion a, Quaternion b) { return Mul(a.Normalized, b.Normalized); }
+	// The plain product (a point's quaternion must keep its length).
+	static Quaternion Mul(Quaternion a, Quaternion b) {
 		return new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 			a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
@@ -107,7 +108,7 @@ public struct Quaternion {
 	}
 	public static Vector3 operator *(Quaternion rotation, Vector3 point) {
 		Quaternion q = rotation.Normalized;
-		Quaternion r = q * new Quaternion(point.x, point.y, point.z, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
+		Quaternion r = Mul(Mul(q, new Quaternion(point.x, point.y, point.z, 0)), new Quaternion(-q.x, -q.y, -q.z, q.w));
 		return new Vector3(r.x, r.y, r.z);
 	}
 	public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f; }
