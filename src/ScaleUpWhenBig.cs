@@ -8,9 +8,9 @@ public class ScaleUpWhenBig : MonoBehaviour {
 	}
 	
 	void Update () {
-		// No check on wasBig, so while x stays under 200 the object grows by 1.5 and moves every
-		// frame.
-		if(transform.localPosition.x < 200) {
+		// wasBig makes it happen once: the first frame x is under 200 the object grows by 1.5 and
+		// moves.
+		if(transform.localPosition.x < 200 && !wasBig) {
 			BecomeBig();
 		}
 	}
