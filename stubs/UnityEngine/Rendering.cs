@@ -10,13 +10,13 @@ public interface IBoundsSource { Bounds localBounds { get; } }
 public class Renderer : Component {
 	public bool enabled = true;
 	// The local box of the art (the host sets a sprite's size); a component implementing IBoundsSource
-	// on the same object takes precedence.
+	// on the same object takes precedence (the last one added: a TextMesh added beside a 2D Toolkit text).
 	public Bounds localBounds = new Bounds(Vector3.zero, new Vector3(1, 1, 0));
 	public Material[] materials = new Material[0];
 	public Bounds bounds {
 		get {
-			IBoundsSource source = GetComponent<IBoundsSource>();
-			Bounds local = source != null ? source.localBounds : localBounds;
+			IBoundsSource[] sources = GetComponents<IBoundsSource>();
+			Bounds local = sources.Length > 0 ? sources[sources.Length - 1].localBounds : localBounds;
 			Bounds world = new Bounds(transform.TransformPoint(local.min), Vector3.zero);
 			for (int i = 0; i < 8; i++) {
 				Vector3 corner = new Vector3((i & 1) == 0 ? local.min.x : local.max.x, (i & 2) == 0 ? local.min.y : local.max.y, (i & 4) == 0 ? local.min.z : local.max.z);
@@ -45,7 +45,20 @@ public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleC
 public enum TextAlignment { Left, Center, Right }
 public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-public sealed class TextMesh : Component {
+// Its renderer's box: a line is fontSize × characterSize / 10 high, a character half as wide, placed
+// around the origin as the anchor says.
+public sealed class TextMesh : Component, IBoundsSource {
+	public Bounds localBounds {
+		get {
+			string[] lines = text.Split('\n');
+			int longest = 0;
+			foreach (string l in lines) longest = Math.Max(longest, l.Length);
+			float h = fontSize * characterSize / 10f, w = longest * h / 2f;
+			h *= text.Length == 0 ? 0 : lines.Length;
+			string a = anchor.ToString();
+			return new Bounds(new Vector3(a.Contains("Left") ? w / 2 : a.Contains("Right") ? -w / 2 : 0, a.Contains("Upper") ? -h / 2 : a.Contains("Lower") ? h / 2 : 0, 0), new Vector3(w, h, 0));
+		}
+	}
 	public string text = "";
 	public int fontSize;
 	public Font font;
