@@ -12,6 +12,8 @@ public class FPI : MonoBehaviour {
 
 	void Awake() {
 		inst = this;
+		// The interface's camera is the one under the boot object.
+		UI.camera = GetComponentInChildren<Camera>(true);
 		DontDestroyOnLoad(gameObject);
 		loto = new Loto();
 		PuppetMaster.GetStaticPuppet(GameState.None);
