@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Marks a renderer that AlignMe leaves out of the box it aligns.
+/// </summary>
 public class DoNotAlign : MonoBehaviour {
 
 }
