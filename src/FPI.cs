@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,19 @@ public class FPI : MonoBehaviour {
 	public static FPI inst;
 	int lastSecond;
 
+	// A mission of the data file joins the missions and answers "GetAvailableMissions" while available.
+	static void AddMission(Mission2 mission) {
+		MissionMaster2.AddMission(mission);
+		MissionMaster2.caller.ListenEcho<Mission2>("GetAvailableMissions", () => mission.state == Mission2State.available ? mission : null);
+	}
+
+	// The debrief's missions page, once its strips show: the accomplished missions light up, then they
+	// are collected slot by slot.
+	static void MissionPageFlow() {
+		PuppetMaster.WaitToDo(() => Master.caller.Call("ShowCompletedMissions"), 10);
+		PuppetMaster.WaitToDo(() => UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").VerifyIfMissionsCompleted(), 60);
+	}
+
 	void Awake() {
 		inst = this;
 		DontDestroyOnLoad(gameObject);
@@ -19,6 +33,15 @@ public class FPI : MonoBehaviour {
 		SaveObject.Load();
 		Master.caller.Call("SaveUpdated");
 		MissionSave missions = SaveObject.Get<MissionSave>();
+		// The definitions are added once (a later start only resets them); the lists are saved once the
+		// debrief's missions page has refilled the slots.
+		if (MissionMaster2.allMissions.Count == 0) {
+			MissionList list = JsonUtility.FromJson<MissionList>(Resources.Load<TextAsset>("Missions").text);
+			foreach (Mission2 mission in list.missions) AddMission(mission);
+			foreach (Mission2 mission in list.timedMissions) AddMission(mission);
+			Master.caller.Listen("refreshMissions", SaveObject.Save);
+			Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
+		}
 		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
 		Master.caller.Listen("PauseGame", () => { if (MissionMaster2.started) MissionMaster2.PauseGameplaySession(); });
 		Master.caller.Listen("ResumeGame", () => { if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession(); });
@@ -58,7 +81,16 @@ public class FPI : MonoBehaviour {
 	public static Progress RealProgress() { return default(Progress); }
 	public static void PostScore() { }
 	public static void CheckEarn() { }
-	public static void AddDustInMissionPage() { }
+	// A mission's candy reached the missions page: one dust more, and the page's candy gauge fills
+	// toward it (the gauge's end calls "finishUpdateDustGauge"); without the candy cloner, its card
+	// will be offered.
+	public static void AddDustInMissionPage() {
+		Progress progress = SaveObject.Get<Progress>();
+		progress.candyDust++;
+		progress.candyDustThisGame++;
+		UI.Get<CandyBar>("CandyBarInMissions").UpdateGauge(GetAmountOfCandiesRaw(), amountOfAssignedCandies, progress.candyDust, false);
+		if (!SaveObject.Get<KongStats>().dc) shouldSpawnCandyClonerCard = true;
+	}
 	public static bool boughtAll() { return default(bool); }
 	public Action afterAdCallback0;
 	public Action afterAdCallbackFailed0;
@@ -78,17 +110,51 @@ public class FPI : MonoBehaviour {
 	public void NoPinata(object unknownArg) { }
 	public void OntimeUpdateInScreen() { }
 	public void ShowLastBossLifebar() { }
-	public void HideMe(UIItem item) { }
-	public void SpawnCandyClonerCard() { }
-	public void UpdateMissionQueueShown(bool a, bool b) { }
+	// The missions page is done: it hides and the debrief goes on to its next screen.
+	public void HideMe(UIItem item) {
+		item.GetComponent<UIPage>().Hide();
+		Debrief.inst.DecideNextDebriefScreen();
+	}
+	// The candy cloner's card is offered on the missions page, once for the candies just earned.
+	public void SpawnCandyClonerCard() {
+		shouldSpawnCandyClonerCard = false;
+		Puppet.instantiate("Cards/candyClonerCard", UI.Get("sc_missionsInDebrief").transform.position, UI.Get("sc_missionsInDebrief").transform);
+	}
+	// The hud's mission icons show the slots as they are now: each is turned off and shown again, which
+	// rereads its slot (an empty slot's icon stays hidden).
+	public void UpdateMissionQueueShown(bool a, bool b) {
+		foreach (MissionIcon icon in FindObjectsOfType<MissionIcon>()) icon.gameObject.SetActive(false);
+		Master.caller.Call("showMissionIcons");
+	}
 	public void updateDust(long dust) { }
 	public void GiveCandy() { }
 	public void CheckForPopupsAndFingers() { }
 	public bool HasNotGotBuffedOut() { return default(bool); }
 	public void NewGamePlusActivate3(NewGamePlusShop shop) { }
 	public void CardFlip2(ProxyForMoneyShop card, bool unknownFlag) { }
-	public void OpenCard(Vector3 position, int index, int total) { }
-	public void RegisterToCenter2(Transform t) { }
+	List<GameObject> openCards = new List<GameObject>();
+	// A reward card of a mission's tier (a super card when Loto.isSuper) flies from the strip onto the
+	// shade, to its place among the total, and turns face up; after the last, the missions page may go
+	// on. The first card of a mission puts away the cards of the one before.
+	public void OpenCard(Vector3 position, int index, int total) {
+		if (index == 1) {
+			foreach (GameObject old in openCards) old.GetComponent<Puppet>().Pool();
+			openCards.Clear();
+		}
+		Transform shade = UI.Get("ShadeForCards").transform;
+		GameObject card = Puppet.instantiate(Loto.isSuper ? "Cards/superCard" : "Cards/card", position, shade);
+		openCards.Add(card);
+		Vector3 to = shade.position + new Vector3((index - (total + 1) / 2f) * 150, 0, -10);
+		DOTween.To(() => card.transform.position, x => card.transform.position = x, to, 0.25f).SetEase(Ease.OutQuad);
+		card.transform.localScale = new Vector3(0, 1, 1);
+		card.transform.DOScale(1, 0.15f).SetDelay(0.25f).OnComplete(() => {
+			if (index == total) UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").CanContinue();
+		});
+	}
+	// A strip back on the missions page is centred again with the others.
+	public void RegisterToCenter2(Transform t) {
+		t.GetComponentInParent<CenterMe>().GetRends();
+	}
 	public void UpdateRecipeNumber() { }
 	public void HalfRecipes() { }
 	public void FinishedRecipes() { }

@@ -33,6 +33,7 @@ public class GameHelper : MonoBehaviour {
 		GameMaster.playerStats = new PlayerStatsJB();
 		Master.caller.Call("newGameplaySession");
 		MissionMaster2.BeginGameplaySession();
+		Master.caller.Call("showMissionIcons");
 	}
 
 	public void GameEndCutscene() { }
