@@ -1256,11 +1256,11 @@ public class Debrief {
 	}
 	/// <summary>
 	/// Raises the run multiplier to 4 after a purchase. Only the difference is credited. Example:
-	/// multiplier 2 gives remainder 2, so the credit is total × 2 and the counter scrolls to total
-	/// × 3. The total was already computed with the old multiplier.
+	/// multiplier 2 gives remainder 1, so the credit is total × 1 and the counter scrolls to total
+	/// × 2 (the base × 4). The total carries the old multiplier only when it was above 1.
 	/// </summary>
 	public void ShowDebriefShowDoublePerma2AfterSale(){
-		float remainder = 4-GameMaster.multiplier;
+		float remainder = 4/Mathf.Max(1f, GameMaster.multiplier)-1;
 		GameMaster.multiplier = 4;
 		
 		inst.ScrollToAmount((long)(totalCompiledCashThisRun*(1f+remainder)));
