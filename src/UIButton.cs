@@ -37,10 +37,7 @@ public class UIButton : UIItem {
 	protected virtual void CleanSelect(bool instant) {
 		if (invoke != null) invoke(this);
 		if (!string.IsNullOrEmpty(function)) {
-			for (Transform t = transform; t != null; t = t.parent) {
-				foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-					if (mb != this) mb.SendMessage(function, null);
-			}
+			for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(function, this);
 		}
 	}
 }
