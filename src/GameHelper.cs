@@ -35,6 +35,32 @@ public class GameHelper : MonoBehaviour {
 		MissionMaster2.BeginGameplaySession();
 	}
 
+	// The run is over: its distance is checked against the mode's best, the debrief takes the game's
+	// timers and shows its screens one after another (each popup's closing leads to the next).
+	public void EndRun() {
+		Progress p = SaveObject.Get<Progress>();
+		float best = p.timeAttackOpen ? p.bestDistanceTA : riftLevel > 0 ? p.bestDistanceRift : p.bestDistance;
+		Debrief.inst.willShowBestDist = distance > best;
+		if (distance > best) {
+			if (p.timeAttackOpen) p.bestDistanceTA = distance;
+			else if (riftLevel > 0) p.bestDistanceRift = distance;
+			else p.bestDistance = distance;
+		}
+		FPI.inst.totalDistance = distance;
+		Master.caller.CancelListen("finishedPopup", Debrief.inst.DecideNextDebriefScreen);
+		Master.caller.Listen("finishedPopup", Debrief.inst.DecideNextDebriefScreen);
+		Master.caller.CancelListen("callPaypals", CallPaypals);
+		Master.caller.Listen("callPaypals", CallPaypals);
+		PuppetMaster.gameState = GameState.Debrief;
+		Debrief.debriefStep = 0;
+		Debrief.inst.ShowDebrief();
+	}
+
+	// The paypals bring the run's double money: its card comes after their flight.
+	static void CallPaypals() {
+		PuppetMaster.WaitToDo(Debrief.inst.ShowDebriefShowDoubleTimed2, 45);
+	}
+
 	public void GameEndCutscene() { }
 	public void UpdateLastBossHealth(float percent, bool instant) { }
 	public void UpdateMyHealth(float percent, bool instant) { }
