@@ -107,11 +107,13 @@ public class FPI : MonoBehaviour {
 	public void AdFailed() {
 		UI.GetPage("pop_adFailed", true).Show();
 	}
-	// The unlock the popup tells of is saved once the popup closes.
+	// The unlock the popup tells of is saved once the popup closes (not during the first opponent
+	// tutorial, as at the debrief's other save points).
 	public void ShowUnlockPopup() {
 		Action saveUnlock = null;
 		saveUnlock = delegate {
 			Master.caller.CancelListen("finishedPopup", saveUnlock);
+			if (firstOpponentTuto) return;
 			SaveObject.progressCloud = RealProgress();
 			SaveObject.Save();
 		};
