@@ -123,10 +123,12 @@ public static partial class Program {
 			shown.Add(string.IsNullOrEmpty(term) ? name : name + "(" + term + ")");
 			Host.TapOn(page.transform.Find("bt_close").gameObject);
 		}
-		UIPage offer = UI.GetPage("pop_usePinata");
-		if (offer != null && offer.gameObject.activeSelf && UIControl.canControl) {
-			shown.Add("pop_usePinata");
-			Host.TapOn(offer.transform.Find("bt_usePinata").gameObject);
+		// The pinata offer is taken; the pinata, broken.
+		foreach (string name in new[] { "pop_usePinata/bt_usePinata", "sc_pinata/bt_pinata" }) {
+			UIPage page = UI.GetPage(name.Split('/')[0]);
+			if (page == null || !page.gameObject.activeSelf || !UIControl.canControl) continue;
+			shown.Add(page.name);
+			Host.TapOn(page.transform.Find(name.Split('/')[1]).gameObject);
 		}
 	}
 
