@@ -6,7 +6,7 @@ using UnityEngine;
 // The end of a run: the debrief's popups, its tally and the record; the friends leaderboard; the candy gauge.
 public static partial class Program {
 	static readonly string[] popups = { "pop_forDebrief", "pop_restoredRecipeBook", "pop_glitchShopUnlocked", "pop_timeTravelUnlocked",
-		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived" };
+		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_missionsInDebrief", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived" };
 
 	// The boot scene with the debrief's interface under "boot/ui": its pages, popups, tally fields and cards,
 	// and the shop's real-money buttons (one per id of shopIds, comma separated).
