@@ -6,12 +6,13 @@ using UnityEngine;
 // The end of a run: the debrief's popups, its tally and the record; the friends leaderboard; the candy gauge.
 public static partial class Program {
 	static readonly string[] popups = { "pop_forDebrief", "pop_restoredRecipeBook", "pop_glitchShopUnlocked", "pop_timeTravelUnlocked",
-		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_missionsInDebrief", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived" };
+		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived" };
 
 	// The boot scene with the debrief's interface under "boot/ui": its pages, popups, tally fields and cards,
 	// and the shop's real-money buttons (one per id of shopIds, comma separated).
 	public static void DebriefScene(string shopIds) {
 		BootScene();
+		MissionsInterface();
 		GameObject ui = GameObject.Find("boot").transform.Find("ui").gameObject;
 		List<GameObject> pages = new List<GameObject>();
 		foreach (string name in new[] { "sc_debrief", "sc_debrief2", "sc_debriefTimeAttack" }) {
@@ -122,6 +123,12 @@ public static partial class Program {
 			string term = page.transform.Find("title").GetComponent<I2.Loc.Localize>().Term;
 			shown.Add(string.IsNullOrEmpty(term) ? name : name + "(" + term + ")");
 			Host.TapOn(page.transform.Find("bt_close").gameObject);
+		}
+		// The missions page: its rewards are taken and it is left with continue.
+		GameObject next = UI.Get("missionContinue").gameObject;
+		if (next.activeInHierarchy && UIControl.canControl) {
+			if (!shown.Contains("sc_missionsInDebrief")) shown.Add("sc_missionsInDebrief");
+			Host.TapOn(next);
 		}
 		// The pinata offer is taken; the pinata, broken.
 		foreach (string name in new[] { "pop_usePinata/bt_usePinata", "sc_pinata/bt_pinata" }) {
