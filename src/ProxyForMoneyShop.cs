@@ -44,8 +44,8 @@ private
 
 		base.Awake2();
 
-		// These three listeners are cancelled in OnDestroy, but "updateNewPurchase" (added later
-		// for non-flash cards) is not among them.
+		// These three listeners are cancelled in OnDestroy, and so is "updateNewPurchase" (added
+		// later for non-flash cards).
 		Master.caller.Listen("changedBuyWithMoneySection", OnChangedSection);
 		Master.caller.Listen("changedBuyWithMoneySectionImmediate", OnChangedShopSectionImmediate);
 		Master.caller.Listen("shopUpdated", OnShopUpdated);
@@ -156,6 +156,7 @@ private
 		Master.caller.CancelListen("changedBuyWithMoneySection", OnChangedSection);
 		Master.caller.CancelListen("changedBuyWithMoneySectionImmediate", OnChangedShopSectionImmediate);
 		Master.caller.CancelListen("shopUpdated", OnShopUpdated);
+		Master.caller.CancelListen("updateNewPurchase", OnNewPurchase);
 		base.OnDestroy();
 	}
 	
