@@ -39,7 +39,7 @@ public class UIButton : UIItem {
 		if (!string.IsNullOrEmpty(function)) {
 			for (Transform t = transform; t != null; t = t.parent) {
 				foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-					if (mb != this) mb.SendMessage(function, null);
+					if (mb != this) mb.SendMessage(function, this);
 			}
 		}
 	}
