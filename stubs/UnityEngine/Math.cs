@@ -106,9 +106,12 @@ public struct Quaternion {
 			a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 	}
 	public static Vector3 operator *(Quaternion rotation, Vector3 point) {
+		// The product normalizes its operands, so the point goes in as a unit and gets its length back.
 		Quaternion q = rotation.Normalized;
-		Quaternion r = q * new Quaternion(point.x, point.y, point.z, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
-		return new Vector3(r.x, r.y, r.z);
+		float m = point.magnitude;
+		if (m < 1e-9f) return point;
+		Quaternion r = q * new Quaternion(point.x / m, point.y / m, point.z / m, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
+		return new Vector3(r.x, r.y, r.z) * m;
 	}
 	public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f; }
 	public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
