@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// The game's hub and its start: the first scene's boot object. It creates the game's lasting parts
@@ -92,5 +93,11 @@ public class FPI : MonoBehaviour {
 	public void UpdateRecipeNumber() { }
 	public void HalfRecipes() { }
 	public void FinishedRecipes() { }
-	public void Flash() { }
+	// The screen flashes white: the interface's "flash" sprite shows, then fades out.
+	public void Flash() {
+		tk2dSprite flash = UI.Get<tk2dSprite>("flash");
+		flash.gameObject.SetActive(true);
+		flash.color = Color.white;
+		flash.DOSpriteColor(new Color(1f, 1f, 1f, 0f), 0.3f).OnComplete(() => flash.gameObject.SetActive(false));
+	}
 }

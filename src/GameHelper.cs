@@ -38,5 +38,13 @@ public class GameHelper : MonoBehaviour {
 	public void GameEndCutscene() { }
 	public void UpdateLastBossHealth(float percent, bool instant) { }
 	public void UpdateMyHealth(float percent, bool instant) { }
-	public void spawnParticles(Component at, string path, float a, float b, float c, float d, bool e) { }
+	// The particles of path at the object (moved by a, b), thrown up to c apart and d upward; with e
+	// they stay on the object.
+	public void spawnParticles(Component at, string path, float a, float b, float c, float d, bool e) {
+		GameObject burst = Puppet.instantiate(path, at.transform.position + new Vector3(a, b, -1f), e ? at.transform : null);
+		foreach (PhysicalParticle p in burst.GetComponentsInChildren<PhysicalParticle>()) {
+			p.vX = Random.Range(-c, c);
+			p.vY = d + Random.Range(-c, c);
+		}
+	}
 }

@@ -1,19 +1,39 @@
+using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
+/// <summary>
+/// The hero. His puppet runs his frame: the current state's OnUpdate, the move by vY on his clock, the
+/// landing on the ground (the state's OnLand) and the touch of colliders. Taps reach the state through
+/// the puppet's "click" control (see MainCharState). SwitchState changes his state, QuitSpecial goes
+/// back to the normal one.
+/// </summary>
 public class MainChar : MonoBehaviour {
 	public static MainChar instance;
 	public MainCharState currentState;
-	public LocalTime time;
+	public LocalTime time = new LocalTime();
 	public FakeCollider col;
-	public float x { get; set; }
-	public float y { get; set; }
-	public float z { get; set; }
+	public float x {
+		get { return transform.position.x; }
+		set { transform.position = new Vector3(value, y, z); }
+	}
+	public float y {
+		get { return transform.position.y; }
+		set { transform.position = new Vector3(x, value, z); }
+	}
+	public float z {
+		get { return transform.position.z; }
+		set { transform.position = new Vector3(x, y, value); }
+	}
 	public float vY;
-	public float generalSpeed;
+	// The run's speed, which the level's helper holds.
+	public float generalSpeed {
+		get { return GameHelper.instance.generalSpeed; }
+		set { GameHelper.instance.generalSpeed = value; }
+	}
 	public float maxSpd;
 	public float pickpocket;
-	public float groundHeightMod;
+	public float groundHeightMod = 75f;
 	public Vector2 defaultCamPos;
 	public GameObject tomatoSplash;
 	public GameObject bullRocket;
@@ -26,7 +46,7 @@ public class MainChar : MonoBehaviour {
 	public bool isPollo;
 	public bool isPineapple;
 	public bool isBison;
-	public bool inNormalState;
+	public bool inNormalState = true;
 	public bool immune;
 	public bool maybeTooMuchCurrency;
 	public bool zoomLocked;
@@ -46,25 +66,143 @@ public class MainChar : MonoBehaviour {
 	public void EndChili() { }
 	public void HurtUpdate() { }
 	public void OnHurt(bool unknownFlag) { }
-	public void bigExplosion() { }
-	public void midExplosion() { }
+	public void bigExplosion() {
+		Puppet.instantiate("MainCharEffects/ExplosionBig", transform.position + new Vector3(0, 0, -30)).GetComponent<Explosion>().init2(1);
+	}
+	public void midExplosion() {
+		Puppet.instantiate("MainCharEffects/ExplosionMid", transform.position + new Vector3(0, 0, -30)).GetComponent<Explosion>().init2(1);
+	}
 	public void FocusOnBoulder(float a, float b) { }
 	public void UnFocusOnBurrito(float a, float b) { }
 	public void UnFocusOnBurrito2(float a, float b) { }
-	public void playAnim(string name, bool unknownFlag) { }
-	public void repositionCam(Vector2 pos, float duration, Ease ease) { }
-	public void ZoomTo(float a, float b, float c, Ease ease, int unknownInt = 0) { }
-	public void SetvYAfter(float vY) { }
-	public void QuitSpecial() { }
-	public void SplurtMe(Color color, Vector3 position) { }
-	public void activateBoucaneAfterBurn() { }
-	public void receiveVerticalBoost(float boost, float minBounce, bool isBigBoost, bool forceBoost) { }
-	public void receiveHorizontalBoost(float horizontalBoost, float strugglHelpPercent, bool forceBoost = false) { }
-	public void stopVerticalFor(int frames) { }
+	tk2dSpriteAnimator anim;
+	// Only the clips the state accepts; without restart, a clip already playing goes on.
+	public void playAnim(string name, bool restart) {
+		if (!currentState.IsAnimOk(name) || !restart && anim.CurrentClipName == name) return;
+		anim.Play(name);
+	}
+	// The camera's place from the hero.
+	public void repositionCam(Vector2 pos, float duration, Ease ease) {
+		MainCharState.pup.Tween("camPos", DOTween.To(() => Cameraman.inst.offset, v => Cameraman.inst.offset = v, pos, duration).SetEase(ease));
+	}
+	// The camera's zoom goes to zoom over duration, after delay.
+	public void ZoomTo(float zoom, float duration, float delay, Ease ease, int unknownInt = 0) {
+		MainCharState.pup.Tween("zoom", DOTween.To(() => Cameraman.inst.zoom, v => Cameraman.inst.zoom = v, zoom, duration).SetDelay(delay).SetEase(ease));
+	}
+	bool vYAfterSet;
+	float vYAfter;
+	// vY takes that value at the next frame, after the state's update.
+	public void SetvYAfter(float vY) {
+		vYAfterSet = true;
+		vYAfter = vY;
+	}
+	// A special state ends: back to a new normal state (nothing to do when already normal).
+	public void QuitSpecial() {
+		if (currentState is MainCharStateNormal) return;
+		inNormalState = true;
+		SwitchState(new MainCharStateNormal());
+	}
+	// A splash of that colour stays stuck on the hero where it hit.
+	public void SplurtMe(Color color, Vector3 position) {
+		Puppet.instantiate("MainCharEffects/SplurtOnChar", position, transform).GetComponent<ParticleSystem>().startColor = color;
+	}
+	// The hero smokes after a burn: a puff behind him every 4 frames for a second.
+	public void activateBoucaneAfterBurn() {
+		int left = 60;
+		MainCharState.pup.SetUpdate(() => {
+			if (left % 4 == 0) Puppet.instantiate("MainCharEffects/BoucanePuff", transform.position + new Vector3(-40f, 0f, 1f));
+			if (--left <= 0) MainCharState.pup.SetUpdate(null, "boucane");
+		}, "boucane");
+	}
+	// Boosts go through the state, which may ignore them.
+	public void receiveVerticalBoost(float boost, float minBounce, bool isBigBoost, bool forceBoost) {
+		currentState.receiveVerticalBoost(boost, minBounce, isBigBoost, forceBoost);
+	}
+	public void receiveHorizontalBoost(float horizontalBoost, float strugglHelpPercent, bool forceBoost = false) {
+		currentState.receiveHorizontalBoost(horizontalBoost, strugglHelpPercent, forceBoost);
+	}
+	int stopVertical;
+	// vY is held at 0 for that many frames.
+	public void stopVerticalFor(int frames) {
+		stopVertical = frames;
+	}
 	public void Stomp() { }
 	public void StompCooldown(int frames) { }
 	public void StompExplosion() { }
-	public float calcFinalRebound(float bounce) { return default(float); }
+	// A rebound too small to see is none: the hero stays on the ground.
+	public float calcFinalRebound(float bounce) {
+		return bounce < 3f ? 0f : bounce;
+	}
 	public void CheckIfFinishedOnDoor() { }
 	public void ReceiveTimeAttack(Vector3 position) { }
+
+	void Awake() {
+		instance = this;
+		MainCharState.myChar = this;
+		MainCharState.pup = GetComponent<Puppet>();
+		MainCharState.canControl = true;
+		col = GetComponent<FakeCollider>();
+		anim = GetComponent<tk2dSpriteAnimator>();
+		SwitchState(new MainCharStateNormal());
+		MainCharState.pup.SetUpdate(HeroUpdate, "mainUpdate");
+	}
+
+	void Start() {
+		Cameraman.inst.offset = defaultCamPos;
+	}
+
+	// The hero changes behaviour: the old state finishes, then the new one starts. The new one is
+	// current already while the old one finishes, so a QuitSpecial from there does nothing more.
+	public void SwitchState(MainCharState state) {
+		MainCharState old = currentState;
+		currentState = state;
+		if (old != null) old.OnFinish();
+		state.OnStart();
+	}
+
+	// The hero goes through the rift's portal: in the rift nothing falls.
+	public void EnterRift() {
+		inRift = true;
+		GameMaster.caller.Call("noGravity");
+	}
+
+	// The ground's height; the hero stands groundHeightMod above it.
+	public float groundLevel = -590f;
+	void HeroUpdate() {
+		currentState.OnUpdate();
+		if (vYAfterSet) {
+			vYAfterSet = false;
+			vY = vYAfter;
+		}
+		if (stopVertical > 0) {
+			stopVertical--;
+			vY = 0f;
+		}
+		y += vY * time.timeScale;
+		if (y <= groundLevel + groundHeightMod && vY <= 0f) {
+			y = groundLevel + groundHeightMod;
+			currentState.OnLand();
+		}
+		TouchColliders();
+	}
+
+	List<FakeCollider> touching = new List<FakeCollider>();
+	// A collider touches the hero on the frame it first overlaps his own.
+	void TouchColliders() {
+		List<FakeCollider> before = touching;
+		touching = new List<FakeCollider>();
+		foreach (FakeCollider c in FindObjectsOfType<FakeCollider>()) {
+			if (c != col && c.enabled && col.enabled && c.Overlaps(col)) touching.Add(c);
+		}
+		foreach (FakeCollider c in touching) {
+			if (!before.Contains(c)) Touch(c);
+		}
+	}
+
+	// The touched object hears "TouchedByChar"; a live gummy is landed on, as the state handles it.
+	void Touch(FakeCollider c) {
+		c.SendMessage("TouchedByChar");
+		BasicEnemy enemy = c.GetComponent<BasicEnemy>();
+		if (enemy != null && !enemy.isDead) currentState.OnLandOnGummy(enemy);
+	}
 }

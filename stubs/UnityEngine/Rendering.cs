@@ -64,6 +64,7 @@ public sealed class ParticleSystem : Component {
 public sealed class Camera : Behaviour {
 	public int pixelWidth = 1920;
 	public int pixelHeight = 1080;
+	public float orthographicSize = 5f;
 }
 public sealed class Graphics {
 	public static void Blit(Texture source, RenderTexture dest, Material mat) {
