@@ -23,8 +23,9 @@ public class SpawnCount : MonoBehaviour {
 
 // The hero and the cookinator minigame.
 public static partial class Program {
-	// The level as its scene holds it: the level's helper, the camera rig, the hero (his mouth, where the
-	// tomato splash shows, and his rocket) and the cookinator's tutorial page. It wakes at once.
+	// The level as its scene holds it: the level's helper, the camera rig, the hero standing on the
+	// ground (his hit zone, renderer, animator, his mouth where the tomato splash shows, his rocket) and
+	// the cookinator's tutorial page. It wakes at once.
 	public static MainChar HeroLevel(float speed) {
 		GameObject level = new GameObject("level");
 		level.SetActive(false);
@@ -34,7 +35,7 @@ public static partial class Program {
 		rig.GetComponent<Camera>().orthographicSize = 540f;
 		rig.GetComponent<Cameraman>().lowerLimit = -100f;
 		helper.camera = rig.GetComponent<Camera>();
-		GameObject hero = Obj(level, "hero", typeof(Puppet), typeof(FakeCollider), typeof(tk2dSpriteAnimator), typeof(MainChar));
+		GameObject hero = Obj(level, "hero", typeof(Puppet), typeof(FakeCollider), typeof(MeshRenderer), typeof(tk2dSpriteAnimator), typeof(MainChar));
 		hero.GetComponent<FakeCollider>().radius = 60f;
 		MainChar mc = hero.GetComponent<MainChar>();
 		mc.defaultCamPos = new Vector2(500f, 100f);
