@@ -48,7 +48,7 @@ public static partial class Program {
 		Print("spawned in the rift", hero.inRift);
 		for (int f = 1; f <= frames; f++) {
 			if (f == portal && !hero.inRift) {
-				Print("heights before the portal", Heights(bits));
+				Print("positions before the portal", Positions(bits));
 				hero.EnterRift();
 			}
 			Host.Frame();
@@ -57,10 +57,10 @@ public static partial class Program {
 		foreach (PhysicalParticle p in bits) gravity.Add(p.gravity.ToString());
 		Print("gravity", string.Join(",", gravity));
 		Print("local time", spawned.GetComponent<FloatInSpace>().time.timeScale);
-		Print("heights at the end", Heights(bits));
+		Print("positions at the end", Positions(bits));
 	}
 
-	static string Heights(PhysicalParticle[] bits) {
+	static string Positions(PhysicalParticle[] bits) {
 		List<string> h = new List<string>();
 		foreach (PhysicalParticle p in bits) h.Add(p.transform.position.x.ToString("0.#") + ";" + p.transform.position.y.ToString("0.#"));
 		return string.Join(" ", h);
