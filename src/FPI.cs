@@ -319,5 +319,11 @@ public class FPI : MonoBehaviour {
 		SaveObject.Get<Progress>().kirbyLevel = 2;
 		UI.GetPage("pop_finishedRecipes", true).Show();
 	}
-	public void Flash() { }
+	// The screen flashes white: the interface's "flash" sprite shows, then fades out.
+	public void Flash() {
+		tk2dSprite flash = UI.Get<tk2dSprite>("flash");
+		flash.gameObject.SetActive(true);
+		flash.color = Color.white;
+		flash.DOSpriteColor(new Color(1f, 1f, 1f, 0f), 0.3f).OnComplete(() => flash.gameObject.SetActive(false));
+	}
 }
