@@ -37,14 +37,17 @@ public class FPI : MonoBehaviour {
 		Master.caller.Call("SaveUpdated");
 		MissionSave missions = SaveObject.Get<MissionSave>();
 		// The definitions are added once (a later start only resets them); the lists are saved once the
-		// debrief's missions page has refilled the slots.
+		// debrief's missions page has refilled the slots. The page's listeners join the caller of this
+		// start, once.
 		if (MissionMaster2.allMissions.Count == 0) {
 			MissionList list = JsonUtility.FromJson<MissionList>(Resources.Load<TextAsset>("Missions").text);
 			foreach (Mission2 mission in list.missions) AddMission(mission);
 			foreach (Mission2 mission in list.timedMissions) AddMission(mission);
-			Master.caller.Listen("refreshMissions", SaveObject.Save);
-			Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
 		}
+		Master.caller.CancelListen("refreshMissions", SaveObject.Save);
+		Master.caller.CancelListen("ShowMissionStrips", MissionPageFlow);
+		Master.caller.Listen("refreshMissions", SaveObject.Save);
+		Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
 		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
 		Master.caller.Listen("PauseGame", () => { if (MissionMaster2.started) MissionMaster2.PauseGameplaySession(); });
 		Master.caller.Listen("ResumeGame", () => { if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession(); });
