@@ -56,7 +56,8 @@ public class FPI : MonoBehaviour {
 	}
 
 	// The store's receipt: the saved flags of the product's offer are set (the bundle sets the four it
-	// holds), the cards are told, and the double golds bought during a debrief credit the run at once.
+	// holds), the cards are told, and the double golds bought during a debrief (its page up, the run
+	// credited: the tally has begun) credit the run at once.
 	void OnPurchaseSucceeded(string productId) {
 		KongStats stats = SaveObject.Get<KongStats>();
 		bool hadDoubleGolds = stats.bg;
@@ -72,7 +73,7 @@ public class FPI : MonoBehaviour {
 		}
 		SaveObject.Save();
 		Master.caller.Call("updateNewPurchase");
-		if (!hadDoubleGolds && stats.bg && Debrief.inst.InDebrief) Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
+		if (!hadDoubleGolds && stats.bg && PuppetMaster.gameState == GameState.Debrief && Debrief.debriefStep > 0) Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
 	}
 
 	// The game's clock: now advances, the sale and ad countdowns run down (in seconds), and
