@@ -124,11 +124,11 @@ public static partial class Program {
 			shown.Add(string.IsNullOrEmpty(term) ? name : name + "(" + term + ")");
 			Host.TapOn(page.transform.Find("bt_close").gameObject);
 		}
-		// The missions page: its rewards are taken and it is left with continue.
-		GameObject next = UI.Get("missionContinue").gameObject;
-		if (next.activeInHierarchy && UIControl.canControl) {
+		// The missions page (when the scene has one): its rewards are taken and it is left with continue.
+		Component next = UI.Get("missionContinue");
+		if (next != null && next.gameObject.activeInHierarchy && UIControl.canControl) {
 			if (!shown.Contains("sc_missionsInDebrief")) shown.Add("sc_missionsInDebrief");
-			Host.TapOn(next);
+			Host.TapOn(next.gameObject);
 		}
 		// The pinata offer is taken; the pinata, broken.
 		foreach (string name in new[] { "pop_usePinata/bt_usePinata", "sc_pinata/bt_pinata" }) {

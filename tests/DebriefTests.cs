@@ -11,13 +11,14 @@ public class DebriefTests {
 		UIControl.canControl = true;
 		UIButton.DisableAllBut(null);
 		BuyWithMoneyButton.buyWithMoneyItems.Clear();
+		KongregateGameObject.IAPInitialized = false;
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "debrief-test-" + Guid.NewGuid().ToString("N"));
 	}
 
 	[Fact]
 	public void DebriefJobShowsThePopupsTheTallyAndTheRecordAndFallsBackOnAnUnknownSale() {
 		var run = JobRunner.Run("debrief", "double", "kill=1000", "pickpocket=1.2", "multiplier=2", "golds=5000", "distance=1234.5");
-		Assert.Equal("pop_forDebrief(unlock barrel title), pop_forDebrief(unlock luchador title)", run["popups"]);
+		Assert.Equal("pop_forDebrief(unlock barrel title), pop_forDebrief(unlock luchador title), sc_missionsInDebrief", run["popups"]);
 		Assert.Equal("sc_debrief", run["page"]);
 		Assert.Equal("1.2, 2.4, 4.8", run["multiplier steps"]);
 		Assert.Equal("4 800", run["total this run"]);
@@ -28,7 +29,7 @@ public class DebriefTests {
 		Assert.Equal("1 234", run["record marker"]);
 		Assert.Equal("state None, shop shown True, debrief shown False", run["shop button"]);
 		var sale = JobRunner.Run("debrief", "events=", "sale=t10_doublegolds");
-		Assert.Equal("sc_newSale", sale["popups"]);
+		Assert.Equal("sc_newSale, sc_missionsInDebrief", sale["popups"]);
 		Assert.Equal("offer t10_doublegolds, prices ??/??", sale["sale card"]);
 		var ta = JobRunner.Run("debrief", "events=", "ta", "distance=2500", "candies=3", "ngpLevel=0");
 		Assert.Equal("sc_debriefTimeAttack", ta["page"]);
@@ -40,9 +41,10 @@ public class DebriefTests {
 		Assert.Equal("1.2, 2.4", unknown["multiplier steps"]);
 	}
 
-	// The debrief's scene and a run ending with this outcome (no golds before it).
+	// The debrief's scene (its shop with the double golds) and a run ending with this outcome (no golds
+	// before it); without events, the missions page comes first and is left.
 	static void Run(long kill, float pickpocket, float multiplier, bool doubleMoney, int ngp, params SpecialEvent[] events) {
-		Program.DebriefScene("");
+		Program.DebriefScene("t10_doublegolds");
 		SaveObject.Get<Progress>().ngp = ngp;
 		SaveObject.Get<Progress>().cashMultFromNewGameLevel = 1;
 		GameHelper helper = Program.DebriefLevel();
@@ -52,6 +54,14 @@ public class DebriefTests {
 		GameMaster.multiplier = multiplier;
 		MainChar.instance.pickpocket = pickpocket;
 		helper.EndRun();
+		if (events.Length == 0) LeaveMissions();
+	}
+
+	// The missions page (the three slots filled at the start, none accomplished) is left with continue.
+	static void LeaveMissions() {
+		Assert.True(UI.GetPage("sc_missionsInDebrief").gameObject.activeSelf);
+		Host.Frame(80);
+		Host.TapOn(UI.Get("missionContinue").gameObject);
 	}
 
 	static string Text(string name) {
@@ -88,7 +98,11 @@ public class DebriefTests {
 		Run(1000, 1f, old, false, 0);
 		Frames(300);
 		Assert.Equal(old > 1 ? 2000 : 1000, SaveObject.Get<Progress>().golds);
-		Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
+		// The double golds are bought from the debrief's page, in the shop's page.
+		UI.GetPage("sc_BuyWithMoney").Show();
+		KongregateGameObject.IAPInitialized = true;
+		KongregateGameObject.instance.AnswerNextPurchasePaid();
+		BuyWithMoneyButton.buyWithMoneyItems["t10_doublegolds"].gameObject.SendMessage("CleanSelect", false);
 		Frames(120);
 		Assert.Equal(4000, SaveObject.Get<Progress>().golds);
 		Assert.Equal("4 000", Text("fieldTotalCashThisRun"));
@@ -109,6 +123,7 @@ public class DebriefTests {
 			if (i == 1) Assert.Contains("\"isBarrelUnlocked\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Progress.json")));
 		}
 		Assert.Equal(new[] { "unlock opponents 3 title", "unlock barrel title", "unlock luchador title", "sc_recipesPiecePopUp" }, shown);
+		LeaveMissions();
 		Assert.True(UI.GetPage("sc_debrief").gameObject.activeSelf);
 		Assert.Empty(GameMaster.playerStats.specialEvents);
 	}
