@@ -37,14 +37,17 @@ public class FPI : MonoBehaviour {
 		Master.caller.Call("SaveUpdated");
 		MissionSave missions = SaveObject.Get<MissionSave>();
 		// The definitions are added once (a later start only resets them); the lists are saved once the
-		// debrief's missions page has refilled the slots.
+		// debrief's missions page has refilled the slots. The page's listeners join the caller of this
+		// start, once.
 		if (MissionMaster2.allMissions.Count == 0) {
 			MissionList list = JsonUtility.FromJson<MissionList>(Resources.Load<TextAsset>("Missions").text);
 			foreach (Mission2 mission in list.missions) AddMission(mission);
 			foreach (Mission2 mission in list.timedMissions) AddMission(mission);
-			Master.caller.Listen("refreshMissions", SaveObject.Save);
-			Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
 		}
+		Master.caller.CancelListen("refreshMissions", SaveObject.Save);
+		Master.caller.CancelListen("ShowMissionStrips", MissionPageFlow);
+		Master.caller.Listen("refreshMissions", SaveObject.Save);
+		Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
 		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
 		Master.caller.Listen("PauseGame", () => { if (MissionMaster2.started) MissionMaster2.PauseGameplaySession(); });
 		Master.caller.Listen("ResumeGame", () => { if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession(); });
@@ -53,7 +56,8 @@ public class FPI : MonoBehaviour {
 	}
 
 	// The store's receipt: the saved flags of the product's offer are set (the bundle sets the four it
-	// holds), the cards are told, and the double golds bought during a debrief credit the run at once.
+	// holds), the cards are told, and the double golds bought during a debrief (its page up, the run
+	// credited: the tally has begun) credit the run at once.
 	void OnPurchaseSucceeded(string productId) {
 		KongStats stats = SaveObject.Get<KongStats>();
 		bool hadDoubleGolds = stats.bg;
@@ -69,7 +73,7 @@ public class FPI : MonoBehaviour {
 		}
 		SaveObject.Save();
 		Master.caller.Call("updateNewPurchase");
-		if (!hadDoubleGolds && stats.bg && Debrief.inst.InDebrief) Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
+		if (!hadDoubleGolds && stats.bg && PuppetMaster.gameState == GameState.Debrief && Debrief.debriefStep > 0) Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
 	}
 
 	// The game's clock: now advances, the sale and ad countdowns run down (in seconds), and
