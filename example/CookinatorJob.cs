@@ -105,7 +105,7 @@ public static partial class Program {
 		GameMaster.caller.Listen("KirbyToCatchCaught", () => caught++);
 		GameMaster.caller.Listen("MissedOneTomate", () => missed++);
 		float speed = GameHelper.instance.generalSpeed;
-		int entered = EnterCookinator(), f = entered, back = -1, pooled = -1, lockFrom = -1, locked = -1, taken = 0;
+		int entered = EnterCookinator(), f = entered, back = -1, pooled = -1, lockFrom = -1, lockStart = -1, locked = -1, taken = 0;
 		Print("entered", hero.currentState.GetType().Name + " at frame " + entered);
 		List<KirbyToCatch> tapped = new List<KirbyToCatch>();
 		Puppet pup = hero.GetComponent<Puppet>();
@@ -125,7 +125,11 @@ public static partial class Program {
 			}
 			Host.Frame();
 			if (counter == null) counter = UnityEngine.Object.FindObjectOfType<TomatoCounter>();
-			if (lockFrom > 0 && locked < 0 && pup.GetWaitToDo("flapCooldown") == null) locked = f + 1 == lockFrom ? 0 : f + 2 - lockFrom;
+			// The frames the empty tap's lock lasts, from the frame it is set to the frame it is lifted.
+			if (lockFrom > 0 && locked < 0) {
+				if (pup.GetWaitToDo("flapCooldown") != null) { if (lockStart < 0) lockStart = f; }
+				else locked = lockStart < 0 ? 0 : f - lockStart;
+			}
 			if (back < 0 && hero.currentState is MainCharStateNormal) back = f + 1;
 			if (thrower == null) thrower = UnityEngine.Object.FindObjectOfType<KirbyThrower>();
 			else if (pooled < 0 && !thrower.gameObject.activeSelf) pooled = f + 1;

@@ -19,7 +19,7 @@ public static partial class Program {
 			pages.Add(Obj(ui, name, typeof(UIPage), typeof(DebriefPage)));
 			pages[pages.Count - 1].GetComponent<UIPage>().group = "debrief";
 		}
-		foreach (string name in new[] { "hud_lengthThisRun", "allButtons", "allButtonsTimeAttack", "leaderboardContinue", "sc_timeAttackDebrief", "sc_shop", "pop_usePinata", "sc_pinata" })
+		foreach (string name in new[] { "hud_lengthThisRun", "allButtons", "allButtonsTimeAttack", "leaderboardContinue", "sc_timeAttackDebrief", "sc_shop", "pop_usePinata", "sc_pinata", "sc_gameEnd" })
 			pages.Add(Obj(ui, name, typeof(UIPage)));
 		foreach (string name in popups) if (name != "pop_candyReceived") pages.Add(Popup(ui, name));
 		Host.Prefab("Pages/pop_candyReceived", () => Popup(null, "pop_candyReceived"));
@@ -142,7 +142,8 @@ public static partial class Program {
 	static string Text(string name) { return UI.Get<tk2dTextMesh>(name).text; }
 
 	// A run ends with the options' outcome; the debrief's popups are closed as they come, then its tally runs.
-	// skip=N taps the page N frames into the tally (fast forward). Mistake: sale=<id> that no shop button has.
+	// skip=N taps the page N frames into the tally (fast forward). Mistake: sale=<id> that no shop button has
+	// (with shop= empty, so that no button answers for it).
 	[Job("debrief")]
 	static void DebriefJob(Options o) {
 		DebriefScene(o.Str("shop", "t10_doublegolds"));

@@ -6,7 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GameHelper : MonoBehaviour {
 	public static GameHelper instance;
-	public static void SetAddGummySpawnTime() { }
+	// When the ad gummy (unlocked with the pinatas) began to spawn, on the game's clock.
+	public static double addGummySpawnTime;
+	public static void SetAddGummySpawnTime() {
+		addGummySpawnTime = SaveObject.Get<Times>().now;
+	}
 
 	// The run is over: the missions' gameplay session ends and the helper goes with the level.
 	public static void EndSession() {
@@ -62,7 +66,15 @@ public class GameHelper : MonoBehaviour {
 		PuppetMaster.WaitToDo(Debrief.inst.ShowDebriefShowDoubleTimed2, 45);
 	}
 
-	public void GameEndCutscene() { }
+	// The game is finished: the ending plays for five seconds, then the debrief goes on.
+	public void GameEndCutscene() {
+		UIPage ending = UI.GetPage("sc_gameEnd", true);
+		ending.Show();
+		PuppetMaster.WaitToDo(delegate {
+			ending.Hide();
+			Debrief.inst.DecideNextDebriefScreen();
+		}, 300);
+	}
 	public void UpdateLastBossHealth(float percent, bool instant) { }
 	public void UpdateMyHealth(float percent, bool instant) { }
 	// The particles of path at the object (moved by a, b), thrown up to c apart and d upward; with e

@@ -122,21 +122,23 @@ public class Puppet : MonoBehaviour {
 		listens.Clear();
 	}
 
+	// A wait made during this frame's controls starts counting at the next frame.
 	void Update() {
 		if (!PuppetMaster.CanTick(this)) return;
+		Delay[] current = waits.ToArray();
 		foreach (Control c in controls.ToArray()) {
 			bool pressed = c.phase == InputPhase.Down ? Input.GetMouseButtonDown(0) : Input.GetMouseButtonUp(0);
 			if (pressed && controls.Contains(c)) c.action();
 		}
-		Tick(UpdatePhase.Update);
+		Tick(UpdatePhase.Update, current);
 	}
 
 	void FixedUpdate() {
-		if (PuppetMaster.CanTick(this)) Tick(UpdatePhase.FixedUpdate);
+		if (PuppetMaster.CanTick(this)) Tick(UpdatePhase.FixedUpdate, waits.ToArray());
 	}
 
-	void Tick(UpdatePhase phase) {
-		foreach (Delay d in waits.ToArray()) {
+	void Tick(UpdatePhase phase, Delay[] current) {
+		foreach (Delay d in current) {
 			if (d.phase != phase || !waits.Contains(d)) continue;
 			d.time -= 1;
 			if (d.time <= 0) {

@@ -120,4 +120,3 @@ public static class SceneManager {
 
 namespace Vectrosity { }
 namespace Stores { }
-namespace tk2dRuntime.TileMap { }

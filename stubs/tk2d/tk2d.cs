@@ -187,3 +187,5 @@ public class tk2dSystem {
 		set { _currentPlatform = value; }
 	}
 }
+
+namespace tk2dRuntime.TileMap { }
