@@ -227,7 +227,10 @@ public class FPI : MonoBehaviour {
 	public void OntimeUpdateInScreen() {
 		UI.caller.Call("UpdateAdMult");
 	}
-	public void ShowLastBossLifebar() { }
+	// The last boss's lifebars and name show.
+	public void ShowLastBossLifebar() {
+		UI.GetPage("bossHealth").Show();
+	}
 	// The missions page is done: it hides and the debrief goes on to its next screen.
 	public void HideMe(UIItem item) {
 		item.GetComponent<UIPage>().Hide();

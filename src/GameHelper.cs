@@ -16,7 +16,8 @@ public class GameHelper : MonoBehaviour {
 
 	public float generalSpeed;
 	public Camera camera;
-	public bool canFinish;
+	// False while a cash bag is out: the run can't finish before it's done.
+	public bool canFinish = true;
 	public bool isEnding;
 	public float distance;
 	public int riftLevel;
@@ -34,6 +35,13 @@ public class GameHelper : MonoBehaviour {
 		Master.caller.Call("newGameplaySession");
 		MissionMaster2.BeginGameplaySession();
 		Master.caller.Call("showMissionIcons");
+		GameMaster.allPlaysPuppet.SetUpdate(ScrollLevel, "scrollLevel");
+	}
+
+	// The level's container scrolls past the hero at the run's speed (the hero keeps his x; the moving
+	// things of the level scroll themselves, see BasicSimpleEntity).
+	void ScrollLevel() {
+		if (levelContainer != null) levelContainer.position += new Vector3(-generalSpeed * Time.deltaTime * 60f, 0f, 0f);
 	}
 
 	// The run is over: its distance is checked against the mode's best, the debrief takes the game's
@@ -63,8 +71,19 @@ public class GameHelper : MonoBehaviour {
 	}
 
 	public void GameEndCutscene() { }
-	public void UpdateLastBossHealth(float percent, bool instant) { }
-	public void UpdateMyHealth(float percent, bool instant) { }
+	// The last boss's lifebar (in the "bossHealth" page) goes to percent, at once or over 0.3 s.
+	public void UpdateLastBossHealth(float percent, bool instant) {
+		SetLifebar("bossLifebar", percent, instant);
+	}
+	// The hero's lifebar beside it.
+	public void UpdateMyHealth(float percent, bool instant) {
+		SetLifebar("myLifebar", percent, instant);
+	}
+	static void SetLifebar(string name, float percent, bool instant) {
+		tk2dClippedSprite bar = UI.Get<tk2dClippedSprite>(name);
+		if (instant) bar.clipTopRight = new Vector2(percent, bar.clipTopRight.y);
+		else bar.DOClipRight(percent, 0.3f);
+	}
 	// The particles of path at the object (moved by a, b), thrown up to c apart and d upward; with e
 	// they stay on the object.
 	public void spawnParticles(Component at, string path, float a, float b, float c, float d, bool e) {

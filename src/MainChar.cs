@@ -55,17 +55,61 @@ public class MainChar : MonoBehaviour {
 	public bool fallStomping;
 	public bool canStomp;
 	public bool infiniteStomp;
-	public void EaseThroughCake() { }
-	public void BombExplode() { }
+	// The hero goes through the blasted cake: nothing hits him for half a second.
+	public void EaseThroughCake() {
+		immune = true;
+		MainCharState.pup.WaitToDo(() => immune = false, 30, "easeThroughCake");
+	}
+	// A bomb bursts on the hero: it throws him up and forward (as his state takes boosts).
+	public void BombExplode() {
+		bigExplosion();
+		receiveVerticalBoost(30f, 18f, true, false);
+		receiveHorizontalBoost(30f, 0.5f);
+	}
 	public void DestroyBestDist() { }
-	public void centerBurrito(int unknownInt) { }
-	public void centerBurrito3(int unknownInt) { }
-	public void centerBurrito4(int unknownInt) { }
-	public void StoppedByLastBoss(LastBoss boss, bool bossDead) { }
-	public void StoppedByStopWatch(LastBoss stopwatch) { }
-	public void EndChili() { }
-	public void HurtUpdate() { }
-	public void OnHurt(bool unknownFlag) { }
+	// The camera centres on the hero over that many seconds (the last boss comes into view)...
+	public void centerBurrito(int seconds) {
+		repositionCam(new Vector2(0f, defaultCamPos.y), seconds, Ease.InOutSine);
+	}
+	// ...closes in on him while the boss cooks him...
+	public void centerBurrito3(int seconds) {
+		centerBurrito(seconds);
+		ZoomTo(1.5f, seconds, 0f, Ease.InOutSine);
+	}
+	// ...and draws back for the boss's explosion.
+	public void centerBurrito4(int seconds) {
+		centerBurrito(seconds);
+		ZoomTo(0.8f, seconds, 0f, Ease.InOutSine);
+	}
+	// The last boss holds the hero (its clip shows him): he stops rising. When its health is gone he
+	// rides its explosion (onLastBoss) until it sends him on. Saved by the chili, his chili burns the
+	// boss when it would cook him.
+	public void StoppedByLastBoss(LastBoss boss, bool bossDead) {
+		vY = 0f;
+		onLastBoss = bossDead;
+		if (savedByChili2) boss.mc.Listen("askForStop", boss.GetHurtByChili);
+	}
+	// The time attack's stopwatch caught up: the hero stops rising where it holds him.
+	public void StoppedByStopWatch(LastBoss stopwatch) {
+		vY = 0f;
+	}
+	// The chili that saved him is spent.
+	public void EndChili() {
+		savedByChili2 = false;
+	}
+	int hurtFrames;
+	// While hurt the hero blinks (4 frames shown, 4 hidden), then he's shown and the update ends.
+	public void HurtUpdate() {
+		hurtFrames--;
+		GetComponent<Renderer>().enabled = hurtFrames <= 0 || hurtFrames / 4 % 2 == 0;
+		if (hurtFrames <= 0) MainCharState.pup.SetUpdate(null, "displayUpdate");
+	}
+	// The hero is hurt: thrown up, he blinks for a second (the one caller, the last boss, gives false).
+	public void OnHurt(bool unknownFlag) {
+		vY = Mathf.Max(vY, 0f) + 20f;
+		hurtFrames = 60;
+		MainCharState.pup.SetUpdate(HurtUpdate, "displayUpdate");
+	}
 	public void bigExplosion() {
 		Puppet.instantiate("MainCharEffects/ExplosionBig", transform.position + new Vector3(0, 0, -30)).GetComponent<Explosion>().init2(1);
 	}
@@ -182,8 +226,21 @@ public class MainChar : MonoBehaviour {
 		if (y <= groundLevel + groundHeightMod && vY <= 0f) {
 			y = groundLevel + groundHeightMod;
 			currentState.OnLand();
+			if (generalSpeed <= 0f) StopOnGround();
 		}
 		TouchColliders();
+	}
+
+	bool runOver;
+	// Stopped on the ground in his normal state, the hero's run is over: it's compiled a second later
+	// ("CompileRun", which the last boss's death cancels), once. Not while the last boss holds him,
+	// something on its way keeps him alive (doNotDie) or a bag is out (canFinish).
+	void StopOnGround() {
+		if (runOver || onLastBoss || doNotDie || !GameHelper.instance.canFinish || !(currentState is MainCharStateNormal) || MainCharState.pup.GetWaitToDo("CompileRun") != null) return;
+		MainCharState.pup.WaitToDo(() => {
+			runOver = true;
+			GameHelper.instance.EndRun();
+		}, 60, "CompileRun");
 	}
 
 	List<FakeCollider> touching = new List<FakeCollider>();

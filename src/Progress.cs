@@ -49,7 +49,7 @@ public class Progress {
 	public bool isStrengthUnlockedNew;
 	public bool justFinishedRift;
 	public int kirbyLevel;
-	public float lastBossHealth;
+	public float lastBossHealth = 1000f;
 	public int lastStep;
 	public ObscuredInt manboy;
 	public bool newRift;
