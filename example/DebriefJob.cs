@@ -103,15 +103,11 @@ public static partial class Program {
 		return bar;
 	}
 
-	// The level at the run's end: its helper and the hero (kept asleep: only his pickpocket and rift state
-	// are read here; the hero's own start sets MainChar.instance in the game).
+	// The level at the run's end: its helper and the hero, on the ground with no speed left, so that the
+	// run ends on its own a second later.
 	public static GameHelper DebriefLevel() {
-		GameObject level = Obj(null, "level", typeof(GameHelper));
-		GameHelper helper = level.GetComponent<GameHelper>();
-		helper.levelContainer = Obj(level, "container").transform;
-		GameObject hero = new GameObject("hero");
-		hero.SetActive(false);
-		MainChar.instance = hero.AddComponent<MainChar>();
+		GameHelper helper = HeroLevel(0).GetComponentInParent<GameHelper>();
+		helper.levelContainer = Obj(helper.gameObject, "container").transform;
 		return helper;
 	}
 
@@ -169,7 +165,6 @@ public static partial class Program {
 		MainChar.instance.pickpocket = o.Float("pickpocket", 1.2f);
 		if (o.Int("coin", 0) > 0) Obj(helper.gameObject, "coin", typeof(Currency)).GetComponent<Currency>().value = o.Int("coin", 0);
 
-		helper.EndRun();
 		List<string> shown = new List<string>(), steps = new List<string>();
 		string page = null, goldsBefore = null;
 		int start = 0, end = 0, skip = o.Int("skip", -1);

@@ -12,10 +12,9 @@ public class GameHelper : MonoBehaviour {
 		addGummySpawnTime = SaveObject.Get<Times>().now;
 	}
 
-	// The run is over: the missions' gameplay session ends and the helper goes with the level.
+	// The run is over: the missions' gameplay session ends (the helper goes with the level's scene).
 	public static void EndSession() {
 		if (MissionMaster2.started) MissionMaster2.EndGameplaySession();
-		instance = null;
 	}
 
 	public float generalSpeed;

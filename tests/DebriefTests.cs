@@ -47,13 +47,14 @@ public class DebriefTests {
 		Program.DebriefScene("t10_doublegolds");
 		SaveObject.Get<Progress>().ngp = ngp;
 		SaveObject.Get<Progress>().cashMultFromNewGameLevel = 1;
-		GameHelper helper = Program.DebriefLevel();
+		Program.DebriefLevel();
 		GameMaster.playerStats.killMoney = kill;
 		GameMaster.playerStats.doubleMoney = doubleMoney;
 		GameMaster.playerStats.specialEvents.AddRange(events);
 		GameMaster.multiplier = multiplier;
 		MainChar.instance.pickpocket = pickpocket;
-		helper.EndRun();
+		// The hero, stopped on the ground, ends the run.
+		while (PuppetMaster.gameState != GameState.Debrief) Host.Frame();
 		if (events.Length == 0) LeaveMissions();
 	}
 
