@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A moving thing of the level: once spawned, its puppet runs update each frame, which moves it by
-/// vX, vY on its clock while the world scrolls past at the run's speed. col is its hit zone for the
-/// hero, colIdentity says what it is.
+/// vX, vY on its clock while the world scrolls past at the run's speed (not in the bandit). col is its
+/// hit zone for the hero, colIdentity says what it is.
 /// </summary>
 public class BasicSimpleEntity : Base {
 	public float y {
@@ -31,8 +31,11 @@ public class BasicSimpleEntity : Base {
 		pup.SetUpdate(update, "mainUpdate");
 	}
 
+	// In the bandit the hero rides his log in place: the world's scroll stops for the minigame's things,
+	// which move on their own (the log stays under him while he rides it).
 	public virtual void update() {
-		x += (vX - GameHelper.instance.generalSpeed * Time.deltaTime * 60f) * time.timeScale;
+		float scroll = MainChar.instance.currentState is MainCharStateManboy ? 0f : GameHelper.instance.generalSpeed * Time.deltaTime * 60f;
+		x += (vX - scroll) * time.timeScale;
 		y += vY * time.timeScale;
 	}
 

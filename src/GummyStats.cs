@@ -3,7 +3,11 @@
 /// </summary>
 public static class GummyStats {
 	public static float flappyHorizontal = 30f;
-	public static float manboyConstantBoost;
-	public static float manboyHorizontal;
-	public static float manboyVertical;
+	// The bandit: speed gained each frame on the log, the launch at the end, and the golds of a coin
+	// (minor, important).
+	public static float manboyConstantBoost = 0.04f;
+	public static float manboyHorizontal = 60f;
+	public static float manboyVertical = 40f;
+	public static float manboyMinorGolds = 5f;
+	public static float manboyImportantGolds = 50f;
 }

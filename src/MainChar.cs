@@ -53,7 +53,7 @@ public class MainChar : MonoBehaviour {
 	public bool stomping;
 	public bool wasStomping;
 	public bool fallStomping;
-	public bool canStomp;
+	public bool canStomp = true;
 	public bool infiniteStomp;
 	public void EaseThroughCake() { }
 	public void BombExplode() { }
@@ -72,9 +72,19 @@ public class MainChar : MonoBehaviour {
 	public void midExplosion() {
 		Puppet.instantiate("MainCharEffects/ExplosionMid", transform.position + new Vector3(0, 0, -30)).GetComponent<Explosion>().init2(1);
 	}
-	public void FocusOnBoulder(float a, float b) { }
-	public void UnFocusOnBurrito(float a, float b) { }
-	public void UnFocusOnBurrito2(float a, float b) { }
+	// The camera pulls out to zoom a over b seconds to show the boulder (the bandit's safe), unless a
+	// special holds the zoom (zoomLocked).
+	public void FocusOnBoulder(float a, float b) {
+		if (!zoomLocked) ZoomTo(a, b, 0f, Ease.OutQuad);
+	}
+	// Back on the hero: the camera's place, and zoom a over b seconds.
+	public void UnFocusOnBurrito(float a, float b) {
+		repositionCam(defaultCamPos, b, Ease.OutQuad);
+		UnFocusOnBurrito2(a, b);
+	}
+	public void UnFocusOnBurrito2(float a, float b) {
+		if (!zoomLocked) ZoomTo(a, b, 0f, Ease.InOutQuad);
+	}
 	tk2dSpriteAnimator anim;
 	// Only the clips the state accepts; without restart, a clip already playing goes on.
 	public void playAnim(string name, bool restart) {
@@ -126,15 +136,39 @@ public class MainChar : MonoBehaviour {
 	public void stopVerticalFor(int frames) {
 		stopVertical = frames;
 	}
-	public void Stomp() { }
-	public void StompCooldown(int frames) { }
-	public void StompExplosion() { }
+	// The stomp: a dive at full fall speed; the next one waits for the cooldown unless stomps are
+	// infinite.
+	public void Stomp() {
+		stomping = true;
+		vY = -50f;
+		if (!infiniteStomp) StompCooldown(30);
+	}
+	// No stomp for that many frames.
+	public void StompCooldown(int frames) {
+		canStomp = false;
+		MainCharState.pup.CancelWaitToDo("stompCooldown");
+		MainCharState.pup.WaitToDo(() => canStomp = true, frames, "stompCooldown");
+	}
+	// A landing: a stomp's ends in a blast (wasStomping tells the last landing was a stomp's).
+	public void StompExplosion() {
+		wasStomping = stomping;
+		if (!stomping) return;
+		stomping = false;
+		midExplosion();
+	}
 	// A rebound too small to see is none: the hero stays on the ground.
 	public float calcFinalRebound(float bounce) {
 		return bounce < 3f ? 0f : bounce;
 	}
-	public void CheckIfFinishedOnDoor() { }
-	public void ReceiveTimeAttack(Vector3 position) { }
+	// A special that ended at a door: the door is taken now.
+	public void CheckIfFinishedOnDoor() {
+		if (Door.inst != null) currentState.OnDoor();
+	}
+	// Time bonuses won this run (time attack).
+	public int timeBonuses;
+	public void ReceiveTimeAttack(Vector3 position) {
+		timeBonuses++;
+	}
 
 	void Awake() {
 		instance = this;
@@ -199,10 +233,19 @@ public class MainChar : MonoBehaviour {
 		}
 	}
 
-	// The touched object hears "TouchedByChar"; a live gummy is landed on, as the state handles it.
+	// The touched object hears "TouchedByChar"; a live gummy is landed on, as the state handles it. In
+	// the bandit, a key goes to the totem and a coin is collected for its golds.
 	void Touch(FakeCollider c) {
 		c.SendMessage("TouchedByChar");
 		BasicEnemy enemy = c.GetComponent<BasicEnemy>();
 		if (enemy != null && !enemy.isDead) currentState.OnLandOnGummy(enemy);
+		MainCharStateManboy bandit = currentState as MainCharStateManboy;
+		if (bandit == null) return;
+		ManboySpilledItem key = c.GetComponent<ManboySpilledItem>();
+		if (key != null) bandit.AcquireTotemPiece(key);
+		ManboyBonus coin = c.GetComponent<ManboyBonus>();
+		if (coin == null) return;
+		coin.GetDestroyed();
+		bandit.ReceiveGolds(coin.colIdentity == "manboyMinor" ? GummyStats.manboyMinorGolds : GummyStats.manboyImportantGolds);
 	}
 }

@@ -670,8 +670,7 @@ public class MainCharStateManboy : MainCharState
 	private void SpawnCoinsRow(float offset)
 	{
 		List<int> list = new List<int>();
-		// Keeps the path inside rows 0 to 7. The neighbour row below can still reach -1 or 8, one
-		// row off the band.
+		// Keeps the path inside rows 0 to 7, and its neighbour row with it.
 		if (idealHeight <= 0)
 		{
 			idealHeight = 0;
@@ -681,7 +680,7 @@ public class MainCharStateManboy : MainCharState
 			idealHeight = 7;
 		}
 		list.Add(idealHeight);
-		if (Random.value > 0.5f)
+		if (Random.value > 0.5f && idealHeight < 7 || idealHeight == 0)
 		{
 			list.Add(idealHeight + 1);
 		}
