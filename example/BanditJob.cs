@@ -42,9 +42,8 @@ public static partial class Program {
 			coin.GetComponent<ManboyBonus>().colIdentity = "manboy" + kind;
 		}
 		Prefab("enemies/02_particles/BurglarPartGummy", typeof(EnemyVictim));
-		Prefab("MainCharEffects/ManboyTotemLikeCashbag", typeof(tk2dSprite), typeof(CashBag), typeof(SpawnCount));
+		Prefab("MainCharEffects/ManboyTotemLikeCashbag", typeof(CashBag));
 		foreach (string size in new[] { "Small", "Mid", "Big" }) Prefab("MainCharEffects/Explosion" + size, typeof(Explosion));
-		Prefab("MainCharEffects/SplurtKeySafe", typeof(SpawnCount));
 		Obj(GameObject.Find("level"), "pop_tutoBandit", typeof(UIPage)).SetActive(false);
 		SpawnCount.spawns.Clear();
 		TouchCount.touches.Clear();
@@ -108,6 +107,8 @@ public static partial class Program {
 		FieldInfo received = typeof(MainCharStateManboy).GetField("amountReceived", BindingFlags.Instance | BindingFlags.NonPublic);
 		CashBag bag = null;
 		float bagMoney = 0f;
+		// The press is let go at frame releaseAt, or once the target is reached; -1: not pressed, -2: the
+		// mistake's press in the air to come, -3: that press held until the hero lands.
 		BasicSimpleEntity target = null;
 		int releaseAt = -1;
 		for (; k < frames; k++) {
