@@ -42,7 +42,7 @@ public static partial class Program {
 			coin.GetComponent<ManboyBonus>().colIdentity = "manboy" + kind;
 		}
 		Prefab("enemies/02_particles/BurglarPartGummy", typeof(EnemyVictim));
-		Prefab("MainCharEffects/ManboyTotemLikeCashbag", typeof(CashBag));
+		Prefab("MainCharEffects/ManboyTotemLikeCashbag", typeof(FakeCollider), typeof(CashBag)).GetComponent<FakeCollider>().radius = 300f;
 		foreach (string size in new[] { "Small", "Mid", "Big" }) Prefab("MainCharEffects/Explosion" + size, typeof(Explosion));
 		Obj(GameObject.Find("level"), "pop_tutoBandit", typeof(UIPage)).SetActive(false);
 		SpawnCount.spawns.Clear();
