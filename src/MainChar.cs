@@ -66,7 +66,11 @@ public class MainChar : MonoBehaviour {
 		receiveVerticalBoost(30f, 18f, true, false);
 		receiveHorizontalBoost(30f, 0.5f);
 	}
-	public void DestroyBestDist() { }
+	// The best distance's marker in the level goes.
+	public void DestroyBestDist() {
+		HiDistance marker = FindObjectOfType<HiDistance>();
+		if (marker != null) Destroy(marker.gameObject);
+	}
 	// The camera centres on the hero over that many seconds (the last boss comes into view)...
 	public void centerBurrito(int seconds) {
 		repositionCam(new Vector2(0f, defaultCamPos.y), seconds, Ease.InOutSine);
