@@ -165,12 +165,7 @@ public static partial class Program {
 		Obj(page, "descriptionForNoMission", typeof(UIItem), typeof(tk2dTextMesh), typeof(I2.Loc.Localize));
 		Obj(page, "descriptionForNoMission2", typeof(UIItem), typeof(tk2dTextMesh), typeof(I2.Loc.Localize));
 		Obj(page, "candyIconInMissions", typeof(UIItem)).transform.localPosition = new Vector3(0, 300, 0);
-		GameObject bar = Obj(page, "CandyBarInMissions");
-		Obj(bar, "gauge", typeof(tk2dClippedSprite));
-		Obj(bar, "gauge/CenterMe/dustLeft", typeof(tk2dTextMesh));
-		Obj(bar, "CenterMe2/numCandies", typeof(tk2dTextMesh));
-		bar.AddComponent<UIItem>();
-		bar.AddComponent<CandyBar>();
+		CandyBarObject(page, "CandyBarInMissions");
 		page.SetActive(true);
 		page.GetComponent<UIPage>().Hide(true, false);
 
