@@ -24,6 +24,19 @@ public class FPI : MonoBehaviour {
 		PuppetMaster.WaitToDo(() => UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").VerifyIfMissionsCompleted(), 60);
 	}
 
+	static void ListenOnce(Caller caller, string id, Action action) {
+		caller.CancelListen(id, action);
+		caller.Listen(id, action);
+	}
+
+	static void PauseMissions() {
+		if (MissionMaster2.started) MissionMaster2.PauseGameplaySession();
+	}
+
+	static void ResumeMissions() {
+		if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession();
+	}
+
 	void Awake() {
 		inst = this;
 		// The interface's camera is the one under the boot object.
@@ -32,25 +45,24 @@ public class FPI : MonoBehaviour {
 		loto = new Loto();
 		PuppetMaster.GetStaticPuppet(GameState.None);
 		GameMaster.Initialize();
-		GameMaster.caller.ListenEcho<bool>("usePinata", OfferPinata);
 		SaveObject.Load();
 		Master.caller.Call("SaveUpdated");
 		MissionSave missions = SaveObject.Get<MissionSave>();
 		// The definitions are added once (a later start only resets them); the lists are saved once the
-		// debrief's missions page has refilled the slots. The page's listeners join the caller of this
-		// start, once.
+		// debrief's missions page has refilled the slots. The start's listeners join the callers once,
+		// however many starts there were.
 		if (MissionMaster2.allMissions.Count == 0) {
 			MissionList list = JsonUtility.FromJson<MissionList>(Resources.Load<TextAsset>("Missions").text);
 			foreach (Mission2 mission in list.missions) AddMission(mission);
 			foreach (Mission2 mission in list.timedMissions) AddMission(mission);
 		}
-		Master.caller.CancelListen("refreshMissions", SaveObject.Save);
-		Master.caller.CancelListen("ShowMissionStrips", MissionPageFlow);
-		Master.caller.Listen("refreshMissions", SaveObject.Save);
-		Master.caller.Listen("ShowMissionStrips", MissionPageFlow);
+		ListenOnce(Master.caller, "refreshMissions", SaveObject.Save);
+		ListenOnce(Master.caller, "ShowMissionStrips", MissionPageFlow);
+		ListenOnce(Master.caller, "PauseGame", PauseMissions);
+		ListenOnce(Master.caller, "ResumeGame", ResumeMissions);
+		GameMaster.caller.CancelListenEcho<bool>("usePinata", OfferPinata);
+		GameMaster.caller.ListenEcho<bool>("usePinata", OfferPinata);
 		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
-		Master.caller.Listen("PauseGame", () => { if (MissionMaster2.started) MissionMaster2.PauseGameplaySession(); });
-		Master.caller.Listen("ResumeGame", () => { if (MissionMaster2.started) MissionMaster2.ResumeGameplaySession(); });
 		gameObject.AddComponent<KongregateGameObject>();
 		KongregateGameObject.instance.purchaseSucceeded = OnPurchaseSucceeded;
 	}
@@ -212,8 +224,8 @@ public class FPI : MonoBehaviour {
 	}
 	// The pinata opportunity of a run that hit the ad gummy: the offer shows, its yes button asks for the
 	// ad, its no button (NoPinata) declines; either way the debrief goes on when the pinata is over.
-	bool OfferPinata() {
-		loto.finishPinataCallback = Debrief.inst.DecideNextDebriefScreen;
+	static bool OfferPinata() {
+		inst.loto.finishPinataCallback = Debrief.inst.DecideNextDebriefScreen;
 		UI.GetPage("pop_usePinata").Show();
 		UI.GetButton("bt_usePinata").SetInvoke(delegate { Debrief.inst.ShowAdFromGummy(); });
 		return true;
