@@ -7,18 +7,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour {
-	Color _color = new Color(1f, 1f, 1f, 1f);
-	Vector3 _scale = new Vector3(1f, 1f, 1f);
+	public Color color = new Color(1f, 1f, 1f, 1f);
+	public Vector3 scale = new Vector3(1f, 1f, 1f);
 	tk2dSpriteDefinition _currentSprite = new tk2dSpriteDefinition();
 
-	public Color color {
-		get { return _color; }
-		set { _color = value; }
-	}
-	public Vector3 scale {
-		get { return _scale; }
-		set { _scale = value; }
-	}
 	// The definition of the sprite shown; its name is the last name given to SetSprite
 	// (empty until then). Any name is accepted: missing art is a blank placeholder.
 	public tk2dSpriteDefinition CurrentSprite {
@@ -37,17 +29,8 @@ public class tk2dSprite : tk2dBaseSprite {
 
 // A sprite drawn only inside a rectangle given in fractions of its size (0..1 on each axis).
 public class tk2dClippedSprite : tk2dBaseSprite {
-	Vector2 _clipTopRight = new Vector2(1f, 1f);
-	Vector2 _clipBottomLeft = new Vector2(0f, 0f);
-
-	public Vector2 clipTopRight {
-		get { return _clipTopRight; }
-		set { _clipTopRight = value; }
-	}
-	public Vector2 clipBottomLeft {
-		get { return _clipBottomLeft; }
-		set { _clipBottomLeft = value; }
-	}
+	public Vector2 clipTopRight = new Vector2(1f, 1f);
+	public Vector2 clipBottomLeft = new Vector2(0f, 0f);
 }
 
 public class tk2dSlicedSprite : tk2dBaseSprite {
@@ -65,44 +48,20 @@ public class tk2dTextMesh : MonoBehaviour, IBoundsSource {
 	public const float lineHeight = 30f;
 
 	string _text = "";
-	Color _color = new Color(1f, 1f, 1f, 1f);
-	Vector3 _scale = new Vector3(1f, 1f, 1f);
-	TextAnchor _anchor;
-	int _wordWrapWidth;
-	tk2dFontData _font;
-	MeshFilter _meshFilter;
+	public Color color = new Color(1f, 1f, 1f, 1f);
+	public Vector3 scale = new Vector3(1f, 1f, 1f);
+	public TextAnchor anchor;
+	// 0: no wrapping.
+	public int wordWrapWidth;
+	public tk2dFontData font;
+	// The filter the text is drawn through (LocalizedTextMesh gives it a new one when it switches
+	// back from a Unity TextMesh).
+	public MeshFilter meshFilter;
 	Mesh _mesh;
 
 	public string text {
 		get { return _text; }
 		set { _text = value == null ? "" : value; }
-	}
-	public Color color {
-		get { return _color; }
-		set { _color = value; }
-	}
-	public Vector3 scale {
-		get { return _scale; }
-		set { _scale = value; }
-	}
-	public TextAnchor anchor {
-		get { return _anchor; }
-		set { _anchor = value; }
-	}
-	// 0: no wrapping.
-	public int wordWrapWidth {
-		get { return _wordWrapWidth; }
-		set { _wordWrapWidth = value; }
-	}
-	public tk2dFontData font {
-		get { return _font; }
-		set { _font = value; }
-	}
-	// The filter the text is drawn through (LocalizedTextMesh gives it a new one when it switches
-	// back from a Unity TextMesh).
-	public MeshFilter meshFilter {
-		get { return _meshFilter; }
-		set { _meshFilter = value; }
 	}
 	// The mesh the text builds, made the first time it is asked for.
 	public Mesh mesh {
@@ -136,10 +95,10 @@ public class tk2dTextMesh : MonoBehaviour, IBoundsSource {
 			int lines;
 			int longest;
 			Measure(out lines, out longest);
-			float w = longest * glyphWidth * _scale.x;
-			float h = lines * lineHeight * _scale.y;
+			float w = longest * glyphWidth * scale.x;
+			float h = lines * lineHeight * scale.y;
 			// The anchor's name says where the origin is: "UpperLeft", "MiddleCenter", "LowerRight"...
-			string a = _anchor.ToString().ToLower();
+			string a = anchor.ToString().ToLower();
 			float cx = 0f;
 			float cy = 0f;
 			if (a.Contains("left")) {
