@@ -24,7 +24,8 @@ public class FPI : MonoBehaviour {
 		PuppetMaster.WaitToDo(() => UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").VerifyIfMissionsCompleted(), 60);
 	}
 
-	static void ListenOnce(Caller caller, string id, Action action) {
+	// A listener that a repeated start or run would add again joins its caller only once.
+	internal static void ListenOnce(Caller caller, string id, Action action) {
 		caller.CancelListen(id, action);
 		caller.Listen(id, action);
 	}

@@ -59,10 +59,8 @@ public class GameHelper : MonoBehaviour {
 			else p.bestDistance = distance;
 		}
 		FPI.inst.totalDistance = distance;
-		Master.caller.CancelListen("finishedPopup", Debrief.inst.DecideNextDebriefScreen);
-		Master.caller.Listen("finishedPopup", Debrief.inst.DecideNextDebriefScreen);
-		Master.caller.CancelListen("callPaypals", CallPaypals);
-		Master.caller.Listen("callPaypals", CallPaypals);
+		FPI.ListenOnce(Master.caller, "finishedPopup", Debrief.inst.DecideNextDebriefScreen);
+		FPI.ListenOnce(Master.caller, "callPaypals", CallPaypals);
 		PuppetMaster.gameState = GameState.Debrief;
 		Debrief.debriefStep = 0;
 		Debrief.inst.ShowDebrief();
