@@ -10,7 +10,7 @@ public static partial class Program {
 
 	// Normal mode (the shop's gauge): the save's candies (level) and dust, then toLevel/toDust earned since.
 	// Time attack (ta, the debrief's gauge): taLevel and points, then a run's gain of points. assigned candies
-	// are in the new game plus shop; dc is the candy cloner (two candies a level).
+	// are in the new game plus shop; the candy cloner (two candies a level) is the save's, bought in an earlier run.
 	[Job("candybar")]
 	static void CandyBarJob(Options o) {
 		bool ta = o.Flag("ta");
@@ -23,7 +23,6 @@ public static partial class Program {
 		p.overclockLevel = o.Int("assigned", 1);
 		p.timeAttackTotalLevel = o.Int("taLevel", 0);
 		p.timeAttackTotalPoints = o.Int("points", 0);
-		SaveObject.Get<KongStats>().dc = o.Flag("dc");
 		GameObject ui = GameObject.Find("boot").transform.Find("ui").gameObject;
 		Popup(ui, "pop_forDebrief").SetActive(false);
 		Host.Prefab("Pages/pop_candyReceived", () => Popup(null, "pop_candyReceived"));

@@ -36,12 +36,6 @@ public static partial class Program {
 		return p != null && p.gameObject.activeSelf;
 	}
 
-	// The save a previous game left: the named bool fields of a save class set.
-	static void SaveFlags<T>(string names) where T : new() {
-		foreach (string name in names.Split(',', StringSplitOptions.RemoveEmptyEntries))
-			typeof(T).GetField(name).SetValue(SaveObject.Get<T>(), true);
-	}
-
 	static float[] Floats(string csv) {
 		List<float> values = new List<float>();
 		foreach (string v in csv.Split(',', StringSplitOptions.RemoveEmptyEntries)) values.Add(float.Parse(v, CultureInfo.InvariantCulture));
@@ -120,13 +114,12 @@ public static partial class Program {
 	}
 
 	// The shop's goods show, then its real-money offers (the cards flip to them); a card is pressed
-	// with the store down, then up. Mistake: press an offer already bought (owned=bg press=1): ignored.
+	// with the store down, then up. Mistake: the press with the store down: the "can't buy" page. An offer
+	// bought in the save's earlier run (only a test can pay) is shown bought, and its press is ignored.
 	[Job("shop")]
 	static void ShopJob(Options o) {
 		string[] ids = o.Str("items", "t05_doublechest,t10_doublegolds,t08_noad").Split(',');
 		int press = o.Int("press", 0);
-		SaveFlags<KongStats>(o.Str("owned", ""));
-		SaveObject.Save();
 		BootScene();
 		GameObject page = ShopPage(ids, o.Int("canBuy", 1));
 		PagePrefab("pop_cantbuy");
@@ -162,12 +155,11 @@ public static partial class Program {
 
 	// The last debrief announced a sale (sale, saleLeft seconds); the shop highlights it and counts it
 	// down; it ends at the next run; the clock then picks the next sale (nextSale seconds after the
-	// start). Mistake: everything owned (owned=bc,bg,na,dc,sp): nothing available, no sale.
+	// start). Mistake: no offer in the section to pick from (items=t30_everything, never on sale): no sale.
 	[Job("flashsale")]
 	static void FlashSaleJob(Options o) {
 		string[] ids = o.Str("items", "t05_doublechest,t10_doublegolds,t08_noad,t30_everything").Split(',');
 		float saleLeft = o.Float("saleLeft", 3);
-		SaveFlags<KongStats>(o.Str("owned", ""));
 		Progress progress = SaveObject.Get<Progress>();
 		progress.flashUnlocked = true;
 		progress.currentSale = o.Str("sale", "t10_doublegolds");

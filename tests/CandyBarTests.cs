@@ -9,7 +9,7 @@ public class CandyBarTests {
 		Assert.Equal("1, 2, 3", run["count shown"]);
 		Assert.Equal("fill 0.1, text \"270 to the next candy\", candies 3", run["end"]);
 		Assert.Equal("none", run["popups"]);
-		var cloner = JobRunner.Run("candybar", "level=0", "dust=20", "assigned=0", "toLevel=1", "toDust=10", "dc");
+		var cloner = JobRunner.Run("candybar", "level=0", "dust=20", "assigned=0", "toLevel=1", "toDust=10", "save=" + ShopTests.SaveWithBought("t10_candycloner"));
 		Assert.Equal("2", cloner["candies flown"]);
 		Assert.Equal("0, 1, 2", cloner["count shown"]);
 		Assert.Equal("pop_candyReceived", cloner["popups"]);

@@ -33,10 +33,27 @@ public class ShopTests {
 		Assert.Equal("0", run["purchase asked after 14 frames"]);
 		Assert.Equal("t05_doublechest", run["purchase asked after 15 frames"]);
 		Assert.Equal("False", run["bought after the answer"]);
-		var owned = JobRunner.Run("shop", "owned=bg", "press=1");
+		var owned = JobRunner.Run("shop", "press=1", "save=" + SaveWithBought("t10_doublegolds"));
 		Assert.Equal("Double golds, price ??, bought, not pressable", owned["offers card 1"]);
 		Assert.Equal("False", owned["can't buy page (store down)"]);
 		Assert.Equal("", owned["purchase asked after 15 frames"]);
+	}
+
+	// The store answers paid (a test's own call) and the game's purchase handling takes the receipt.
+	static void Buy(string product) {
+		KongregateGameObject.IAPInitialized = true;
+		KongregateGameObject.instance.AnswerNextPurchasePaid();
+		BuyWithMoneyButton.buyWithMoneyItems[product].gameObject.SendMessage("CleanSelect", false);
+		Host.Frame(15);
+	}
+
+	// A save in which these products were bought in the shop, for the example to start from.
+	internal static string SaveWithBought(params string[] products) {
+		new ShopTests();
+		GameObject page = Program.ShopPage(allIds, 0);
+		FPI.ChangeBuySection(page.transform.Find("sections/premium").gameObject);
+		foreach (string product in products) Buy(product);
+		return Application.persistentDataPath;
 	}
 
 	[Theory]
@@ -48,12 +65,7 @@ public class ShopTests {
 	[InlineData("t10_candycloner", "t10_candycloner")]
 	[InlineData("t30_everything", "t06_superpinatas,t12_superpinatas,t10_doublegolds,t08_noad,t10_candycloner,t30_everything")]
 	public void APaidPurchaseMakesBoughtWhatItsProductHolds(string product, string expected) {
-		GameObject page = Program.ShopPage(allIds, 0);
-		FPI.ChangeBuySection(page.transform.Find("sections/premium").gameObject);
-		KongregateGameObject.IAPInitialized = true;
-		KongregateGameObject.instance.AnswerNextPurchasePaid();
-		BuyWithMoneyButton.buyWithMoneyItems[product].gameObject.SendMessage("CleanSelect", false);
-		Host.Frame(15);
+		SaveWithBought(product);
 		List<string> bought = new List<string>();
 		foreach (string id in allIds) if (BuyWithMoneyButton.buyWithMoneyItems[id].bought) bought.Add(id);
 		Assert.Equal(expected, string.Join(",", bought));
@@ -93,7 +105,7 @@ public class ShopTests {
 		Assert.Equal("t05_doublechest,t08_noad", run["offered"]);
 		Assert.Contains(run["next sale"], run["offered"]);
 		Assert.Equal("t30_everything,t10_doublegolds," + run["next sale"], run["flash sold"]);
-		Assert.Equal("none", JobRunner.Run("flashsale", "owned=bc,bg,na,dc,sp")["next sale"]);
+		Assert.Equal("none", JobRunner.Run("flashsale", "items=t30_everything")["next sale"]);
 	}
 
 	[Fact]
@@ -107,7 +119,8 @@ public class ShopTests {
 		Assert.Equal(new[] { "t30_everything", sale }, times.flashSold.ToArray());
 		Assert.False(SaveObject.Get<Progress>().wasInSale);
 
-		SaveObject.Get<KongStats>().bc = SaveObject.Get<KongStats>().na = true;
+		Buy("t05_doublechest");
+		Buy("t08_noad");
 		SaveObject.Get<Progress>().wasInSale = true;
 		FlashSale.checkSale();
 		Assert.Null(SaveObject.Get<Progress>().currentSale);
