@@ -192,8 +192,9 @@ public static class TweenSettingsExtensions {
 		return t;
 	}
 
+	// A delay of 0 or less is none.
 	public static T SetDelay<T>(this T t, float delay) where T : Tween {
-		if (t != null) t.delay = delay;
+		if (t != null) t.delay = Mathf.Max(0, delay);
 		return t;
 	}
 
