@@ -20,7 +20,6 @@ public class Caller {
 	public void Listen(string id, Action action) { For(listeners, id).Add(action); }
 	public void Listen<T>(string id, Action<T> action) { For(listeners, id).Add(action); }
 	public void CancelListen(string id, Action action) { For(listeners, id).Remove(action); }
-	public void CancelListen<T>(string id, Action<T> action) { For(listeners, id).Remove(action); }
 	// Without an action, every listener of the id goes.
 	public void CancelListen(string id) { listeners.Remove(id); }
 

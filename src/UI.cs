@@ -63,9 +63,10 @@ public static class UI {
 		pointer.SetActive(true);
 	}
 
+	// Every item in a scene, inactive ones and those kept across scenes included (not the prefabs').
 	static List<UIItem> FindAll() {
 		List<UIItem> all = new List<UIItem>();
-		foreach (GameObject root in Engine.Roots()) all.AddRange(root.GetComponentsInChildren<UIItem>(true));
+		foreach (UIItem item in Resources.FindObjectsOfTypeAll<UIItem>()) if (item.gameObject.scene.IsValid()) all.Add(item);
 		return all;
 	}
 

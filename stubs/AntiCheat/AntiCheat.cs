@@ -30,7 +30,6 @@ public struct ObscuredInt {
 	public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 	public static implicit operator int(ObscuredInt value) { return value.value; }
 	public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.value + 1); }
-	public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.value - 1); }
 	public override string ToString() { return value.ToString(); }
 }
 

@@ -15,10 +15,6 @@ public class FBManager {
 	public List<FacebookEntry> facebookEntries;
 	public FacebookEntry myEntry;
 
-	public bool signedIn {
-		get { return facebookEntries != null; }
-	}
-
 	public void SignIn(List<FacebookEntry> entries, FacebookEntry me) {
 		facebookEntries = entries == null ? new List<FacebookEntry>() : entries;
 		myEntry = me;

@@ -16,9 +16,8 @@ public class KongregateGameObject : MonoBehaviour {
 	public Dictionary<string, string> prices = new Dictionary<string, string>();
 	public bool hasMobileGameInventory;
 
-	// The game's purchase handling: told the product id of a paid or an unpaid purchase.
+	// The game's purchase handling: told the product id of a paid purchase.
 	public Action<string> purchaseSucceeded;
-	public Action<string> purchaseFailed;
 
 	// What was asked, in order.
 	public List<string> adsRequested = new List<string>();
@@ -43,7 +42,7 @@ public class KongregateGameObject : MonoBehaviour {
 		storeAnalytics.Add(new KeyValuePair<string, string>(a, b));
 	}
 
-	// Every purchase answers unpaid, except the one after a test's AnswerNextPurchasePaid.
+	// Every purchase answers unpaid (nothing is bought), except the one after a test's AnswerNextPurchasePaid.
 	public void BuySomething(string productId) {
 		purchaseRequests.Add(productId);
 		if (nextPurchasePaid) {
@@ -51,10 +50,6 @@ public class KongregateGameObject : MonoBehaviour {
 			if (purchaseSucceeded != null) {
 				purchaseSucceeded(productId);
 			}
-			return;
-		}
-		if (purchaseFailed != null) {
-			purchaseFailed(productId);
 		}
 	}
 

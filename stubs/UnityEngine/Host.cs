@@ -22,8 +22,8 @@ public static class Host {
 		Time.frameCount++;
 		Time.time += Time.deltaTime;
 		Input.down = Input.up = false;
-		if (pressAt == Time.frameCount) { Input.down = Input.held = true; }
-		if (releaseAt == Time.frameCount) { Input.up = true; Input.held = false; }
+		if (pressAt == Time.frameCount) Input.down = true;
+		if (releaseAt == Time.frameCount) Input.up = true;
 		foreach (MonoBehaviour mb in Engine.LiveBehaviours())
 			if (!mb.started && Live(mb)) { mb.started = true; Engine.Send(mb, "Start"); }
 		Phase("FixedUpdate");
@@ -80,7 +80,7 @@ public static class Host {
 		Time.time = 0;
 		Time.frameCount = 0;
 		pressAt = releaseAt = -1;
-		Input.held = Input.down = Input.up = false;
+		Input.down = Input.up = false;
 		errors.Clear();
 	}
 

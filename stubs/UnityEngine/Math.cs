@@ -18,7 +18,6 @@ public struct Mathf {
 	public static float Abs(float f) { return Math.Abs(f); }
 	public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 	public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 	public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 	public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
@@ -36,7 +35,6 @@ public struct Vector2 {
 	public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 	public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 	public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ")"; }
@@ -55,9 +53,7 @@ public struct Vector3 {
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 	public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-	public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 	public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-	public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 	public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 	public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 	public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
@@ -123,12 +119,7 @@ public struct Color {
 	public float b;
 	public float a;
 	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-	public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
 	public static Color white { get { return new Color(1, 1, 1, 1); } }
-	public static Color Lerp(Color x, Color y, float t) {
-		t = Mathf.Clamp01(t);
-		return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-	}
 	public override string ToString() { return "RGBA(" + r.ToString("0.###") + ", " + g.ToString("0.###") + ", " + b.ToString("0.###") + ", " + a.ToString("0.###") + ")"; }
 }
 
@@ -146,7 +137,6 @@ public struct Bounds {
 		hi = new Vector3(Math.Max(hi.x, p.x), Math.Max(hi.y, p.y), Math.Max(hi.z, p.z));
 		_center = (lo + hi) * 0.5f; _extents = (hi - lo) * 0.5f;
 	}
-	public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
 	public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs._center == rhs._center && lhs._extents == rhs._extents; }
 	public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 	public override bool Equals(object o) { return o is Bounds && this == (Bounds)o; }

@@ -26,7 +26,6 @@ public class Object {
 	public static bool operator !=(Object x, Object y) { return !(x == y); }
 	public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 	public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-	public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
 	public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
 	public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 	public static void DontDestroyOnLoad(Object target) {
@@ -74,7 +73,6 @@ public class Behaviour : Component {
 public class MonoBehaviour : Behaviour {
 	[NonSerialized] internal bool awoken, started;
 	public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-	public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 }
 
 public sealed class GameObject : Object {
@@ -90,6 +88,8 @@ public sealed class GameObject : Object {
 		if (Engine.offstage == 0) Engine.AddRoot(this);
 	}
 	public Transform transform { get { return _transform; } }
+	// An object outside the scene (a prefab) has no valid scene.
+	public SceneManagement.Scene scene { get { return inScene ? SceneManagement.SceneManager.GetActiveScene() : new SceneManagement.Scene(); } }
 	// The first live object of that name.
 	public static GameObject Find(string name) {
 		foreach (GameObject go in Engine.LiveObjects()) if (go.name == name) return go;
@@ -150,10 +150,6 @@ public sealed class GameObject : Object {
 		if (!activeInHierarchy) return;
 		foreach (Component c in components.ToArray())
 			if (c is MonoBehaviour && !c.destroyed) Engine.Send((MonoBehaviour)c, methodName, value == null ? null : new object[] { value });
-	}
-	public void BroadcastMessage(string methodName, object value = null) {
-		foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
-			Engine.Send(mb, methodName, value == null ? null : new object[] { value });
 	}
 }
 
@@ -225,8 +221,6 @@ internal static class Engine {
 		}
 		Refresh(go);
 	}
-
-	internal static GameObject[] Roots() { return roots.ToArray(); }
 
 	internal static IEnumerable<GameObject> LiveObjects() {
 		List<GameObject> all = new List<GameObject>();

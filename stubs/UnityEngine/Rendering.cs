@@ -29,7 +29,6 @@ public class Renderer : Component {
 public class MeshRenderer : Renderer { }
 public sealed class MeshFilter : Component {
 	public Mesh sharedMesh;
-	public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 }
 public sealed class Mesh : Object { }
 public class Material : Object { }

@@ -17,15 +17,12 @@ public static class Time {
 }
 
 public static class Input {
-	internal static bool held, down, up;
-	internal static Vector3 pointer;
-	public static Vector3 mousePosition { get { return pointer; } }
-	public static bool GetMouseButton(int button) { return button == 0 && held; }
+	internal static bool down, up;
 	public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 	public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 }
 
-public class AsyncOperation { public bool isDone = true; }
+public class AsyncOperation { }
 public class ResourceRequest : AsyncOperation { }
 public class TextAsset : Object {
 	public string text;
@@ -46,6 +43,15 @@ public static class Resources {
 		return found;
 	}
 	public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+	// Every object of that type the engine holds: the scene's (inactive ones too), then the loaded prefabs'.
+	public static T[] FindObjectsOfTypeAll<T>() where T : Object {
+		List<T> found = new List<T>();
+		List<Object> held = new List<Object>(Engine.roots);
+		held.AddRange(provided.Values);
+		foreach (Object o in held)
+			if (o is GameObject) found.AddRange(((GameObject)o).GetComponentsInChildren<T>(true));
+		return found.ToArray();
+	}
 	public static AsyncOperation UnloadUnusedAssets() { unloads++; return new AsyncOperation(); }
 	public static T GetBuiltinResource<T>(string path) where T : Object {
 		T res = (T)Activator.CreateInstance(typeof(T), true);
@@ -58,7 +64,6 @@ public static class JsonUtility {
 	static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 	public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-	public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
 }
 
 public static class Application {
@@ -96,7 +101,11 @@ public interface ILocalUser {
 }
 
 namespace UnityEngine.SceneManagement {
-public struct Scene { public string name; }
+public struct Scene {
+	public string name;
+	internal bool valid;
+	public bool IsValid() { return valid; }
+}
 // A scene load completes at the end of the frame: every object not kept on load is destroyed, then the
 // scene's content (what the host registered under its name) is built.
 public static class SceneManager {
@@ -104,7 +113,7 @@ public static class SceneManager {
 	static string active = "";
 	internal static Dictionary<string, Action> builders = new Dictionary<string, Action>();
 	public static void LoadScene(string sceneName) { pending = sceneName; }
-	public static Scene GetActiveScene() { return new Scene { name = active }; }
+	public static Scene GetActiveScene() { return new Scene { name = active, valid = true }; }
 	internal static void Complete() {
 		if (pending == null) return;
 		string name = pending;

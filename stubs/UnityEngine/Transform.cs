@@ -59,7 +59,6 @@ public class Transform : Component {
 		Vector3 v = _localRotation.Inverse * (p - _localPosition);
 		return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
 	}
-	public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 	// A name, or a path of names separated by '/', among the children.
 	public Transform Find(string n) {

@@ -122,18 +122,13 @@ public class tk2dFontData : MonoBehaviour {
 
 public class tk2dSpriteAnimator : MonoBehaviour {
 	string _currentClipName;
-	int _playCount;
 
-	// The clip last asked to play (null before any), and how many Play calls were made.
+	// The clip last asked to play (null before any).
 	public string CurrentClipName {
 		get { return _currentClipName; }
 	}
-	public int playCount {
-		get { return _playCount; }
-	}
 	public void Play(string name) {
 		_currentClipName = name;
-		_playCount++;
 	}
 }
 
