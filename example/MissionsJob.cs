@@ -37,7 +37,8 @@ public static partial class Program {
 		bool refreshed = false;
 		Master.caller.Listen("finishUpdateDustGauge", () => gauges++);
 		Master.caller.Listen("refreshMissions", () => refreshed = true);
-		long dust = SaveObject.Get<Progress>().candyDust;
+		Progress progress = SaveObject.Get<Progress>();
+		long dust = progress.candyDustThisGame;
 		Master.caller.Call("ShowMissionStrips");
 		UI.GetPage("sc_missionsInDebrief").Show();
 		Host.Frame(2);
@@ -45,7 +46,14 @@ public static partial class Program {
 		// The player takes each reward (continue under the cards) until the slots are refilled.
 		GameObject go = UI.Get("missionContinue").gameObject, shade = UI.Get("ShadeForCards").gameObject;
 		List<string> cards = new List<string>();
+		int popups = 0;
 		for (int f = 0; f < 3000 && !(refreshed && go.activeSelf && !shade.activeSelf); f++) {
+			// The first candy's popup is closed.
+			UIPage popup = UI.GetPage("pop_candyReceived");
+			if (popup != null && popup.gameObject.activeSelf) {
+				popups++;
+				Host.TapOn(popup.transform.Find("bt_close").gameObject);
+			}
 			if (go.activeSelf && shade.activeSelf && UIControl.canControl) {
 				List<string> shown = new List<string>();
 				foreach (Puppet card in shade.GetComponentsInChildren<Puppet>()) shown.Add(card.name.Replace("(Clone)", ""));
@@ -56,7 +64,8 @@ public static partial class Program {
 			Host.Frame();
 		}
 		Print("collected", string.Join(", ", SaveObject.Get<MissionSave>().finishedIds));
-		Print("candies", SaveObject.Get<Progress>().candyDust - dust + " dust, gauge filled " + gauges + " times");
+		Print("candies", progress.candyDustThisGame - dust + " dust, gauge filled " + gauges + " times, now " + progress.candiesTotal + " candies and " + progress.candyDust + " dust, first candy popups " + popups);
+		Print("gauge", Gauge(UI.Get<CandyBar>("CandyBarInMissions")));
 		Print("cards", string.Join("; ", cards));
 		Print("refilled", Slots());
 		Print("strips after", Strips());
@@ -166,6 +175,7 @@ public static partial class Program {
 		Obj(page, "descriptionForNoMission2", typeof(UIItem), typeof(tk2dTextMesh), typeof(I2.Loc.Localize));
 		Obj(page, "candyIconInMissions", typeof(UIItem)).transform.localPosition = new Vector3(0, 300, 0);
 		CandyBarObject(page, "CandyBarInMissions");
+		Host.Prefab("Pages/pop_candyReceived", () => Popup(null, "pop_candyReceived"));
 		page.SetActive(true);
 		page.GetComponent<UIPage>().Hide(true, false);
 

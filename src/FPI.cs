@@ -17,9 +17,10 @@ public class FPI : MonoBehaviour {
 		MissionMaster2.caller.ListenEcho<Mission2>("GetAvailableMissions", () => mission.state == Mission2State.available ? mission : null);
 	}
 
-	// The debrief's missions page, once its strips show: the accomplished missions light up, then they
-	// are collected slot by slot.
+	// The debrief's missions page, once its strips show: its candy gauge shows the saved candies and
+	// dust, the accomplished missions light up, then they are collected slot by slot.
 	static void MissionPageFlow() {
+		UI.Get<CandyBar>("CandyBarInMissions").UpdateGauge(GetAmountOfCandiesRaw(), amountOfAssignedCandies, SaveObject.Get<Progress>().candyDust, true);
 		PuppetMaster.WaitToDo(() => Master.caller.Call("ShowCompletedMissions"), 10);
 		PuppetMaster.WaitToDo(() => UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").VerifyIfMissionsCompleted(), 60);
 	}
@@ -64,6 +65,8 @@ public class FPI : MonoBehaviour {
 		GameMaster.caller.CancelListenEcho<bool>("usePinata", OfferPinata);
 		GameMaster.caller.ListenEcho<bool>("usePinata", OfferPinata);
 		MissionMaster2.StartWithLoadedLists(missions.activeMissions, missions.finishedIds, missions.unlocks, missions.unlockAll);
+		// The run's end resets the per-run missions (their listeners come first): what it leaves is saved.
+		ListenOnce(MissionMaster2.caller, "runEndResetTrigger", SaveObject.Save);
 		gameObject.AddComponent<KongregateGameObject>();
 		KongregateGameObject.instance.purchaseSucceeded = OnPurchaseSucceeded;
 	}
@@ -172,13 +175,21 @@ public class FPI : MonoBehaviour {
 	public static void CheckEarn() {
 		Kongregate.KongregateAPI.GetAPI().Stats.Submit("earn", SaveObject.Get<KongStats>().earn);
 	}
-	// A mission's candy reached the missions page: one dust more, and the page's candy gauge fills
-	// toward it (the gauge's end calls "finishUpdateDustGauge"); without the candy cloner, its card
-	// will be offered.
+	// A mission's candy reached the missions page: one dust more (the dust a candy needs makes it a
+	// candy), and the page's candy gauge fills toward it (the gauge's end calls
+	// "finishUpdateDustGauge"); without the candy cloner, its card will be offered.
 	public static void AddDustInMissionPage() {
 		Progress progress = SaveObject.Get<Progress>();
 		progress.candyDust++;
 		progress.candyDustThisGame++;
+		long needed = ShopStats.DustNeeded(progress.candiesTotal);
+		if (progress.candyDust >= needed) {
+			progress.candiesTotal = progress.candiesTotal + 1;
+			progress.candyDust -= needed;
+			// The gauge's level-up outlasts the page's fallback continue: it is counted from now.
+			PuppetMaster.CancelWaitToDo("canContinueShotgun");
+			PuppetMaster.WaitToDo(UI.Get<MissionPageForDebrief>("sc_missionsInDebrief").CanContinue0, 200, "canContinueShotgun");
+		}
 		UI.Get<CandyBar>("CandyBarInMissions").UpdateGauge(GetAmountOfCandiesRaw(), amountOfAssignedCandies, progress.candyDust, false);
 		if (!SaveObject.Get<KongStats>().dc) shouldSpawnCandyClonerCard = true;
 	}

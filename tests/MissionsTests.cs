@@ -15,7 +15,7 @@ public class MissionsTests {
 		Assert.Equal("0 initial_special (selected 0/1), 1 bandit_run (selected 0/2), 2 ground_timed (selected 0/3)", run["slots"]);
 		Assert.Equal("0 initial_special (accomplished 1/1), 1 bandit_run (selected 1/2), 2 ground_timed (accomplished 3/3)", run["after the run"]);
 		Assert.Equal("initial_special, ground_timed", run["collected"]);
-		Assert.Equal("4 dust, gauge filled 2 times", run["candies"]);
+		Assert.Equal("4 dust, gauge filled 2 times, now 0 candies and 4 dust, first candy popups 0", run["candies"]);
 		Assert.Equal("initial_special: card; ground_timed: card card", run["cards"]);
 		Assert.Equal("0 timeattack_3 (selected 0/3), 1 bandit_run (selected 1/2), 2 special_2 (selected 0/3)", run["refilled"]);
 		Assert.Equal("shown", run["continue"]);
@@ -24,6 +24,28 @@ public class MissionsTests {
 		var nothing = JobRunner.Run("missions", "triggers=recipeUnlocked");
 		Assert.Equal(nothing["slots"], nothing["after the run"]);
 		Assert.Equal("", nothing["collected"]);
+	}
+
+	// A returning player's save: the page's gauge starts from its candies, and the dust that completes a
+	// candy becomes one (every mission still collected, the rest of the dust kept and saved).
+	[Fact]
+	public void AReturningPlayersPageStartsItsGaugeFromTheSaveAndTurnsDustIntoACandy() {
+		string save = Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(save);
+		File.WriteAllText(Path.Combine(save, "Progress.json"), "{\"candiesTotal\":2,\"candyDust\":198}");
+		var run = JobRunner.Run("missions", "save=" + save, "seed=5", "triggers=specialFinished,specialFinished,startSpecial,touchGround");
+		Assert.Equal("bandit_run, initial_special", run["collected"]);
+		Assert.StartsWith("5 dust, gauge filled 2 times, now 3 candies and 3 dust", run["candies"]);
+		Assert.Equal("fill 0.012, text \"247 \", candies 3", run["gauge"]);
+		Assert.Contains("\"candiesTotal\":3,\"candyDust\":3", File.ReadAllText(Path.Combine(save, "Progress.json")));
+	}
+
+	// The run's end resets the per-run missions; a relaunch finds them as the reset left them.
+	[Fact]
+	public void ARelaunchFindsThePerRunMissionsAsTheRunsEndLeftThem() {
+		string save = Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+		Assert.Contains("1 bandit_run (selected 0/2)", JobRunner.Run("missions", "save=" + save)["next run"]);
+		Assert.Equal("0 timeattack_3 (selected 0/3), 1 bandit_run (selected 0/2), 2 special_2 (selected 0/3)", JobRunner.Run("missions", "save=" + save, "triggers=recipeUnlocked")["slots"]);
 	}
 
 	// A new save as the game's start reads it, then the start.
