@@ -73,7 +73,7 @@ public class FPI : MonoBehaviour {
 
 	// The store's receipt: the saved flags of the product's offer are set (the bundle sets the four it
 	// holds), the cards are told, and the double golds bought during a debrief (its page up, the run
-	// credited: the tally has begun) credit the run at once.
+	// credited: the tally has begun) credit the run at once; then all is saved.
 	void OnPurchaseSucceeded(string productId) {
 		KongStats stats = SaveObject.Get<KongStats>();
 		bool hadDoubleGolds = stats.bg;
@@ -87,9 +87,9 @@ public class FPI : MonoBehaviour {
 			if (id == "t08_noad" || all) stats.na = true;
 			if (id == "t10_candycloner" || all) stats.dc = true;
 		}
-		SaveObject.Save();
 		Master.caller.Call("updateNewPurchase");
 		if (!hadDoubleGolds && stats.bg && PuppetMaster.gameState == GameState.Debrief && Debrief.debriefStep > 0) Debrief.inst.ShowDebriefShowDoublePerma2AfterSale();
+		SaveObject.Save();
 	}
 
 	// The game's clock: now advances, the sale and ad countdowns run down (in seconds), and

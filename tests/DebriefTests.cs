@@ -108,6 +108,8 @@ public class DebriefTests {
 		Assert.Equal(4000, SaveObject.Get<Progress>().golds);
 		Assert.Equal("4 000", Text("fieldTotalCashThisRun"));
 		Assert.Equal("4", Text("fieldTotalMultiplier"));
+		SaveObject.Load();
+		Assert.Equal(4000, SaveObject.Get<Progress>().golds);
 	}
 
 	[Fact]
