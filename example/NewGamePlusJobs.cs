@@ -157,6 +157,6 @@ public static partial class Program {
 		SaveObject.Load();
 		progress = SaveObject.Get<Progress>();
 		Print("saved", "ngp " + progress.ngp + ", overclock " + progress.overclockLevel + ", money mult " + progress.cashMultFromNewGameLevel
-			+ ", start money " + progress.startingCashLevel + ", token mult " + progress.tokenMultiplierLevel + ", candies " + progress.candiesTotal + ", giveaway " + progress.candyGiveaway);
+			+ ", start money " + progress.startingCashLevel + ", token mult " + progress.tokenMultiplierLevel + ", candies " + progress.candiesTotal + ", giveaway " + progress.candyGiveaway + ", pieces kept " + progress.recipePieces);
 	}
 }

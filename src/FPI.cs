@@ -297,9 +297,11 @@ public class FPI : MonoBehaviour {
 	public bool HasNotGotBuffedOut() {
 		return SaveObject.Get<Progress>().ngp == 0 && SaveObject.Get<Progress>().overclockLevel <= 0;
 	}
-	// The levels are chosen: new game plus begins.
+	// The levels are chosen: new game plus begins, keeping half the recipe pieces (rounded up).
 	public void NewGamePlusActivate3(NewGamePlusShop shop) {
-		SaveObject.Get<Progress>().ngp++;
+		Progress progress = SaveObject.Get<Progress>();
+		progress.ngp++;
+		progress.recipePieces = Mathf.CeilToInt(progress.recipePieces / 2f);
 		UI.GetPage("pop_confirmNewGamePlus").Hide();
 		shop.Hide();
 		SaveObject.Save();

@@ -34,7 +34,7 @@ public class NewGamePlusTests {
 		Assert.Equal("usable, stage 2", run["new game button"]);
 		Assert.Equal("True, pieces lost 3", run["confirm shown"]);
 		Assert.Equal("False", run["shop shown"]);
-		Assert.Equal("ngp 1, overclock 0, money mult 2, start money 1, token mult 1, candies 4, giveaway 0", run["saved"]);
+		Assert.Equal("ngp 1, overclock 0, money mult 2, start money 1, token mult 1, candies 4, giveaway 0, pieces kept 4", run["saved"]);
 		var extra = JobRunner.Run("newgameplus", "presses=TokenMult+,TokenMult+,TokenMult+,Overclock+");
 		Assert.Equal(extra["press TokenMult+"], extra["press Overclock+"]);
 	}
