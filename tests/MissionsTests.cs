@@ -26,11 +26,15 @@ public class MissionsTests {
 		Assert.Equal("", nothing["collected"]);
 	}
 
+	static string NewSaveFolder() {
+		return Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+	}
+
 	// A returning player's save: the page's gauge starts from its candies, and the dust that completes a
 	// candy becomes one (every mission still collected, the rest of the dust kept and saved).
 	[Fact]
 	public void AReturningPlayersPageStartsItsGaugeFromTheSaveAndTurnsDustIntoACandy() {
-		string save = Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+		string save = NewSaveFolder();
 		Directory.CreateDirectory(save);
 		File.WriteAllText(Path.Combine(save, "Progress.json"), "{\"candiesTotal\":2,\"candyDust\":198}");
 		var run = JobRunner.Run("missions", "save=" + save, "seed=5", "triggers=specialFinished,specialFinished,startSpecial,touchGround");
@@ -43,14 +47,14 @@ public class MissionsTests {
 	// The run's end resets the per-run missions; a relaunch finds them as the reset left them.
 	[Fact]
 	public void ARelaunchFindsThePerRunMissionsAsTheRunsEndLeftThem() {
-		string save = Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+		string save = NewSaveFolder();
 		Assert.Contains("1 bandit_run (selected 0/2)", JobRunner.Run("missions", "save=" + save)["next run"]);
 		Assert.Equal("0 timeattack_3 (selected 0/3), 1 bandit_run (selected 0/2), 2 special_2 (selected 0/3)", JobRunner.Run("missions", "save=" + save, "triggers=recipeUnlocked")["slots"]);
 	}
 
 	// A new save as the game's start reads it, then the start.
 	static MissionSave Boot(Action<MissionSave> saved) {
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "missions-test-" + Guid.NewGuid().ToString("N"));
+		Application.persistentDataPath = NewSaveFolder();
 		SaveObject.Load();
 		saved(SaveObject.Get<MissionSave>());
 		SaveObject.Save();
