@@ -6,7 +6,7 @@ using UnityEngine;
 // The end of a run: the debrief's popups, its tally and the record; the friends leaderboard; the candy gauge.
 public static partial class Program {
 	static readonly string[] popups = { "pop_forDebrief", "pop_restoredRecipeBook", "pop_glitchShopUnlocked", "pop_timeTravelUnlocked",
-		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived" };
+		"sc_recipesPiecePopUp", "pop_rateMe", "pop_rateMe2", "sc_newSale", "sc_moneyachi", "pop_adFailed", "pop_candyReceived", "sc_timeAttackDebrief" };
 
 	// The boot scene with the debrief's interface under "boot/ui": its pages, popups, tally fields and cards,
 	// and the shop's real-money buttons (one per id of shopIds, comma separated).
@@ -19,7 +19,7 @@ public static partial class Program {
 			pages.Add(Obj(ui, name, typeof(UIPage), typeof(DebriefPage)));
 			pages[pages.Count - 1].GetComponent<UIPage>().group = "debrief";
 		}
-		foreach (string name in new[] { "hud_lengthThisRun", "allButtons", "allButtonsTimeAttack", "leaderboardContinue", "sc_timeAttackDebrief", "sc_shop", "pop_usePinata", "sc_pinata", "sc_gameEnd" })
+		foreach (string name in new[] { "hud_lengthThisRun", "allButtons", "allButtonsTimeAttack", "leaderboardContinue", "sc_shop", "pop_usePinata", "sc_pinata", "sc_gameEnd" })
 			pages.Add(Obj(ui, name, typeof(UIPage)));
 		foreach (string name in popups) if (name != "pop_candyReceived") pages.Add(Popup(ui, name));
 		Host.Prefab("Pages/pop_candyReceived", () => Popup(null, "pop_candyReceived"));

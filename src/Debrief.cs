@@ -536,10 +536,11 @@ public class Debrief {
 	}
 
 	internal void ShowDebrief() {
-		// shownLeaderboards is forced to true here, so the one-time time attack leaderboard branch
-		// is skipped when entering through this path.
+		// A new debrief: the tally starts again, and the one-time time attack leaderboard branch
+		// is shown once more.
 		MissionPicker2.showMissions = MissionPicker2.hasMission || GameMaster.caller.Echo("businessInMissionScreen");
-		shownLeaderboards = true;
+		debriefStep = 0;
+		shownLeaderboards = false;
 		DecideNextDebriefScreen();
 	}
 	internal void OnShowDebrief() {

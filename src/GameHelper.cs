@@ -62,7 +62,6 @@ public class GameHelper : MonoBehaviour {
 		FPI.ListenOnce(Master.caller, "finishedPopup", Debrief.inst.DecideNextDebriefScreen);
 		FPI.ListenOnce(Master.caller, "callPaypals", CallPaypals);
 		PuppetMaster.gameState = GameState.Debrief;
-		Debrief.debriefStep = 0;
 		Debrief.inst.ShowDebrief();
 	}
 

@@ -32,7 +32,9 @@ public class DebriefTests {
 		Assert.Equal("sc_newSale, sc_missionsInDebrief", sale["popups"]);
 		Assert.Equal("offer t10_doublegolds, prices ??/??", sale["sale card"]);
 		var ta = JobRunner.Run("debrief", "events=", "ta", "distance=2500", "candies=3", "ngpLevel=0");
+		Assert.Equal("sc_missionsInDebrief, sc_timeAttackDebrief", ta["popups"]);
 		Assert.Equal("sc_debriefTimeAttack", ta["page"]);
+		Assert.Equal("2500", ta["submitted stopwatchdistance"]);
 		Assert.Equal("2 500 (total 250, level 3)", ta["points"]);
 		Assert.Equal("0.2, candies 6", ta["gauge"]);
 		var unknown = JobRunner.Run("debrief", "events=", "sale=t99_unknown", "shop=");
@@ -110,6 +112,24 @@ public class DebriefTests {
 		Assert.Equal("4", Text("fieldTotalMultiplier"));
 		SaveObject.Load();
 		Assert.Equal(4000, SaveObject.Get<Progress>().golds);
+	}
+
+	// The player goes to the shop after a finished tally, and a later run of the session ends: its debrief
+	// shows its missions page and its own tally again.
+	[Fact]
+	public void ASecondGameOverAfterAFinishedTallyShowsTheDebriefAgain() {
+		Run(1000, 1f, 1f, false, 0);
+		Frames(300);
+		Host.TapOn(UI.Get("bt_GoToShopInDebrief").gameObject);
+		Host.Frame();
+		Program.DebriefLevel();
+		GameMaster.playerStats.killMoney = 500;
+		MainChar.instance.pickpocket = 1f;
+		while (PuppetMaster.gameState != GameState.Debrief) Host.Frame();
+		LeaveMissions();
+		Assert.True(UI.GetPage("sc_debrief").gameObject.activeSelf);
+		Frames(300);
+		Assert.Equal(1500, SaveObject.Get<Progress>().golds);
 	}
 
 	[Fact]
