@@ -224,6 +224,7 @@ public class KirbyThrower : BasicEnemy
                     {
                         minTime = times[i - 1];
                     }
+                    break;
                 }
             }
 

@@ -62,6 +62,20 @@ public class CookinatorTests {
 		Assert.True(caught > 20 && pairs > 10);
 	}
 
+	// A throw whose landing comes before several queued ones lands in the first gap, before them all.
+	[Fact]
+	public void AThrowLandsInTheGapBeforeTheFirstLaterLanding() {
+		while (Object.FindObjectOfType<KirbyThrower>() == null) Host.Frame();
+		KirbyThrower thrower = Object.FindObjectOfType<KirbyThrower>();
+		List<float> times = (List<float>)typeof(KirbyThrower).GetField("times", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(thrower);
+		float now = Time.time;
+		times.Clear();
+		times.AddRange(new[] { now + 2f, now + 2.1f, now + 3f });
+		typeof(KirbyThrower).GetMethod("Throw", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(thrower, null);
+		Assert.Equal(4, times.Count);
+		Assert.InRange(times[0], now + 0.2f, now + 1.8f);
+	}
+
 	[Fact]
 	public void ATapCatchesOnlyATomatoAboutToLand() {
 		while (Object.FindObjectOfType<KirbyToCatch>() == null) Host.Frame();
