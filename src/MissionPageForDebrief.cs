@@ -143,7 +143,10 @@ public class MissionPageForDebrief : MonoBehaviour {
     }
 
     private void HideAll() {
-        PuppetMaster.WaitToDo(CanContinue0, 200, "canContinueShotgun");
+        // The fallback is armed only while continue is not enabled yet; once it is, nothing would
+        // cancel it and it would swap continue's action later.
+        if (!UI.Get("missionContinue").gameObject.activeSelf)
+            PuppetMaster.WaitToDo(CanContinue0, 200, "canContinueShotgun");
         var l = GetComponentsInChildren<MissionStrip2>();
         for (int i = l.Length; i-- > 0;) {
             MissionStrip2 str = l[i];

@@ -52,6 +52,26 @@ public class MissionsTests {
 		Assert.Equal("0 timeattack_3 (selected 0/3), 1 bandit_run (selected 0/2), 2 special_2 (selected 0/3)", JobRunner.Run("missions", "save=" + save, "triggers=recipeUnlocked")["slots"]);
 	}
 
+	// The missions page shown with no mission left (the saved picks used up): however long the player
+	// waits, continue just leaves the page and sends no reward again.
+	[Fact]
+	public void WithNoMissionLeftContinueStillJustLeavesThePageAfterAWait() {
+		Application.persistentDataPath = NewSaveFolder();
+		SaveObject.Load();
+		SaveObject.Get<MissionSave>().numMissionsAllowed = 0;
+		SaveObject.Save();
+		Program.DebriefScene("");
+		int rewards = 0;
+		Master.caller.Listen("rewardReceived", () => rewards++);
+		Master.caller.Call("ShowMissionStrips");
+		UI.GetPage("sc_missionsInDebrief").Show();
+		Host.Frame(400);
+		Host.TapOn(UI.Get("missionContinue").gameObject);
+		Host.Frame();
+		Assert.False(UI.GetPage("sc_missionsInDebrief").gameObject.activeSelf);
+		Assert.Equal(0, rewards);
+	}
+
 	// A new save as the game's start reads it, then the start.
 	static MissionSave Boot(Action<MissionSave> saved) {
 		Application.persistentDataPath = NewSaveFolder();
