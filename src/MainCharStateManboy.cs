@@ -113,6 +113,9 @@ public class MainCharStateManboy : MainCharState
 	{
 		ManboyBonus.numDiamonds = 0;
 		finishing = false;
+		finishingSpawn = false;
+		failed = false;
+		timeUpFinished = false;
 		base.OnStart();
 		successes = 0;
 		MissionMaster2.Call("startSpecial");
@@ -422,6 +425,7 @@ public class MainCharStateManboy : MainCharState
 		MainCharState.pup.CancelWaitToDo("finishTimeUp");
 		base.OnFinish();
 		GameMaster.caller.CancelListen("manboyFailure", OnFailure);
+		GameMaster.caller.CancelListen("endManboy", TimeUpSuccess);
 		MainCharState.myChar.stomping = false;
 		MissionMaster2.Call("specialFinished");
 		MainCharState.myChar.col.offset.x = 0f;
