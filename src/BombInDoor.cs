@@ -22,6 +22,9 @@ public class BombInDoor : MonoBehaviour {
 	}
 	
 	void TouchedByChar() {
+		// A touch after the bomb went off gives no second boost either.
+		if(touchedAlready)
+			return;
 		Touched();
 		
 		if(!MainChar.instance.inCottonCandy) {

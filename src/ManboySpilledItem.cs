@@ -160,7 +160,7 @@ public class ManboySpilledItem : BasicSimpleEntity
 		else
 		{
 			Vector3 angle = transform.rotation.eulerAngles;
-			angle.z *= 0.5f;
+			angle.z = Mathf.DeltaAngle(0f, angle.z) * 0.5f;
 			transform.rotation = Quaternion.Euler(angle);
 		}
         newPos.z = transform.position.z;

@@ -93,7 +93,7 @@ public class MissionStrip2 : MonoBehaviour {
 	}
 
 	private void OnShow() {
-		transform.rotation = new Quaternion(0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 		if (MissionPicker2.hasMission) {
 			gameObject.SetActive(true);
 		}else {
@@ -102,7 +102,7 @@ public class MissionStrip2 : MonoBehaviour {
 			Master.caller.Listen("refreshMissions", Resurrect);
 			gameObject.SetActive(false);
 		}
-		transform.parent.rotation = new Quaternion(0, 0, 0, 0);
+		transform.parent.rotation = Quaternion.identity;
 	}
 
 	private void OnCollect() {
@@ -287,16 +287,16 @@ public class MissionStrip2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Exceptions from the parts are swallowed, so an empty or half-ready slot never breaks the
-	/// screen.
+	/// Exceptions from the parts are swallowed, each part's on its own, so an empty or half-ready
+	/// slot never breaks the screen and the other parts are still updated.
 	/// </summary>
 	public void UpdateInfo() {
-		try {
-			int a = allMyParts.Length;
-			while (a-- > 0) {
+		int a = allMyParts.Length;
+		while (a-- > 0) {
+			try {
 				allMyParts[a].update(missionSlot.mission, false);
-			}
-		}catch { }
+			}catch { }
+		}
 	}
 
 	/// <summary>

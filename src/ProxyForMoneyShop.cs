@@ -348,7 +348,9 @@ private
 		
 		if(toProxy2 != null && toProxy2.myBuy == "t30_everything" && FPI.boughtAll()) {
 			Master.caller.Call("boughtAll");
-			flashSprite.SetActive(false);
+			// A flash card has no flash badge of its own.
+			if(flashSprite != null)
+				flashSprite.SetActive(false);
 		}
 		
 		if(isFlash)

@@ -51,6 +51,7 @@ public class RecipeThumb : MonoBehaviour
 
 	void OnDestroy() {
 		Master.caller.CancelListen("UpdateRecipesUnlocked", OnUpdate);
+		Master.caller.CancelListenEcho("ArecipeIsAvailable", CheckifAvailable);
 	}
 	
 	internal void UnlockMe() {
