@@ -56,10 +56,7 @@ public class MissionsTests {
 	// waits, continue just leaves the page and sends no reward again.
 	[Fact]
 	public void WithNoMissionLeftContinueStillJustLeavesThePageAfterAWait() {
-		Application.persistentDataPath = NewSaveFolder();
-		SaveObject.Load();
-		SaveObject.Get<MissionSave>().numMissionsAllowed = 0;
-		SaveObject.Save();
+		NewSave(s => s.numMissionsAllowed = 0);
 		Program.DebriefScene("");
 		int rewards = 0;
 		Master.caller.Listen("rewardReceived", () => rewards++);
@@ -72,12 +69,17 @@ public class MissionsTests {
 		Assert.Equal(0, rewards);
 	}
 
-	// A new save as the game's start reads it, then the start.
-	static MissionSave Boot(Action<MissionSave> saved) {
+	// A new save, as the game's start will read it.
+	static void NewSave(Action<MissionSave> saved) {
 		Application.persistentDataPath = NewSaveFolder();
 		SaveObject.Load();
 		saved(SaveObject.Get<MissionSave>());
 		SaveObject.Save();
+	}
+
+	// A new save, then the start.
+	static MissionSave Boot(Action<MissionSave> saved) {
+		NewSave(saved);
 		new GameObject("boot").AddComponent<FPI>();
 		return SaveObject.Get<MissionSave>();
 	}
