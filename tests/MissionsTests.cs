@@ -60,6 +60,8 @@ public class MissionsTests {
 		Program.DebriefScene("");
 		int rewards = 0;
 		Master.caller.Listen("rewardReceived", () => rewards++);
+		// The debrief's step that shows the page clears the flag that leads back to it.
+		MissionPicker2.showMissions = false;
 		Master.caller.Call("ShowMissionStrips");
 		UI.GetPage("sc_missionsInDebrief").Show();
 		Host.Frame(400);
