@@ -72,7 +72,7 @@ public class Debrief {
 		// The order matters: best distance, pickpocket, new game, timed double, permanent double,
 		// then save. Each entry returns true when it has taken over and will call NextDebrief
 		// itself. It returns false to let NextDebrief move straight on to the next entry.
-		debriefScenario = new Func<bool>[]{NewHiDistance, ShowDebriefShowPickpocket, ShowDebriefShowDoubleNewGame, ShowDebriefShowDoublePerma, ShowDebriefShowHighScore};
+		debriefScenario = new Func<bool>[]{NewHiDistance, ShowDebriefShowPickpocket, ShowDebriefShowDoubleNewGame, ShowDebriefShowDoublePerma, SaveAtDebriefEnd};
 	}
 
 	/// <summary>
@@ -437,22 +437,22 @@ public class Debrief {
 		UI.GetPage("sc_newSale").Show();
 		UI.GetPage("sc_newSale").GetComponent<GAF2PartsPopup>().myCard.GetComponentInChildren<ProxyForMoneyShop>(true).updateFlash(SaveObject.Get<Progress>().currentSale);
 		
-		tk2dTextMesh myFlashTextMesh1 = UI.Get("flashSaleOriginalPrice").GetComponent<tk2dTextMesh>();
-		tk2dTextMesh myFlashTextMesh2 = UI.Get("flashSaleRebatePrice").GetComponent<tk2dTextMesh>();
-		TextMesh myFlashTextMesh3 = UI.Get("flashSaleOriginalPriceDynamic").GetComponent<TextMesh>();
-		TextMesh myFlashTextMesh4 = UI.Get("flashSaleRebatePriceDynamic").GetComponent<TextMesh>();
+		tk2dTextMesh originalPrice = UI.Get("flashSaleOriginalPrice").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh rebatePrice = UI.Get("flashSaleRebatePrice").GetComponent<tk2dTextMesh>();
+		TextMesh originalPriceDynamic = UI.Get("flashSaleOriginalPriceDynamic").GetComponent<TextMesh>();
+		TextMesh rebatePriceDynamic = UI.Get("flashSaleRebatePriceDynamic").GetComponent<TextMesh>();
 		// Price labels need both the sale id and its linked item in the price table. Without the
 		// sale id, "??" is shown. In both cases the static tk2d price meshes stay hidden.
 		if(KongregateGameObject.instance.prices.ContainsKey(SaveObject.Get<Progress>().currentSale)){
-			myFlashTextMesh1.gameObject.SetActive(false);
-			myFlashTextMesh2.gameObject.SetActive(false);
-			myFlashTextMesh3.text = KongregateGameObject.instance.prices[SaveObject.Get<Progress>().currentSale].ToString();
-			myFlashTextMesh4.text = KongregateGameObject.instance.prices[BuyWithMoneyButton.buyWithMoneyItems[SaveObject.Get<Progress>().currentSale].myBuyFlash].ToString();
+			originalPrice.gameObject.SetActive(false);
+			rebatePrice.gameObject.SetActive(false);
+			originalPriceDynamic.text = KongregateGameObject.instance.prices[SaveObject.Get<Progress>().currentSale].ToString();
+			rebatePriceDynamic.text = KongregateGameObject.instance.prices[BuyWithMoneyButton.buyWithMoneyItems[SaveObject.Get<Progress>().currentSale].myBuyFlash].ToString();
 		}else{
-			myFlashTextMesh1.gameObject.SetActive(false);
-			myFlashTextMesh2.gameObject.SetActive(false);
-			myFlashTextMesh3.text = "??";
-			myFlashTextMesh4.text = "??";
+			originalPrice.gameObject.SetActive(false);
+			rebatePrice.gameObject.SetActive(false);
+			originalPriceDynamic.text = "??";
+			rebatePriceDynamic.text = "??";
 		}
 		// Next sale 60 × Random.Range(100, 140), so 6000 to 8340. The sale lasts 60 × 20 = 1200,
 		// timed from now.
@@ -585,8 +585,7 @@ public class Debrief {
 		UI.Get("bt_goToMoneyachi").gameObject.SetActive(SaveObject.Get<KongStats>().NLM < 2.9f || SaveObject.Get<KongStats>().NL>0);
 		UI.Get("urgentToRecharge").gameObject.SetActive(SaveObject.Get<KongStats>().NLM<1.1f);
 
-		tk2dTextMesh myTextMesh4 = UI.Get<tk2dTextMesh>("moneyachiMult");
-		myTextMesh4.text = SaveObject.Get<KongStats>().NLM.ToString();
+		UI.Get<tk2dTextMesh>("moneyachiMult").text = SaveObject.Get<KongStats>().NLM.ToString();
 
 		// With no charges and a multiplier above 1.1, a countdown is shown instead of a count. It
 		// is refreshed on UpdateTime until OnCloseDebrief removes the listener.
@@ -681,13 +680,10 @@ public class Debrief {
 		InDebrief = true;
 		fastForward=false;
 
-		tk2dTextMesh myFlashTextMesh1 = UI.Get<tk2dTextMesh>("pickpocketMultiplier");
-		myFlashTextMesh1.text = MainChar.instance.pickpocket.ToString();
-		tk2dTextMesh myFlashTextMesh2 = UI.Get<tk2dTextMesh>("fieldTotalMultiplier");
-		myFlashTextMesh2.text = "0";
+		UI.Get<tk2dTextMesh>("pickpocketMultiplier").text = MainChar.instance.pickpocket.ToString();
+		UI.Get<tk2dTextMesh>("fieldTotalMultiplier").text = "0";
 		if(SaveObject.Get<Progress>().ngp>0){
-			tk2dTextMesh myFlashTextMesh3 = UI.Get<tk2dTextMesh>("newGameMultiplier");
-			myFlashTextMesh3.text = FPI.moneyMultWithNewGame.ToString();
+			UI.Get<tk2dTextMesh>("newGameMultiplier").text = FPI.moneyMultWithNewGame.ToString();
 		}
 
 		UpdateMoneyachiCard();
@@ -721,11 +717,11 @@ public class Debrief {
 
 		// Coins still active are finished before the total is computed, so their value is in
 		// killMoney.
-		Currency[] gs = GameObject.FindObjectsOfType<Currency>();
-		int i = gs.Length;
+		Currency[] currencies = GameObject.FindObjectsOfType<Currency>();
+		int i = currencies.Length;
 		while(i-->0){
-			if(gs[i].gameObject.activeInHierarchy){
-				gs[i].falseFinish();
+			if(currencies[i].gameObject.activeInHierarchy){
+				currencies[i].falseFinish();
 			}
 		}
 		totalCompiledCashThisRun = (long)(GameMaster.playerStats.killMoney*myMultiplier);
@@ -1046,7 +1042,7 @@ public class Debrief {
 	private void ShowDoublePermaFlip(){
 		// The recharge button shows only when firstCharge is not set, no charges remain and NLM <
 		// 2.9.
-		if( !(SaveObject.Get<KongStats>().firstCharge) && !(SaveObject.Get<KongStats>().NL>0) && SaveObject.Get<KongStats>().NLM<2.9f){
+		if(!SaveObject.Get<KongStats>().firstCharge && SaveObject.Get<KongStats>().NL<=0 && SaveObject.Get<KongStats>().NLM<2.9f){
 			UI.Get("bt_goToMoneyachi").gameObject.SetActive(true);
 			UI.Get("urgentToRecharge").gameObject.SetActive(false);
 			UI.Get("bt_goToMoneyachi").transform.localScale = new Vector3(1f, 1f, 1f);
@@ -1134,7 +1130,7 @@ public class Debrief {
 	/// The last scenario step only saves. It returns false so NextDebrief reaches the end and
 	/// clears InDebrief. The save is skipped during the first opponent tutorial.
 	/// </summary>
-	private bool ShowDebriefShowHighScore(){
+	private bool SaveAtDebriefEnd(){
 		if(!FPI.inst.firstOpponentTuto){
 			SaveObject.progressCloud = FPI.RealProgress();
 			SaveObject.Save();
@@ -1172,10 +1168,8 @@ public class Debrief {
 		
 		if(willShowBestDist && !MainChar.instance.inRift){
 			HiDistance2();
-			return false;
-		} else {
-			return false;
 		}
+		return false;
 	}
 	
 	private void HiDistance2(){
@@ -1216,23 +1210,19 @@ public class Debrief {
 	/// </summary>
 	internal static void CompileCash(){
 		float myMultiplier = MainChar.instance.pickpocket;
-		float multiplierStep1 = Mathf.RoundToInt(myMultiplier*10)/10f;
 		if(SaveObject.Get<Progress>().ngp>0){
 			myMultiplier*=FPI.moneyMultWithNewGame;
 		}
-		float multiplierStep4 = Mathf.RoundToInt(myMultiplier*10)/10f;
 		if(GameMaster.playerStats.doubleMoney){
 			myMultiplier*=2;
 		}
-		float multiplierStep2 = Mathf.RoundToInt(myMultiplier*10)/10f;
 		myMultiplier*=(GameMaster.multiplier);
-		float multiplierStep3 = Mathf.RoundToInt(myMultiplier*10)/10f;
 		
-		Currency[] gs = GameObject.FindObjectsOfType<Currency>();
-		int i = gs.Length;
+		Currency[] currencies = GameObject.FindObjectsOfType<Currency>();
+		int i = currencies.Length;
 		while(i-->0){
-			if(gs[i].gameObject.activeInHierarchy){
-				gs[i].falseFinish();
+			if(currencies[i].gameObject.activeInHierarchy){
+				currencies[i].falseFinish();
 			}
 		}
 		totalCompiledCashThisRun = (long)(GameMaster.playerStats.killMoney*myMultiplier);
