@@ -134,9 +134,9 @@ public class MissionMaster2 {
 	}
 
 	public static Mission2 Get(string id) {
-		Mission2 data = null;
-		allMissionsDictionary.TryGetValue(id, out data);
-		return data;
+		Mission2 mission = null;
+		allMissionsDictionary.TryGetValue(id, out mission);
+		return mission;
 	}
 
 	public static void Increment(string trigger, float amount = 1) {

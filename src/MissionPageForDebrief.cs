@@ -147,12 +147,12 @@ public class MissionPageForDebrief : MonoBehaviour {
         // cancel it and it would swap continue's action later.
         if (!UI.Get("missionContinue").gameObject.activeSelf)
             PuppetMaster.WaitToDo(CanContinue0, 200, "canContinueShotgun");
-        var l = GetComponentsInChildren<MissionStrip2>();
-        for (int i = l.Length; i-- > 0;) {
-            MissionStrip2 str = l[i];
-            str.transform.DORotate(new Vector3(90, 0, 0), 0.2f).OnComplete(
+        var strips = GetComponentsInChildren<MissionStrip2>();
+        for (int i = strips.Length; i-- > 0;) {
+            MissionStrip2 strip = strips[i];
+            strip.transform.DORotate(new Vector3(90, 0, 0), 0.2f).OnComplete(
                 delegate {
-                    str.gameObject.SetActive(false);
+                    strip.gameObject.SetActive(false);
                 }
             );
         }

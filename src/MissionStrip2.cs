@@ -182,14 +182,14 @@ public class MissionStrip2 : MonoBehaviour {
 			UIControl.canControl = true;
 		}, 60);
 
-		// Opens one card per tier; with tier 3, des runs 3, 2, 1 with delays 15, 10 and 5.
+		// Opens one card per tier; with tier 3, cardIndex runs 3, 2, 1 with delays 15, 10 and 5.
 		while (maxit-- > 1) {
 			// Copied so each delayed lambda keeps its own value instead of the shared loop
 			// counter.
-			int des = maxit;
+			int cardIndex = maxit;
 			PuppetMaster.WaitToDo(() => {
 				AudioController.Play("BB3_SFX_Card_Flips");
-				FPI.inst.OpenCard(transform.Find("content/reward/card").position, des, total);
+				FPI.inst.OpenCard(transform.Find("content/reward/card").position, cardIndex, total);
 				GetComponentInChildren<MissionTier>().decrease();
 			}, maxit * 5);
 		}
