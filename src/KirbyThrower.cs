@@ -103,7 +103,7 @@ public class KirbyThrower : BasicEnemy
     public override void getSmashed()
     {
         AudioController.Play("BB3_SFX_Wizard_Impact");
-        this.col.enabled = false;
+        col.enabled = false;
         KickBack();
         GameHelper.instance.shaker.Shock(0.2f, new Vector2(18, 18), 9, 0.1f);
         MainChar.instance.receiveHorizontalBoost(GummyStats.flappyHorizontal * 0.5f, 0.33f);
@@ -143,12 +143,12 @@ public class KirbyThrower : BasicEnemy
             destinationY = Mathf.Min(2200, MainChar.instance.transform.position.y + 450);
             // The first move overshoots 200 units above the higher of target and current y, then
             // drops onto the target.
-            float d = Mathf.Max(destinationY, y) + 200;
+            float overshootY = Mathf.Max(destinationY, y) + 200;
             pup.Tween("newPos", new[]{
-                transform.DOMoveX(1250, 0.6f).SetEase(Ease.Linear).OnComplete(BeginThrowing),transform.DOMoveY(d, 0.25f).SetEase(Ease.OutQuad), 
+                transform.DOMoveX(1250, 0.6f).SetEase(Ease.Linear).OnComplete(BeginThrowing),transform.DOMoveY(overshootY, 0.25f).SetEase(Ease.OutQuad), 
                 transform.DOMoveY(destinationY, 0.35f).SetEase(Ease.InQuad).SetDelay(0.25f),
                 myFourchette.DOMoveX(1280, 0.6f).SetEase(Ease.Linear), 
-                myFourchette.DOMoveY(d-200, 0.25f).SetEase(Ease.OutQuad), 
+                myFourchette.DOMoveY(overshootY-200, 0.25f).SetEase(Ease.OutQuad), 
                 myFourchette.DOMoveY(destinationY + 10, 0.35f).SetEase(Ease.InQuad).SetDelay(0.25f)
             });
             ((MainCharStateKirby)MainChar.instance.currentState).GoToSameHeightAsCook(destinationY);
@@ -186,14 +186,14 @@ public class KirbyThrower : BasicEnemy
         }
 
 
-        float time;
+        float landingTime;
 
         int retries = 0;
         // the max and the min that I can touch whereas the times are not less than minTimeBetweenLandings
         // x is the min
         // y is the max 
         Vector2 range = new Vector2(Time.time,Time.time + 1000000f);
-        float thatTime;
+        float flightTime;
         do
         {
             
@@ -202,21 +202,21 @@ public class KirbyThrower : BasicEnemy
             float maxTime = Time.time + 1000000f;
 
             float idTime = maxTime;
-            thatTime = UnityEngine.Random.Range(minMaxThrowDelay.x, minMaxThrowDelay.y);
+            flightTime = UnityEngine.Random.Range(minMaxThrowDelay.x, minMaxThrowDelay.y);
 
-            if (thatTime > 1.5f)
+            if (flightTime > 1.5f)
             {
                 // wayayay too long ! 
-                thatTime = UnityEngine.Random.Range(minMaxThrowDelay.x, minMaxThrowDelay.y);
+                flightTime = UnityEngine.Random.Range(minMaxThrowDelay.x, minMaxThrowDelay.y);
             }
-            time = Time.time + thatTime;
+            landingTime = Time.time + flightTime;
 
             // Finds the gap around the candidate landing: maxTime ends as the first queued landing
             // later than it and minTime as the one just before that. With none later, minTime
             // falls back to the last queued landing.
             for (int i = -1; ++i < times.Count; )
             {
-                if (times[i] > time)
+                if (times[i] > landingTime)
                 {
                     maxTime = times[i];
 
@@ -259,32 +259,32 @@ public class KirbyThrower : BasicEnemy
         }
         // Clamps the landing into the free window and shifts the flight duration by the same
         // amount, so the projectile still lands on the stored time.
-        if (time < range.x)
+        if (landingTime < range.x)
         {
-            float gapToAdd = range.x - time;
-            time = range.x;
-            thatTime += gapToAdd;
+            float gapToAdd = range.x - landingTime;
+            landingTime = range.x;
+            flightTime += gapToAdd;
         }
-        else if (time > range.y)
+        else if (landingTime > range.y)
         {
-            float gapToAdd = range.y - time;
-            time = range.y;
-            thatTime += gapToAdd;
+            float gapToAdd = range.y - landingTime;
+            landingTime = range.y;
+            flightTime += gapToAdd;
         }
         
 
 
         wizAnim.Play("throw");
         // The projectile spawns 6 frames after the throw animation starts, but its flight is timed
-        // from the original thatTime.
+        // from the original flightTime.
         pup.WaitToDo(() =>
         {
-            Puppet.instantiate("enemies/KirbyBomb", transform.position + new Vector3(50, 50, -1f)).GetComponent<KirbyToCatch>().GetThrownToArriveIn(thatTime);
+            Puppet.instantiate("enemies/KirbyBomb", transform.position + new Vector3(50, 50, -1f)).GetComponent<KirbyToCatch>().GetThrownToArriveIn(flightTime);
         }, 6);
 
         // Kept sorted because OnCaught removes index 0, treating the earliest landing as the one
         // caught.
-        times.Add(time);
+        times.Add(landingTime);
         times.Sort((x, y) => x.CompareTo(y));
         // Only the first throw skips rescheduling, because BeginThrowing already queued a second
         // throw under a different key.

@@ -107,7 +107,7 @@ public class KirbyToCatch : BasicSimpleEntity
         {
             return;
         }
-		float t = (d.time);
+		float t = d.time;
         
 		t += 8;
 		t = Mathf.Min(t, 12);
@@ -146,18 +146,18 @@ public class KirbyToCatch : BasicSimpleEntity
         });
 
 
-        int time = (int)(timeThrow * 60);
+        int flightFrames = (int)(timeThrow * 60);
 
         // you're spawned when you're supposed to go, also let them have a total of 12F to appear, the delay is caught thanks to the "canBeCaughtYet"
         // ( which is important because there's "eaten" that refers to animation, whereas you need to be catched to trigger eatColtrolWithTiming)
-        pup.WaitToDo(BeginCanBeCaught, time - 6);
+        pup.WaitToDo(BeginCanBeCaught, flightFrames - 6);
 
         
         // Eating is only allowed from landing onward. A catch before that sets eaten, and
         // GetEatenIfAlreadyEaten finishes it at landing.
         canBeEatenYet = false;
-        pup.WaitToDo(GetEatenIfAlreadyEaten, time);
-        pup.WaitToDo(Missed, time + 6,"miss"); 
+        pup.WaitToDo(GetEatenIfAlreadyEaten, flightFrames);
+        pup.WaitToDo(Missed, flightFrames + 6,"miss"); 
 
     }
 

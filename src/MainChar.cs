@@ -120,18 +120,18 @@ public class MainChar : MonoBehaviour {
 	public void midExplosion() {
 		Puppet.instantiate("MainCharEffects/ExplosionMid", transform.position + new Vector3(0, 0, -30)).GetComponent<Explosion>().init2(1);
 	}
-	// The camera pulls out to zoom a over b seconds to show the boulder (the bandit's safe), unless a
+	// The camera pulls out to zoom over duration seconds to show the boulder (the bandit's safe), unless a
 	// special holds the zoom (zoomLocked).
-	public void FocusOnBoulder(float a, float b) {
-		if (!zoomLocked) ZoomTo(a, b, 0f, Ease.OutQuad);
+	public void FocusOnBoulder(float zoom, float duration) {
+		if (!zoomLocked) ZoomTo(zoom, duration, 0f, Ease.OutQuad);
 	}
-	// Back on the hero: the camera's place, and zoom a over b seconds.
-	public void UnFocusOnBurrito(float a, float b) {
-		repositionCam(defaultCamPos, b, Ease.OutQuad);
-		UnFocusOnBurrito2(a, b);
+	// Back on the hero: the camera's place, and zoom over duration seconds.
+	public void UnFocusOnBurrito(float zoom, float duration) {
+		repositionCam(defaultCamPos, duration, Ease.OutQuad);
+		UnFocusOnBurrito2(zoom, duration);
 	}
-	public void UnFocusOnBurrito2(float a, float b) {
-		if (!zoomLocked) ZoomTo(a, b, 0f, Ease.InOutQuad);
+	public void UnFocusOnBurrito2(float zoom, float duration) {
+		if (!zoomLocked) ZoomTo(zoom, duration, 0f, Ease.InOutQuad);
 	}
 	tk2dSpriteAnimator anim;
 	// Only the clips the state accepts; without restart, a clip already playing goes on.

@@ -280,17 +280,17 @@ public class MainCharStateKirby : MainCharState
     {
         // Catches the case where no miss created the counter, so the count always shows when the
         // mode ends.
-        if (this.counter == null)
+        if (counter == null)
         {
-            this.counter = Puppet.instantiate("MainCharEffects/TomatoCounter",
+            counter = Puppet.instantiate("MainCharEffects/TomatoCounter",
                 MainCharState.myChar.transform.position + new Vector3(0, 0, -400)).GetComponent<TomatoCounter>();
-            this.counter.Set(this.number);
+            counter.Set(number);
         }
 
         GameMaster.caller.Call("FinishKIrbyThrower");
         // The base finish runs before the single Finish call and the camera reset.
         base.OnFinish ();
-        this.OnFinishFlappyGame();
+        OnFinishFlappyGame();
         MainCharState.myChar.repositionCam(MainCharState.myChar.defaultCamPos, 0.1f, Ease.OutQuad);
         StopControlFor(10);
         MainCharState.myChar.bigExplosion();

@@ -121,7 +121,7 @@ public class MainCharStateManboy : MainCharState
 		MissionMaster2.Call("startSpecial");
 		AudioController.Play("BB3_SFX_Cactus_Activate");
 		// Both rotation velocities start at zero each time the mode begins.
-		vRot = (vR = 0f);
+		vRot = vR = 0f;
 		amountReceived = 0f;
 		MainCharState.myChar.maybeTooMuchCurrency = true;
 		curNumStomp = 0f;
@@ -158,7 +158,7 @@ public class MainCharStateManboy : MainCharState
 			}, 15);
 			SaveObject.Get<Progress>().hasSeenBandit = true;
 		}
-		MainCharState.myChar.ZoomTo(0.8f, 0.55f, 0f, DG.Tweening.Ease.OutQuad);
+		MainCharState.myChar.ZoomTo(0.8f, 0.55f, 0f, Ease.OutQuad);
 		MainCharState.myChar.zoomLocked = true;
 	}
 
@@ -218,8 +218,7 @@ public class MainCharStateManboy : MainCharState
 
 	internal void InstantiateLog(Transform myRotationClip, float vr)
 	{
-		Transform transform = Puppet.instantiate("enemies/ManboyLog", new Vector3(myRotationClip.position.x, myRotationClip.position.y, MainCharState.myChar.z - 1.2f)).transform;
-		myLog = transform.GetComponent<ManboyLog>();
+		myLog = Puppet.instantiate("enemies/ManboyLog", new Vector3(myRotationClip.position.x, myRotationClip.position.y, MainCharState.myChar.z - 1.2f)).GetComponent<ManboyLog>();
 		myLog.SetupBegin(vr);
 		LandInTime();
 	}
@@ -456,14 +455,14 @@ public class MainCharStateManboy : MainCharState
 		MainCharState.pup.CancelWaitToDo("sound2");
 		MainCharState.myChar.infiniteStomp = false;
 		MainCharState.pup.CancelTween("slipAnim");
-		MainCharState.myChar.transform.rotation = default(Quaternion);
+		MainCharState.myChar.transform.rotation = new Quaternion();
 		MainCharState.myChar.maybeTooMuchCurrency = false;
 		MainCharState.pup.WaitToDo(MainCharState.myChar.CheckIfFinishedOnDoor, 3);
 	}
 
 	private void EndLog()
 	{
-		if (!(myLog != null))
+		if (myLog == null)
 		{
 			return;
 		}
@@ -506,7 +505,7 @@ public class MainCharStateManboy : MainCharState
 
 	private void sound2()
 	{
-		if ((bool)aud)
+		if (aud != null)
 		{
 			aud.FadeOut(0.15f);
 		}
@@ -516,11 +515,7 @@ public class MainCharStateManboy : MainCharState
 
 	public override bool IsAnimOk(string anim)
 	{
-		if (!(anim == "burglar"))
-		{
-			return anim == "burglarJump";
-		}
-		return true;
+		return anim == "burglar" || anim == "burglarJump";
 	}
 
 	public override void BounceOnGround()
@@ -625,7 +620,7 @@ public class MainCharStateManboy : MainCharState
 		}
 		if (SaveObject.Get<Progress>().timeAttackOpen)
 		{
-			MainCharState.myChar.ReceiveTimeAttack(default(Vector3));
+			MainCharState.myChar.ReceiveTimeAttack(Vector3.zero);
 		}
 		MainCharState.pup.WaitToDo(delegate
 		{
@@ -673,7 +668,7 @@ public class MainCharStateManboy : MainCharState
 
 	private void SpawnCoinsRow(float offset)
 	{
-		List<int> list = new List<int>();
+		List<int> rows = new List<int>();
 		// Keeps the path inside rows 0 to 7, and its neighbour row with it.
 		if (idealHeight <= 0)
 		{
@@ -683,18 +678,18 @@ public class MainCharStateManboy : MainCharState
 		{
 			idealHeight = 7;
 		}
-		list.Add(idealHeight);
+		rows.Add(idealHeight);
 		if (Random.value > 0.5f && idealHeight < 7 || idealHeight == 0)
 		{
-			list.Add(idealHeight + 1);
+			rows.Add(idealHeight + 1);
 		}
 		else
 		{
-			list.Add(idealHeight - 1);
+			rows.Add(idealHeight - 1);
 		}
 		// The chance to climb falls as the row rises. At row 0 it is 80%, and at row 7 it is about
 		// 27.5% (1 - 0.725), which pulls the path toward the lower rows.
-		if (Random.value > (float)idealHeight * 0.075f + 0.2f)
+		if (Random.value > idealHeight * 0.075f + 0.2f)
 		{
 			idealHeight++;
 		}
@@ -702,13 +697,13 @@ public class MainCharStateManboy : MainCharState
 		{
 			idealHeight--;
 		}
-		int item = Random.Range(0, 8);
-		if (!list.Contains(item))
+		int randomRow = Random.Range(0, 8);
+		if (!rows.Contains(randomRow))
 		{
-			list.Add(item);
+			rows.Add(randomRow);
 		}
-		int num = list.Count;
-		while (num-- > 0)
+		int i = rows.Count;
+		while (i-- > 0)
 		{
 			// In time attack, only the important cash is spawned, and only a single coin per row.
 			if (SaveObject.Get<Progress>().timeAttackOpen && !spawnImportant)
@@ -716,22 +711,22 @@ public class MainCharStateManboy : MainCharState
 				continue;
 			}
 			// Rows are 100 units apart starting at y -300, so row 7 sits at y 400.
-			Vector2 vector = new Vector2(offset, -300f + (float)list[num] * gridDimensions.y);
-			SpawnCoin(vector);
+			Vector2 coinPos = new Vector2(offset, -300f + rows[i] * gridDimensions.y);
+			SpawnCoin(coinPos);
 			if (SaveObject.Get<Progress>().timeAttackOpen)
 			{
 				return;
 			}
 			// Two extra coins are scattered at 35 to 85 units from the main coin, at angles 60 to
 			// 270 degrees apart.
-			float num2 = Random.value * 360f;
-			Vector2 vector2 = new Vector2(0f, Random.Range(35f, 85f));
-			SpawnCoin(vector + GameMaster.Rotate(vector2, num2));
-			num2 += Random.Range(60f, 270f);
-			vector2 = new Vector2(0f, Random.Range(35f, 85f));
+			float angle = Random.value * 360f;
+			Vector2 scatter = new Vector2(0f, Random.Range(35f, 85f));
+			SpawnCoin(coinPos + GameMaster.Rotate(scatter, angle));
+			angle += Random.Range(60f, 270f);
+			scatter = new Vector2(0f, Random.Range(35f, 85f));
 			// Only the row spawned after finishingSpawn marks a coin as last. The grid update then
 			// stops.
-			SpawnCoin(vector + GameMaster.Rotate(vector2, num2), finishingSpawn);
+			SpawnCoin(coinPos + GameMaster.Rotate(scatter, angle), finishingSpawn);
 		}
 		if (finishingSpawn)
 		{
@@ -741,24 +736,24 @@ public class MainCharStateManboy : MainCharState
 
 	private void SpawnCoin(Vector2 pos, bool isLast = false)
 	{
-		GameObject gameObject;
+		GameObject coin;
 		if (spawnImportant)
 		{
 			spawnImportant = false;
 			// Each slot gets its own depth, 0.01 further per coin, so overlapping coins never
 			// z-fight. Important cash sits 1 unit in front of minor cash.
-			gameObject = Puppet.instantiate("enemies/ManboyImportantCash", new Vector3(pos.x, pos.y, MainChar.instance.transform.position.z + 19f + order * 0.01f));
+			coin = Puppet.instantiate("enemies/ManboyImportantCash", new Vector3(pos.x, pos.y, MainChar.instance.transform.position.z + 19f + order * 0.01f));
 		}
 		else
 		{
-			gameObject = Puppet.instantiate("enemies/ManboyMinorCash", new Vector3(pos.x, pos.y, MainChar.instance.transform.position.z + 20f + order * 0.01f));
+			coin = Puppet.instantiate("enemies/ManboyMinorCash", new Vector3(pos.x, pos.y, MainChar.instance.transform.position.z + 20f + order * 0.01f));
 		}
 		if (isLast)
 		{
 			// The flag is set two ticks later, once the spawned object exists.
 			MainCharState.pup.WaitToDo(delegate
 			{
-				gameObject.GetComponent<ManboyBonus>().isLast = true;
+				coin.GetComponent<ManboyBonus>().isLast = true;
 			}, 2);
 		}
 		order += 1f;
