@@ -138,7 +138,7 @@ public class AlignMe : MonoBehaviour {
 			return;
 		}
 		bdsForOptim = finalBounds;
-		Vector3 dif = transform.localPosition;
+		Vector3 localPosBefore = transform.localPosition;
 		// The object is measured from its initial local position so earlier shifts do not build
 		// up.
 		transform.localPosition = initialPos;
@@ -191,7 +191,7 @@ public class AlignMe : MonoBehaviour {
 		transform.parent = parent;
 		if(!changed){
 			// When nothing moved, the position from before the measurement is put back.
-			transform.localPosition = dif;
+			transform.localPosition = localPosBefore;
 		}
 		transform.rotation = rot;
 		transform.localScale = sca;

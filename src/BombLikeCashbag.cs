@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 
@@ -24,7 +23,7 @@ public class BombLikeCashbag : CashBag
 		{
 			this.bomb.parent = base.transform;
 			this.bomb.transform.localPosition = this.startPos;
-			this.bomb.rotation = default(Quaternion);
+			this.bomb.rotation = new Quaternion();
 			this.bomb.localScale = new Vector3(1f, 1f, 1f);
 		}
 		base.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -43,7 +42,7 @@ public class BombLikeCashbag : CashBag
 		// the "aBagThere" echo.
 		GameMaster.allPlaysPuppet.WaitToDo(delegate
 		{
-			GameMaster.caller.CancelListenEcho("aBagThere", new Func<bool>(this.onBagThere));
+			GameMaster.caller.CancelListenEcho<bool>("aBagThere", this.onBagThere);
 			if (!GameMaster.caller.Echo("aBagThere"))
 			{
 				GameHelper.instance.canFinish = true;
@@ -56,35 +55,35 @@ public class BombLikeCashbag : CashBag
 	{
 		base.Go();
 		base.transform.parent = GameHelper.instance.camera.transform;
-		this.trans.rotation = default(Quaternion);
-		Vector3 vector = this.posToGo;
+		this.trans.rotation = new Quaternion();
+		Vector3 target = this.posToGo;
 		// Each Range here has equal bounds, so the offset is fixed: short delays land 200 left and
 		// 300 up, long delays 200 left and 300 down; only a zero delay gets a random spread of up
 		// to 100.
 		if (this.timeDelay <= 0.1f && this.timeDelay > 0.001f)
 		{
-			vector.x += (float)UnityEngine.Random.Range(-200, -200);
-			vector.y += (float)UnityEngine.Random.Range(300, 300);
+			target.x += (float)UnityEngine.Random.Range(-200, -200);
+			target.y += (float)UnityEngine.Random.Range(300, 300);
 		}
 		else if (this.timeDelay > 0.1f)
 		{
-			vector.x += (float)UnityEngine.Random.Range(-200, -200);
-			vector.y += (float)UnityEngine.Random.Range(-300, -300);
+			target.x += (float)UnityEngine.Random.Range(-200, -200);
+			target.y += (float)UnityEngine.Random.Range(-300, -300);
 		}
 		else
 		{
-			vector.x += (float)UnityEngine.Random.Range(-100, 100);
-			vector.y += (float)UnityEngine.Random.Range(-100, 100);
+			target.x += (float)UnityEngine.Random.Range(-100, 100);
+			target.y += (float)UnityEngine.Random.Range(-100, 100);
 		}
 		// The z of 300 is in camera-local space, since the bag was just parented to the camera.
-		vector.z = 300f;
-		this.pup.Tween("WhiteFlash", new DG.Tweening.Tween[]
+		target.z = 300f;
+		this.pup.Tween("WhiteFlash", new Tween[]
 		{
-			this.trans.DORotate(new Vector3(0f, 0f, 360f), 0.25f, RotateMode.FastBeyond360).SetDelay(0.1f).OnComplete(new TweenCallback(this.Go2))
+			this.trans.DORotate(new Vector3(0f, 0f, 360f), 0.25f, RotateMode.FastBeyond360).SetDelay(0.1f).OnComplete(this.Go2)
 		});
-		this.pup.Tween("MoveCenter", new DG.Tweening.Tween[]
+		this.pup.Tween("MoveCenter", new Tween[]
 		{
-			this.trans.DOLocalMove(vector, 0.7f, false).SetEase(Ease.OutBack, 2.1f)
+			this.trans.DOLocalMove(target, 0.7f, false).SetEase(Ease.OutBack, 2.1f)
 		});
 	}
 
@@ -95,13 +94,13 @@ public class BombLikeCashbag : CashBag
 		this.pup.WaitToDo(delegate
 		{
 			this.bomb.transform.parent = this.transform.parent;
-			this.pup.Tween("MoveCenter", new DG.Tweening.Tween[]
+			this.pup.Tween("MoveCenter", new Tween[]
 			{
-				this.bomb.DOScale(1.5f, 0.25f).SetEase(Ease.OutBack, 2.1f).OnComplete(new TweenCallback(this.PopMe))
+				this.bomb.DOScale(1.5f, 0.25f).SetEase(Ease.OutBack, 2.1f).OnComplete(this.PopMe)
 			});
 		}, (int)(this.timeDelay * 60f), null, UpdatePhase.FixedUpdate, 0);
 		// Starting 0.1 s before the release, the bag shrinks to nothing over 0.25 s.
-		this.pup.Tween("fade", new DG.Tweening.Tween[]
+		this.pup.Tween("fade", new Tween[]
 		{
 			this.transform.DOScale(0f, 0.25f).SetDelay(this.timeDelay - 0.1f)
 		});
@@ -110,7 +109,7 @@ public class BombLikeCashbag : CashBag
 	protected void PopMe3()
 	{
 		this.PopMe3Completed();
-		this.pup.Tween("MoveCenter", new DG.Tweening.Tween[]
+		this.pup.Tween("MoveCenter", new Tween[]
 		{
 			this.bomb.DOScale(1f, 0.35f).SetEase(Ease.InSine)
 		});
@@ -144,7 +143,7 @@ public class BombLikeCashbag : CashBag
 
 	private void PopMe3Completed()
 	{
-		this.pup.SetUpdate(new Action(this.gotoChar), "pop2", UpdatePhase.Update, 0);
+		this.pup.SetUpdate(this.gotoChar, "pop2", UpdatePhase.Update, 0);
 	}
 
 	private void PopMe4FinalExplosion()
@@ -152,7 +151,7 @@ public class BombLikeCashbag : CashBag
 		// Pooling first stops the per-frame homing update before the explosion is triggered.
 		this.pup.Pool();
 		MainChar.instance.doNotDie = false;
-		GameMaster.caller.CancelListenEcho("aBagThere", new Func<bool>(this.onBagThere));
+		GameMaster.caller.CancelListenEcho<bool>("aBagThere", this.onBagThere);
 		if (!GameMaster.caller.Echo("aBagThere"))
 		{
 			GameHelper.instance.canFinish = true;

@@ -30,8 +30,8 @@ public class CandyBar : MonoBehaviour
 		this.levelsToRemove = levelsToRemove;
 		if (instant)
 		{
-			this.currentLevel = (this.targetLevel = level);
-			this.currentDust = (this.targetDust = dust);
+			this.currentLevel = this.targetLevel = level;
+			this.currentDust = this.targetDust = dust;
 			this.UpdateGaugeInstant();
 		}
 		else
@@ -75,7 +75,7 @@ public class CandyBar : MonoBehaviour
 						this.twe = DOTween.To(() => this.currentDust, delegate(long x)
 						{
 							this.currentDust = x;
-						}, this.targetDust, 0.3f).SetEase(Ease.InOutSine).OnComplete(new TweenCallback(this.FinishUpdateGauge)).OnUpdate(delegate
+						}, this.targetDust, 0.3f).SetEase(Ease.InOutSine).OnComplete(this.FinishUpdateGauge).OnUpdate(delegate
 						{
 							this.UpdateGaugeInstant();
 						});
@@ -101,7 +101,7 @@ public class CandyBar : MonoBehaviour
 					this.twe = DOTween.To(() => this.currentDust, delegate(long x)
 					{
 						this.currentDust = x;
-					}, this.targetDust, 0.3f).SetEase(Ease.InOutSine).OnComplete(new TweenCallback(this.FinishUpdateGauge)).OnUpdate(delegate
+					}, this.targetDust, 0.3f).SetEase(Ease.InOutSine).OnComplete(this.FinishUpdateGauge).OnUpdate(delegate
 					{
 						this.UpdateGaugeInstant();
 					});
@@ -151,10 +151,9 @@ public class CandyBar : MonoBehaviour
 	{
 		if (this.isTimeAttack)
 		{
-			Progress progress = SaveObject.Get<Progress>();
 			// Spends this level's points, then raises the level; the order matters since the cost
 			// depends on the level.
-			progress.timeAttackTotalPoints -= ShopStats.PointsNeededTimeAttack((int)SaveObject.Get<Progress>().timeAttackTotalLevel);
+			SaveObject.Get<Progress>().timeAttackTotalPoints -= ShopStats.PointsNeededTimeAttack((int)SaveObject.Get<Progress>().timeAttackTotalLevel);
 			SaveObject.Get<Progress>().timeAttackTotalLevel += 1L;
 			// Unlocks are one-time: the saved flag stops the popup from showing again.
 			if ((int)SaveObject.Get<Progress>().timeAttackTotalLevel >= 6 && !SaveObject.Get<Progress>().opponents6Available)
@@ -173,26 +172,26 @@ public class CandyBar : MonoBehaviour
 		this.gauge.color = this.originalColor;
 		this.dustLeft.transform.parent.gameObject.SetActive(true);
 		this.busy = false;
-		Tweener twe = null;
+		Tweener countScaleTween = null;
 		Vector3 originalPos = base.transform.position;
 		base.transform.DOMoveX(base.transform.position.x - 30f, 0.15f, false).SetEase(Ease.OutQuart);
 		// With the candy cloner each level gives two candies, so two candy flights play 9 frames
 		// apart; the count shows 2L-r-1, then 2L-r.
 		if (SaveObject.Get<KongStats>().dc)
 		{
-			GameObject gameObject = Puppet.instantiate("candyForBar");
-			gameObject.transform.parent = base.transform;
-			gameObject.GetComponent<CandyForBar>().Go(delegate
+			GameObject candy = Puppet.instantiate("candyForBar");
+			candy.transform.parent = base.transform;
+			candy.GetComponent<CandyForBar>().Go(delegate
 			{
 				this.numCandies.text = UI.spacify(this.currentLevel * 2 - this.levelsToRemove - 1);
-				twe = this.numCandies.transform.parent.DOScale(1f, 0.2f);
+				countScaleTween = this.numCandies.transform.parent.DOScale(1f, 0.2f);
 				this.numCandies.transform.parent.localScale = new Vector3(1.5f, 1.5f, 1f);
 			});
 			PuppetMaster.WaitToDo(delegate
 			{
-				gameObject = Puppet.instantiate("candyForBar");
-				gameObject.transform.parent = base.transform;
-				gameObject.GetComponent<CandyForBar>().Go(delegate
+				candy = Puppet.instantiate("candyForBar");
+				candy.transform.parent = base.transform;
+				candy.GetComponent<CandyForBar>().Go(delegate
 				{
 					this.numCandies.text = UI.spacify(this.currentLevel * 2 - this.levelsToRemove);
 					this.numCandies.transform.parent.localScale = new Vector3(1.5f, 1.5f, 1f);
@@ -234,14 +233,14 @@ public class CandyBar : MonoBehaviour
 						Puppet.instantiate("ui/cardSparkles", this.numCandies.transform.position - new Vector3(0f, 0f, 70f));
 					}
 				});
-				twe.Kill(false);
+				countScaleTween.Kill(false);
 			}, 9, null, GameState.None, 0, UpdatePhase.Update);
 		}
 		else
 		{
-			GameObject gameObject2 = Puppet.instantiate("candyForBar");
-			gameObject2.transform.parent = base.transform;
-			gameObject2.GetComponent<CandyForBar>().Go(delegate
+			GameObject candy = Puppet.instantiate("candyForBar");
+			candy.transform.parent = base.transform;
+			candy.GetComponent<CandyForBar>().Go(delegate
 			{
 				this.numCandies.text = UI.spacify(this.currentLevel - this.levelsToRemove);
 				this.numCandies.transform.parent.localScale = new Vector3(1.5f, 1.5f, 1f);

@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 
@@ -40,7 +39,7 @@ public class CashBag : Base {
 	// The bag is done: it stops answering, and without another bag the run can finish.
 	protected virtual void PopMe2() {
 		MainChar.instance.doNotDie = false;
-		GameMaster.caller.CancelListenEcho("aBagThere", new Func<bool>(onBagThere));
+		GameMaster.caller.CancelListenEcho<bool>("aBagThere", onBagThere);
 		if (!GameMaster.caller.Echo("aBagThere")) {
 			GameHelper.instance.canFinish = true;
 			GameMaster.caller.Call("canFinish");

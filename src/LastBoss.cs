@@ -106,11 +106,11 @@ public class LastBoss : Base {
 		Vector3 pos=transform.position;
 		transform.position=pos;
 	}
-	public void GetHurt(float p){
+	public void GetHurt(float speed){
 		AudioController.Play("BB3_SFX_Final_Boss_Impact");
 		// Each hit costs 50 plus the given speed, e.g. speed 30 removes 80 of the 1000.
-		SaveObject.Get<Progress>().lastBossHealth-=50+p;
-		GameHelper.instance.UpdateLastBossHealth(SaveObject.Get<Progress>().lastBossHealth/(float)bossHealth,false);
+		SaveObject.Get<Progress>().lastBossHealth-=50+speed;
+		GameHelper.instance.UpdateLastBossHealth(SaveObject.Get<Progress>().lastBossHealth/bossHealth,false);
 		if(SaveObject.Get<Progress>().lastBossHealth<=0)GetKilled();
 		else{
 			mc.clip.stop();

@@ -97,10 +97,10 @@ public class ManboyBonus : BasicSimpleEntity
 		if(toFollow==null){
 			pup.Pool();return;
 		}
-		Vector2 vv=(toFollow.position+offset-transform.position);
+		Vector2 toTarget=(toFollow.position+offset-transform.position);
 		// Keeps the gem on the line to its offset target at the tweened distance, so it converges
 		// as the target moves.
-		Vector3 nextPos=toFollow.position+offset-(Vector3)vv.normalized*distanceFromPos;
+		Vector3 nextPos=toFollow.position+offset-(Vector3)toTarget.normalized*distanceFromPos;
 		nextPos.z=transform.position.z;
 		transform.position=nextPos;
 		vR+=0.013f;

@@ -23,8 +23,8 @@ public class ManboyLog : BasicSimpleEntity {
 
     protected override void Awake() {
         base.Awake();
-        this.groundLevel = -590f;
-        this.safe = transform.Find("safe").gameObject;
+        groundLevel = -590f;
+        safe = transform.Find("safe").gameObject;
     }
     public override void OnInstantiate() {
         base.OnInstantiate();
@@ -36,7 +36,7 @@ public class ManboyLog : BasicSimpleEntity {
         numNonImportantBonuses = 20 + ((int)SaveObject.Get<Progress>().hotPepper * 2);
 
 
-        myTotem = (ManboyTotemProgress)Puppet.instantiate("enemies/ManboyTotemProgress", transform.position).GetComponent<ManboyTotemProgress>();
+        myTotem = Puppet.instantiate("enemies/ManboyTotemProgress", transform.position).GetComponent<ManboyTotemProgress>();
         myTotem.Follow(safe.transform);
         myTotem.SetProgress(0);
 
@@ -125,7 +125,7 @@ public class ManboyLog : BasicSimpleEntity {
     }
 
     internal void TotemBurst(float amountReceived) {
-        ((CashBag)Puppet.instantiate("MainCharEffects/ManboyTotemLikeCashbag", transform.position).GetComponent<CashBag>()).money = amountReceived;
+        Puppet.instantiate("MainCharEffects/ManboyTotemLikeCashbag", transform.position).GetComponent<CashBag>().money = amountReceived;
 
         GameHelper.instance.spawnParticles(transform, "enemies/02_particles/BurglarBrouettePart", 0, 0, 12, 12, false);
         Explode();

@@ -140,16 +140,16 @@ public class ManboySpilledItem : BasicSimpleEntity
 		Vector2 direction = toFollow.position - transform.position;
 		// Beyond 500 units the direction is offset by 20 in x, bending the path into a curve;
 		// closer in, the rotation is halved every update.
-		bool farise = direction.magnitude > 500;
+		bool isFar = direction.magnitude > 500;
 
-		if (farise)
+		if (isFar)
 		{
 			direction += new Vector2(20,0);
 		}
         Vector3 newPos = toFollow.position - (Vector3)direction.normalized * distanceFromPos;
 
 		// it's too far away, so it needs to go around
-		if (farise)
+		if (isFar)
 		{
 			// circle around
 			newPos += new Vector3(20, 0,0);
@@ -193,14 +193,14 @@ public class ManboySpilledItem : BasicSimpleEntity
 	}
 
     // after spawned
-    internal void SetupSpill(int v)
+    internal void SetupSpill(int order)
     {
-		myOrder = v;
+		myOrder = order;
 		// The first five keys spill higher and further the later their order. Any from 5 up are
 		// extras that scatter randomly and get order -1.
-		if (v < 5) {
-			vY = Random.Range(8,10) + v * 8 ;
-			vX = Random.Range(11,13) + v * 10;
+		if (order < 5) {
+			vY = Random.Range(8,10) + order * 8 ;
+			vX = Random.Range(11,13) + order * 10;
 		}
 		// extras
 		else {

@@ -33,7 +33,7 @@ public class ManboyTotemProgress : BasicSimpleEntity
 
     public override void update()
     {
-        transform.position = toFollow.position + (Vector3)offset;
+        transform.position = toFollow.position + offset;
     }
 
     public void AddProgress(int id)
