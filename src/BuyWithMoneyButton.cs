@@ -157,11 +157,11 @@ public class BuyWithMoneyButton : MonoBehaviour
 
 	public void UpdateTexts()
 	{
-		Localize[] componentsInChildren = base.GetComponentsInChildren<Localize>();
-		int index = componentsInChildren.Length;
+		Localize[] localizers = base.GetComponentsInChildren<Localize>();
+		int index = localizers.Length;
 		while (index-- > 0)
 		{
-			componentsInChildren[index].OnLocalize(true);
+			localizers[index].OnLocalize(true);
 		}
 	}
 

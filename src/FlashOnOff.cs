@@ -4,7 +4,7 @@ public class FlashOnOff : MonoBehaviour {
 
 	Renderer rend;
 
-	string twe;
+	string waitId;
 
 	public int upTime = 45;
 	public int downTime = 15;
@@ -14,7 +14,7 @@ public class FlashOnOff : MonoBehaviour {
 	void Awake(){
 		rend = GetComponent<Renderer> (); 
 		// Key is unique per instance so each sprite's blink timer is scheduled under its own name.
-		twe = GetInstanceID ().ToString()+"flash";
+		waitId = GetInstanceID ().ToString()+"flash";
 	}
 	void OnEnable () {
 		TurnOn ();
@@ -26,14 +26,14 @@ public class FlashOnOff : MonoBehaviour {
 			return;
 		}
 		rend.enabled = true;
-		PuppetMaster.WaitToDo (TurnOff, upTime, twe);
+		PuppetMaster.WaitToDo (TurnOff, upTime, waitId);
 	}
 	void TurnOff(){
 		if (this == null || !enabled) {
 			return;
 		}
 		rend.enabled = false;
-		PuppetMaster.WaitToDo (TurnOn, downTime, twe);
+		PuppetMaster.WaitToDo (TurnOn, downTime, waitId);
 	}
 
 

@@ -92,13 +92,13 @@ public class GameHelper : MonoBehaviour {
 		if (instant) bar.clipTopRight = new Vector2(percent, bar.clipTopRight.y);
 		else bar.DOClipRight(percent, 0.3f);
 	}
-	// The particles of path at the object (moved by a, b), thrown up to c apart and d upward; with e
-	// they stay on the object.
-	public void spawnParticles(Component at, string path, float a, float b, float c, float d, bool e) {
-		GameObject burst = Puppet.instantiate(path, at.transform.position + new Vector3(a, b, -1f), e ? at.transform : null);
+	// The particles of path at the object (moved by offsetX, offsetY), thrown up to spread apart and
+	// lift upward; with stayOnObject they stay on the object.
+	public void spawnParticles(Component at, string path, float offsetX, float offsetY, float spread, float lift, bool stayOnObject) {
+		GameObject burst = Puppet.instantiate(path, at.transform.position + new Vector3(offsetX, offsetY, -1f), stayOnObject ? at.transform : null);
 		foreach (PhysicalParticle p in burst.GetComponentsInChildren<PhysicalParticle>()) {
-			p.vX = Random.Range(-c, c);
-			p.vY = d + Random.Range(-c, c);
+			p.vX = Random.Range(-spread, spread);
+			p.vY = lift + Random.Range(-spread, spread);
 		}
 	}
 }

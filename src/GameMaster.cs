@@ -135,10 +135,8 @@ public static class GameMaster
 
     public static Vector2 Rotate(this Vector2 vector, float angle)
     {
-        var v = vector;
-
         // Rotates about Z; e.g. (1, 0) by 90 gives about (0, 1).
         Quaternion rotation = Quaternion.Euler(0, 0, angle);
-        return rotation * (Vector3)v;
+        return rotation * (Vector3)vector;
     }
 }

@@ -79,8 +79,8 @@ public class LocalizedTextMesh : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 	}
 	bool needsDynamic(string currentLanguage){
-		string[] nextLang=new string[]{"Russian","Japanese","Korean","Chinese (Simplified)","Chinese (Traditional)"};
-		return System.Array.IndexOf(nextLang,currentLanguage)>-1;
+		string[] dynamicFontLanguages=new string[]{"Russian","Japanese","Korean","Chinese (Simplified)","Chinese (Traditional)"};
+		return System.Array.IndexOf(dynamicFontLanguages,currentLanguage)>-1;
 	}
 	void FallbackToDynamicFont(){
 		StartCoroutine (FallbackToDynamicFontCoroutine());
@@ -101,10 +101,10 @@ public class LocalizedTextMesh : MonoBehaviour {
 		// Character size follows the 2D Toolkit scale, truncated: scale 0.1 gives 1.
 		tm.characterSize=(int)(otm.scale.x*17);
 		tm.anchor=otm.anchor;
-		string tmAl=tm.anchor.ToString().ToLower();
-		if(tmAl.Contains("center")){
+		string anchorName=tm.anchor.ToString().ToLower();
+		if(anchorName.Contains("center")){
 			tm.alignment=TextAlignment.Center;
-		}else if(tmAl.Contains("left")){
+		}else if(anchorName.Contains("left")){
 			tm.alignment = TextAlignment.Left;
 		}else{
 			tm.alignment = TextAlignment.Right;

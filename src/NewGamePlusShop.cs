@@ -51,7 +51,7 @@ public class NewGamePlusShop : UIPage
 
 		newGameButton = UI.Get<UIButton>("bt_yesNewGamePlus");
 
-		newGameButton.transform.localRotation = default(Quaternion);
+		newGameButton.transform.localRotation = new Quaternion();
 
 		// A local x of exactly zero reads as "not yet cached", so the stage lookups and cached
 		// position are redone on any visit where the button rests at x = 0.
@@ -133,14 +133,14 @@ public class NewGamePlusShop : UIPage
 	/// </summary>
 	public void UpdateDust(bool instant = true)
 	{
-		tk2dTextMesh component = base.transform.Find("candidustZone/centerMe1/candyMultiplier").GetComponent<tk2dTextMesh>();
-		component.text = UI.spacify((int)CharacterStats.currentTokenMultiplier);
-		component = base.transform.Find("candidustZone/CenterMe2/candyBase").GetComponent<tk2dTextMesh>();
-		component.text = UI.spacify(SaveObject.Get<Progress>().candyDustThisGame);
-		component = base.transform.Find("candidustZone/CenterMe3/candyProduct").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh label = base.transform.Find("candidustZone/centerMe1/candyMultiplier").GetComponent<tk2dTextMesh>();
+		label.text = UI.spacify((int)CharacterStats.currentTokenMultiplier);
+		label = base.transform.Find("candidustZone/CenterMe2/candyBase").GetComponent<tk2dTextMesh>();
+		label.text = UI.spacify(SaveObject.Get<Progress>().candyDustThisGame);
+		label = base.transform.Find("candidustZone/CenterMe3/candyProduct").GetComponent<tk2dTextMesh>();
 		// Product of this game's dust and the integer part of the current token multiplier, e.g.
 		// 40 dust x 3 shows 120.
-		component.text = UI.spacify(SaveObject.Get<Progress>().candyDustThisGame * (int)CharacterStats.currentTokenMultiplier);
+		label.text = UI.spacify(SaveObject.Get<Progress>().candyDustThisGame * (int)CharacterStats.currentTokenMultiplier);
 		if (!instant)
 		{
 			base.transform.Find("candidustZone/CenterMe2/candyBase").localScale = new Vector3(1.5f, 1.5f, 1f);
@@ -153,7 +153,7 @@ public class NewGamePlusShop : UIPage
 	/// Every raise and lower handler moves exactly one candy between the pool and a level, so pool
 	/// plus the four levels stays constant; a press with nothing to move changes no count.
 	/// </summary>
-	private void RaiseOverclock(UIItem obj)
+	private void RaiseOverclock(UIItem item)
 	{
 		if (numAvailableCandies > 0)
 		{
@@ -164,7 +164,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void LowerOverclock(UIItem obj)
+	private void LowerOverclock(UIItem item)
 	{
 		if (numCandiesInOverclock > 0)
 		{
@@ -175,7 +175,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void RaiseMoneyMult(UIItem obj)
+	private void RaiseMoneyMult(UIItem item)
 	{
 		if (numAvailableCandies > 0)
 		{
@@ -186,7 +186,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void LowerMoneyMult(UIItem obj)
+	private void LowerMoneyMult(UIItem item)
 	{
 		if (numCandiesInMoneyMult > 0)
 		{
@@ -197,7 +197,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void RaiseStartMoney(UIItem obj)
+	private void RaiseStartMoney(UIItem item)
 	{
 		if (numAvailableCandies > 0)
 		{
@@ -208,7 +208,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void LowerStartMoney(UIItem obj)
+	private void LowerStartMoney(UIItem item)
 	{
 		if (numCandiesInStartingMoney > 0)
 		{
@@ -219,7 +219,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void RaiseTokenMult(UIItem obj)
+	private void RaiseTokenMult(UIItem item)
 	{
 		if (numAvailableCandies > 0)
 		{
@@ -230,7 +230,7 @@ public class NewGamePlusShop : UIPage
 		UpdateAll();
 	}
 
-	private void LowerTokenMult(UIItem obj)
+	private void LowerTokenMult(UIItem item)
 	{
 		if (numCandiesInTokenMult > 0)
 		{
@@ -247,14 +247,14 @@ public class NewGamePlusShop : UIPage
 	/// </summary>
 	public void TransferCandies()
 	{
-		int num = numFreeCandies;
+		int candiesLeft = numFreeCandies;
 		AudioController.Play("BB3_SFX_Card_Flips");
-		int num2 = 0;
+		int delay = 0;
 		UIControl.canControl = false;
-		while (num-- > 0)
+		while (candiesLeft-- > 0)
 		{
-			PuppetMaster.WaitToDo(SpawnCandy, num2);
-			num2 += 3;
+			PuppetMaster.WaitToDo(SpawnCandy, delay);
+			delay += 3;
 		}
 		newGameButton.available = false;
 		newGameButton.transform.Find("shader").GetComponent<Renderer>().enabled = true;
@@ -341,11 +341,11 @@ public class NewGamePlusShop : UIPage
 		{
 			return;
 		}
-		GameObject gameObject = Puppet.instantiate("MainCharEffects/currencyCandy");
-		gameObject.GetComponent<CurrencyCandy>().target = base.transform.Find("centerMe/candy");
-		gameObject.transform.position = UI.Get("CandyBarInShop").transform.Find("CenterMe2/numCandies").transform.position + new Vector3(0f, 0f, -100f);
-		gameObject.GetComponent<CurrencyCandy>().init2();
-		gameObject.GetComponent<CurrencyCandy>().act = inst.AddAvailableCandy;
+		GameObject candy = Puppet.instantiate("MainCharEffects/currencyCandy");
+		candy.GetComponent<CurrencyCandy>().target = base.transform.Find("centerMe/candy");
+		candy.transform.position = UI.Get("CandyBarInShop").transform.Find("CenterMe2/numCandies").transform.position + new Vector3(0f, 0f, -100f);
+		candy.GetComponent<CurrencyCandy>().init2();
+		candy.GetComponent<CurrencyCandy>().act = inst.AddAvailableCandy;
 		numFreeCandies--;
 		UI.Get<CandyBar>("CandyBarInShop").UpdateLevel(numFreeCandies);
 	}
@@ -460,9 +460,9 @@ public class NewGamePlusShop : UIPage
 			UI.GetPage("pop_confirmNewGamePlus").Show();
 			// Half the recipe pieces rounded up are kept and the rest are shown as lost, e.g. 7
 			// pieces keep 4 and lose 3.
-			int num = Mathf.CeilToInt((int)SaveObject.Get<Progress>().recipePieces / 2f);
-			int num2 = SaveObject.Get<Progress>().recipePieces - num;
-			UI.Get<tk2dTextMesh>("numToLosePieces").text = num2.ToString();
+			int piecesKept = Mathf.CeilToInt((int)SaveObject.Get<Progress>().recipePieces / 2f);
+			int piecesLost = SaveObject.Get<Progress>().recipePieces - piecesKept;
+			UI.Get<tk2dTextMesh>("numToLosePieces").text = piecesLost.ToString();
 		}
 	}
 }

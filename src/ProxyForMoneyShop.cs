@@ -166,7 +166,7 @@ private
 		if(FPI.currentBuySection != null) {
 			var shopItems = FPI.currentBuySection.GetComponentsInChildren<ShopItem>();
 			var buyItems = FPI.currentBuySection.GetComponentsInChildren<BuyWithMoneyButton>();
-			int num = shopItems.Length;
+			int i = shopItems.Length;
 			// The back-links on the old targets are cleared first, so an item left behind never
 			// updates a card that no longer mirrors it.
 			if(toProxy1 != null) {
@@ -180,9 +180,9 @@ private
 			toProxy2 = null;
 		// ShopItems take priority; a BuyWithMoneyButton in the same slot is used only when no
 		// ShopItem matches.
-		while( num-- > 0 ) {
-			if(shopItems[num].shopSlot == shopSlot) {
-				toProxy1 = shopItems[num];
+		while( i-- > 0 ) {
+			if(shopItems[i].shopSlot == shopSlot) {
+				toProxy1 = shopItems[i];
 			}
 		}
 			
@@ -191,10 +191,10 @@ private
 				toProxy = toProxy1.transform;
 			}
 			else {
-		num = buyItems.Length;
-				while( num-- > 0 ) {
-					if(buyItems[num].shopSlot == shopSlot) {
-						toProxy2 = buyItems[num];
+		i = buyItems.Length;
+				while( i-- > 0 ) {
+					if(buyItems[i].shopSlot == shopSlot) {
+						toProxy2 = buyItems[i];
 					}
 				}
 				if(toProxy2 != null) {
@@ -214,7 +214,7 @@ private
 		transitting = true;
 		var shopItems = FPI.currentBuySection.GetComponentsInChildren<ShopItem>();
 		var buyItems = FPI.currentBuySection.GetComponentsInChildren<BuyWithMoneyButton>();
-		int num = shopItems.Length;
+		int i = shopItems.Length;
 		if(toProxy1 != null) {
 			toProxy1.myProxy2 = null;
 		}
@@ -224,9 +224,9 @@ private
 		}
 		toProxy = null;
 		toProxy2 = null;
-	while( num-- > 0 ) {
-		if(shopItems[num].shopSlot == shopSlot) {
-			toProxy1 = shopItems[num];
+	while( i-- > 0 ) {
+		if(shopItems[i].shopSlot == shopSlot) {
+			toProxy1 = shopItems[i];
 		}
 	}
 		
@@ -235,10 +235,10 @@ private
 			toProxy = toProxy1.transform;
 		}
 		else {
-		num = buyItems.Length;
-			while( num-- > 0 ) {
-				if(buyItems[num].shopSlot == shopSlot) {
-					toProxy2 = buyItems[num];
+		i = buyItems.Length;
+			while( i-- > 0 ) {
+				if(buyItems[i].shopSlot == shopSlot) {
+					toProxy2 = buyItems[i];
 				}
 			}
 			if(toProxy2 != null) {
@@ -254,8 +254,7 @@ private
 		flipAction = UpdateToNewProxy;
 	// Cards further right start their flip later: at x = 0 the delay is (0 + 400) * 0.015 = 6, and
 	// at x = 200 it is 9.
-	var myX = (transform.position.x + 400f) * 0.015f;
-		var waitTime = (int)myX;
+		var waitTime = (int)((transform.position.x + 400f) * 0.015f);
 	if( !isFlash ) {
 			PuppetMaster.WaitToDo(()=> { FPI.inst.CardFlip2(this, true); }, waitTime);
 	   }
@@ -430,10 +429,10 @@ private
 	void UpdateColor2() {
 		if(title == null || title.GetComponent<TextMesh>() == null || toProxy == null)
 			return;
-		var last = title.GetComponent<TextMesh>();
+		var titleMesh = title.GetComponent<TextMesh>();
 		var c = toProxy.GetComponentInChildren<CustomColorIfForeign>().color;
 		description.GetComponent<TextMesh>().color = c;
-		last.color = c;
+		titleMesh.color = c;
 	}
 
 	private
