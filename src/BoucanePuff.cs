@@ -9,12 +9,12 @@ public class BoucanePuff : Base
 	/// </summary>
 	private void OnInstantiate()
 	{
-		this.spr.scale = default(Vector2);
-		this.pup.Tween("popMe", new DG.Tweening.Tween[]
+		this.spr.scale = Vector3.zero;
+		this.pup.Tween("popMe", new Tween[]
 		{
 			this.spr.DOSpriteScale(new Vector3(0.33f, 0.33f, 1f), 0.2f).SetEase(Ease.OutBack),
-			this.spr.DOSpriteScale(default(Vector3), 0.2f).SetDelay(0.35f),
-			this.trans.DORotate(new Vector3(0f, 0f, -360f), 0.55f, RotateMode.FastBeyond360).SetEase(Ease.OutQuad).OnComplete(new TweenCallback(this.pup.Pool))
+			this.spr.DOSpriteScale(Vector3.zero, 0.2f).SetDelay(0.35f),
+			this.trans.DORotate(new Vector3(0f, 0f, -360f), 0.55f, RotateMode.FastBeyond360).SetEase(Ease.OutQuad).OnComplete(this.pup.Pool)
 		});
 	}
 }

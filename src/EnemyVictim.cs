@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// What is left of a gummy the hero landed on: thrown up and back (spinning when b), it falls off the
+/// What is left of a gummy the hero landed on: thrown up and back (spinning when spin), it falls off the
 /// screen and goes back to the pool.
 /// </summary>
 public class EnemyVictim : MonoBehaviour {
-	public void Start2(bool a, bool b, bool c, bool d) {
+	public void Start2(bool a, bool spin, bool c, bool d) {
 		Puppet pup = GetComponent<Puppet>();
 		Vector3 v = new Vector3(Random.Range(-8f, -4f), Random.Range(16f, 22f), 0f);
-		float vR = b ? Random.Range(-12f, 12f) : 0f;
+		float vR = spin ? Random.Range(-12f, 12f) : 0f;
 		pup.SetUpdate(() => {
 			transform.position += v;
 			v.y -= 1.25f;

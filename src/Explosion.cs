@@ -7,9 +7,9 @@ using UnityEngine;
 public class Explosion : MonoBehaviour {
 	public int frames = 30;
 
-	public void init2(int unknownInt = 0) {
+	public void init2(int shake = 0) {
 		Puppet pup = GetComponent<Puppet>();
-		if (unknownInt == 1) GameHelper.instance.shaker.Shock(0.3f, new Vector2(30f, 30f), 10);
+		if (shake == 1) GameHelper.instance.shaker.Shock(0.3f, new Vector2(30f, 30f), 10);
 		pup.WaitToDo(pup.Pool, frames);
 	}
 }

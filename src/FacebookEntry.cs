@@ -17,7 +17,7 @@ public class FacebookEntry {
 	public GameObject GetGameObject(GameObject prefab) {
 		GameObject go;
 		if (prefab != null) {
-			go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			go = UnityEngine.Object.Instantiate(prefab);
 		} else {
 			go = new GameObject();
 		}

@@ -8,9 +8,9 @@ public class RotateBackAndForth : MonoBehaviour {
 			time += MainChar.instance.time.timeScale * frequency;
 		spd = Mathf.Sin(time);
 		transform.Rotate(new Vector3(0f,0f,spd * amplitude * MainChar.instance.time.timeScale));
-		var v = GetComponent<PhysicalParticle>();
+		var particle = GetComponent<PhysicalParticle>();
 		// Each frame the particle's spin is damped by 10% and given a constant negative bias.
-		v.vR *= 0.9f;
-		v.vR -= 0.3f;
+		particle.vR *= 0.9f;
+		particle.vR -= 0.3f;
 	}
 }
