@@ -84,7 +84,7 @@ public static partial class Program {
 
 	// The hero lands on the bandit gummy and rides the log; the player jumps when a key or a coin is
 	// about to pass over him (or presses at the given frames of the minigame, jumps=30,90, held `hold`
-	// frames; with `fail` he lets the keys go). Mistake: airJump=N, the first jump from frame N gets a
+	// frames; with `fail` he lets the keys go). With airJump=N, the first jump from frame N gets a
 	// second press in the air, held until he lands.
 	[Job("bandit")]
 	static void BanditJob(Options o) {
@@ -107,8 +107,8 @@ public static partial class Program {
 		FieldInfo received = typeof(MainCharStateManboy).GetField("amountReceived", BindingFlags.Instance | BindingFlags.NonPublic);
 		CashBag bag = null;
 		float bagMoney = 0f;
-		// The press is let go at frame releaseAt, or once the target is reached; -1: not pressed, -2: the
-		// mistake's press in the air to come, -3: that press held until the hero lands.
+		// The press is let go at frame releaseAt, or once the target is reached; -1: not pressed, -2: airJump's
+		// press in the air to come, -3: that press held until the hero lands.
 		BasicSimpleEntity target = null;
 		int releaseAt = -1;
 		for (; k < frames; k++) {

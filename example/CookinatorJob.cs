@@ -92,7 +92,7 @@ public static partial class Program {
 
 	// The hero touches the cookinator gummy; the player taps at the given frames of the minigame
 	// (taps=50,80), every period frames (period=), or else when a tomato reaches the mouth, for the
-	// first `catch` of them, then lets one drop. Mistake: emptyTap=N taps at frame N with nothing to catch.
+	// first `catch` of them, then lets one drop. emptyTap=N taps at frame N with nothing to catch.
 	[Job("cookinator")]
 	static void CookinatorJob(Options o) {
 		BootScene();

@@ -138,7 +138,7 @@ public static partial class Program {
 	static string Text(string name) { return UI.Get<tk2dTextMesh>(name).text; }
 
 	// A run ends with the options' outcome; the debrief's popups are closed as they come, then its tally runs.
-	// skip=N taps the page N frames into the tally (fast forward). Mistake: sale=<id> that no shop button has
+	// skip=N taps the page N frames into the tally (fast forward). sale=<id> may name a sale that no shop button has
 	// (with shop= empty, so that no button answers for it).
 	[Job("debrief")]
 	static void DebriefJob(Options o) {

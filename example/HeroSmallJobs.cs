@@ -61,13 +61,13 @@ public static partial class Program {
 	}
 
 	static string Positions(PhysicalParticle[] bits) {
-		List<string> h = new List<string>();
-		foreach (PhysicalParticle p in bits) h.Add(p.transform.position.x.ToString("0.#") + ";" + p.transform.position.y.ToString("0.#"));
-		return string.Join(" ", h);
+		List<string> positions = new List<string>();
+		foreach (PhysicalParticle p in bits) positions.Add(p.transform.position.x.ToString("0.#") + ";" + p.transform.position.y.ToString("0.#"));
+		return string.Join(" ", positions);
 	}
 
 	// A leaf that swings back and forth (RotateBackAndForth) on the hero's clock while its spin (the
-	// particle's vR) dies down. Mistake: heroTime=0, the hero's clock stopped: no swing.
+	// particle's vR) dies down. heroTime=0, the hero's clock stopped: no swing.
 	[Job("rotatebackandforth")]
 	static void RotateBackAndForthJob(Options o) {
 		int frames = o.Int("frames", 60);
@@ -92,7 +92,7 @@ public static partial class Program {
 	}
 
 	// The knockout screen (koScreen) under the camera: Show flashes the screen, the white bar sweeps out,
-	// comes back over the white, which hides, and the screen is destroyed. Mistake: again, a second Show
+	// comes back over the white, which hides, and the screen is destroyed. `again`: a second Show
 	// once the screen is gone.
 	[Job("koscreen")]
 	static void KoScreenJob(Options o) {

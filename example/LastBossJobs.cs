@@ -50,7 +50,7 @@ public static partial class Program {
 	static string At(Vector3 p) { return "(" + p.x.ToString("0.#") + ", " + p.y.ToString("0.#") + ")"; }
 
 	// The last boss (or with `stopwatch` the stopwatch) comes along `distance` ahead of the hero running at
-	// `speed`. The saved health is `health` (above 1000: the mistake, clamped); the hero has the look `kind`
+	// `speed`. The saved health is `health` (above 1000: clamped); the hero has the look `kind`
 	// (burrito, beast, pollo, pineapple) and, with `chili`, the chili that saves him.
 	[Job("lastboss")]
 	static void LastBossJob(Options o) {
@@ -74,10 +74,7 @@ public static partial class Program {
 		Dictionary<string, int> heard = new Dictionary<string, int>();
 		if (!watch) {
 			Print("saved health", saved + (p.lastBossHealth < saved ? " clamped to " + p.lastBossHealth : "") + ", bar " + Bar("bossLifebar") + ", name \"" + UI.Get<tk2dTextMesh>("bossName").text + "\"");
-			foreach (string e in new[] { "askForStop", "explodeForReal" }) {
-				string id = e;
-				boss.mc.Listen(id, () => heard[id] = f);
-			}
+			foreach (string id in new[] { "askForStop", "explodeForReal" }) boss.mc.Listen(id, () => heard[id] = f);
 		}
 		for (f = 1; f <= o.Int("frames", 400) && over < 0; f++) {
 			Host.Frame();
@@ -109,7 +106,7 @@ public static partial class Program {
 	}
 
 	// The hero (speed, vY, maxSpd, in cotton candy with `cotton`), in touch with a cake, meets a bomb in its
-	// door `distance` ahead; the cake's sections lie 600 and 200 before the door, 300 and 700 after it. Mistake: `twice`, the
+	// door `distance` ahead; the cake's sections lie 600 and 200 before the door, 300 and 700 after it. With `twice`, the
 	// door has two hit zones, both touched in one frame.
 	[Job("bombdoor")]
 	static void BombDoorJob(Options o) {
@@ -157,7 +154,7 @@ public static partial class Program {
 		Prefab("MainCharEffects/ExplosionBig", typeof(Explosion), typeof(SpawnCount));
 	}
 
-	// A bomb bag (timeDelay) comes `distance` ahead of the hero; his touch pops it. Mistake: `otherBag`,
+	// A bomb bag (timeDelay) comes `distance` ahead of the hero; his touch pops it. With `otherBag`,
 	// another bag is out further on, where the hero doesn't get.
 	[Job("bombbag")]
 	static void BombBagJob(Options o) {

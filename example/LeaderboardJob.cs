@@ -30,7 +30,7 @@ public static partial class Program {
 	}
 
 	// friends entries (the player among them at rank), then down/up taps on the page's buttons.
-	// Mistake: signedOut (no entries): the rows are hidden.
+	// signedOut (no entries): the rows are hidden.
 	[Job("leaderboard")]
 	static void LeaderboardJob(Options o) {
 		int count = o.Int("friends", 25), rank = o.Int("rank", 14);

@@ -7,7 +7,7 @@ using UnityEngine;
 
 // The missions: the game's start loads the definitions and the save and fills three slots; a run's
 // triggers move them (the hud's icons); on the debrief's missions page the accomplished ones are
-// collected (candies, cards) and the slots refilled; the save is written. Mistake: a trigger that no
+// collected (candies, cards) and the slots refilled; the save is written. A trigger that no
 // active mission listens to (triggers=recipeUnlocked) moves nothing.
 public static partial class Program {
 	[Job("missions")]
@@ -44,22 +44,22 @@ public static partial class Program {
 		Host.Frame(2);
 		Print("strips", Strips());
 		// The player takes each reward (continue under the cards) until the slots are refilled.
-		GameObject go = UI.Get("missionContinue").gameObject, shade = UI.Get("ShadeForCards").gameObject;
+		GameObject continueButton = UI.Get("missionContinue").gameObject, shade = UI.Get("ShadeForCards").gameObject;
 		List<string> cards = new List<string>();
 		int popups = 0;
-		for (int f = 0; f < 3000 && !(refreshed && go.activeSelf && !shade.activeSelf); f++) {
+		for (int f = 0; f < 3000 && !(refreshed && continueButton.activeSelf && !shade.activeSelf); f++) {
 			// The first candy's popup is closed.
 			UIPage popup = UI.GetPage("pop_candyReceived");
 			if (popup != null && popup.gameObject.activeSelf) {
 				popups++;
 				Host.TapOn(popup.transform.Find("bt_close").gameObject);
 			}
-			if (go.activeSelf && shade.activeSelf && UIControl.canControl) {
+			if (continueButton.activeSelf && shade.activeSelf && UIControl.canControl) {
 				List<string> shown = new List<string>();
 				foreach (Puppet card in shade.GetComponentsInChildren<Puppet>()) shown.Add(card.name.Replace("(Clone)", ""));
 				List<string> done = SaveObject.Get<MissionSave>().finishedIds;
 				cards.Add(done[done.Count - 1] + ": " + string.Join(" ", shown));
-				Host.TapOn(go);
+				Host.TapOn(continueButton);
 			}
 			Host.Frame();
 		}
@@ -70,7 +70,7 @@ public static partial class Program {
 		Print("refilled", Slots());
 		Print("strips after", Strips());
 		Print("icons after", Icons());
-		Print("continue", go.activeSelf ? "shown" : "hidden");
+		Print("continue", continueButton.activeSelf ? "shown" : "hidden");
 		Print("candy cloner card", GameObject.Find("candyClonerCard(Clone)") != null ? "offered" : "none");
 		MissionSave saved = JsonUtility.FromJson<MissionSave>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "MissionSave.json")));
 		List<string> savedActive = new List<string>();

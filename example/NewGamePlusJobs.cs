@@ -29,7 +29,7 @@ public static partial class Program {
 		return thumb.transform.Find("bt_open").gameObject.activeSelf ? "open" : "unlock " + thumb.transform.Find("bt_unlock/num").GetComponent<tk2dTextMesh>().text;
 	}
 
-	// The player presses the unlock buttons of the recipes in turn. Mistake: too few pieces (pieces=4):
+	// The player presses the unlock buttons of the recipes in turn. With too few pieces (pieces=4),
 	// the press does nothing.
 	[Job("recipes")]
 	static void RecipesJob(Options o) {
@@ -118,8 +118,8 @@ public static partial class Program {
 
 	// The shop shows; the new game button takes the free candies in; the stripes' buttons place them
 	// (presses: Overclock+, MoneyMult-, ...); the button, once every candy is placed, asks to confirm,
-	// and yes starts new game plus. Mistake: a raise with no candy left (presses=...,Overclock+): nothing
-	// moves.
+	// and yes starts new game plus. A raise with no candy left (presses=...,Overclock+) moves
+	// nothing.
 	[Job("newgameplus")]
 	static void NewGamePlusJob(Options o) {
 		Progress progress = SaveObject.Get<Progress>();

@@ -114,7 +114,7 @@ public static partial class Program {
 	}
 
 	// The shop's goods show, then its real-money offers (the cards flip to them); a card is pressed
-	// with the store down, then up. Mistake: the press with the store down: the "can't buy" page. An offer
+	// with the store down, then up. The press with the store down shows the "can't buy" page. An offer
 	// bought in the save's earlier run (only a test can pay) is shown bought, and its press is ignored.
 	[Job("shop")]
 	static void ShopJob(Options o) {
@@ -155,7 +155,7 @@ public static partial class Program {
 
 	// The last debrief announced a sale (sale, saleLeft seconds); the shop highlights it and counts it
 	// down; it ends at the next run; the clock then picks the next sale (nextSale seconds after the
-	// start). Mistake: no offer in the section to pick from (items=t30_everything, never on sale): no sale.
+	// start). With no offer in the section to pick from (items=t30_everything, never on sale), no sale.
 	[Job("flashsale")]
 	static void FlashSaleJob(Options o) {
 		string[] ids = o.Str("items", "t05_doublechest,t10_doublegolds,t08_noad,t30_everything").Split(',');
@@ -235,8 +235,8 @@ public static partial class Program {
 		return string.Join(", ", states);
 	}
 
-	// The ad multiplier cards show; the player selects them in turn (picks). Mistake: select a locked
-	// card (picks=3): nothing changes.
+	// The ad multiplier cards show; the player selects them in turn (picks). Selecting a locked
+	// card (picks=3) changes nothing.
 	[Job("admult")]
 	static void AdMultJob(Options o) {
 		KongStats stats = SaveObject.Get<KongStats>();

@@ -6,7 +6,7 @@ using I2.Loc;
 
 // Jobs of the small behaviours: scripts that the engine runs on their own object.
 public static partial class Program {
-	// FlashOnOff blinks its renderer: upTime frames on, downTime frames off. Mistake: disable=N turns the
+	// FlashOnOff blinks its renderer: upTime frames on, downTime frames off. disable=N turns the
 	// component off at frame N, which ends the loop.
 	[Job("flashonoff")]
 	static void FlashOnOffJob(Options o) {
@@ -41,7 +41,7 @@ public static partial class Program {
 	}
 
 	// AddToLeft pins its object just outside its parent's renderer, offset to the left (or the right).
-	// Mistake: grow=N widens the parent by N: the child is at the old edge until the next frame.
+	// grow=N widens the parent by N: the child is at the old edge until the next frame.
 	[Job("addtoleft")]
 	static void AddToLeftJob(Options o) {
 		GameObject label = Build("label", g => {
@@ -69,7 +69,7 @@ public static partial class Program {
 	}
 
 	// AlignMe on a text whose length changes (anchored as anchor= says): the chosen edge (or the centre)
-	// stays where it was at Awake; a DoNotAlign badge under it is left out. Mistake: lerp=0: the text
+	// stays where it was at Awake; a DoNotAlign badge under it is left out. lerp=0: the text
 	// doesn't move.
 	[Job("alignme")]
 	static void AlignMeJob(Options o) {
@@ -97,7 +97,7 @@ public static partial class Program {
 	}
 
 	// LeftenMe keeps the left edge of its children's renderers at its original x, whatever their widths.
-	// grow=N widens the first child. Mistake: spin=N also turns the row N degrees that frame: no
+	// grow=N widens the first child. spin=N also turns the row N degrees that frame: no
 	// adjustment until the next frame.
 	[Job("leftenme")]
 	static void LeftenMeJob(Options o) {
@@ -163,7 +163,7 @@ public static partial class Program {
 	}
 
 	// Rotate spins its sprite each frame; under a GAF clip the sprite takes the clip's colour.
-	// Mistake: noGaf: without a GAF parent the colour is left alone.
+	// noGaf: without a GAF parent the colour is left alone.
 	[Job("rotate")]
 	static void RotateJob(Options o) {
 		GameObject clip = Build("clip", g => {
@@ -171,7 +171,7 @@ public static partial class Program {
 		}, o.Flag("noGaf") ? new Type[0] : new[] { typeof(GAFTransform) });
 		string[] c = o.Str("colour", "1,0.5,0.25,0.8").Split(',');
 		if (clip.GetComponent<GAFTransform>() != null)
-			clip.GetComponent<GAFTransform>().localColorData = new KeyValuePair<Color, Color>(new Color(F(c[0]), F(c[1]), F(c[2]), F(c[3])), new Color(0, 0, 0, 0));
+			clip.GetComponent<GAFTransform>().localColorData = new KeyValuePair<Color, Color>(new Color(ParseFloat(c[0]), ParseFloat(c[1]), ParseFloat(c[2]), ParseFloat(c[3])), new Color(0, 0, 0, 0));
 		Transform star = clip.transform.Find("star");
 		int frames = o.Int("frames", 30);
 		Host.Frame(frames);
@@ -179,10 +179,10 @@ public static partial class Program {
 		Print("sprite colour", star.GetComponent<tk2dSprite>().color);
 	}
 
-	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+	static float ParseFloat(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
 	// RotateTween turns its object by angle (in 2/3 s, after 1/3 s), again and again while it is enabled.
-	// Mistake: disable=N turns the component off after N turns: no more turns.
+	// disable=N turns the component off after N turns: no more turns.
 	[Job("rotatetween")]
 	static void RotateTweenJob(Options o) {
 		GameObject wheel = Build("wheel", g => g.GetComponent<RotateTween>().angle = o.Float("angle", 90), typeof(RotateTween));
@@ -198,7 +198,7 @@ public static partial class Program {
 	}
 
 	// ScaleUpWhenBig: an object whose local x is under 200 grows 1.5 times and moves, once.
-	// Mistake: x=200 or more: untouched.
+	// x=200 or more: untouched.
 	[Job("scaleupwhenbig")]
 	static void ScaleUpWhenBigJob(Options o) {
 		GameObject sign = Build("sign", g => g.transform.localPosition = new Vector3(o.Float("x", 100), 0, 0), typeof(MeshRenderer), typeof(ScaleUpWhenBig));
@@ -224,7 +224,7 @@ public static partial class Program {
 	}
 
 	// CameraPostEffectShader: each frame the camera renders is drawn onto the screen through its
-	// material. Mistake: material= (none): a plain copy.
+	// material. material= (none): a plain copy.
 	[Job("camerapost")]
 	static void CameraPostJob(Options o) {
 		string mat = o.Str("material", "crt");
@@ -238,7 +238,7 @@ public static partial class Program {
 	}
 
 	// ReloadWhenReturn: when the application pauses the object goes off, and on again a frame later.
-	// Mistake: pause=false (the return itself): nothing happens.
+	// pause=false (the return itself): nothing happens.
 	[Job("reloadwhenreturn")]
 	static void ReloadWhenReturnJob(Options o) {
 		GameObject go = Build("shopButton", g => { }, typeof(ReloadWhenReturn));
@@ -253,7 +253,7 @@ public static partial class Program {
 	}
 
 	// RemoveIfFalse removes its object at Awake when the named Progress flag of the save is false.
-	// Mistake: field= (empty): the object is kept.
+	// field= (empty): the object is kept.
 	[Job("removeiffalse")]
 	static void RemoveIfFalseJob(Options o) {
 		string field = o.Str("field", "flashUnlocked");
@@ -264,7 +264,7 @@ public static partial class Program {
 	}
 
 	// LoadAudioController, in two scenes' loaders: the first makes the audio controller from its
-	// prefab; every loader removes itself. Mistake: stubbing: no controller is made.
+	// prefab; every loader removes itself. stubbing: no controller is made.
 	[Job("loadaudio")]
 	static void LoadAudioJob(Options o) {
 		LoadAudioController.stubbing = o.Flag("stubbing");
@@ -283,7 +283,7 @@ public static partial class Program {
 
 	// LocalizedTextMesh: in a language the bitmap fonts can't show, the 2D Toolkit text gives way to a
 	// Unity TextMesh in Arial, limited in width; back in English the 2D Toolkit text and its materials
-	// return. foreignColour=r,g,b,a adds a CustomColorIfForeign. Mistake: second=Russian (another
+	// return. foreignColour=r,g,b,a adds a CustomColorIfForeign. second=Russian (another
 	// such language) before English: no second swap.
 	[Job("localizedtext")]
 	static void LocalizedTextJob(Options o) {
@@ -296,27 +296,27 @@ public static partial class Program {
 			t.font = Host.Offstage(() => new GameObject(o.Str("font", "basic_font")).AddComponent<tk2dFontData>());
 			g.GetComponent<MeshRenderer>().materials = new[] { new Material { name = "basic_font material" } };
 			string[] c = o.Str("foreignColour", "").Split(',');
-			if (c.Length == 4) g.AddComponent<CustomColorIfForeign>().color = new Color(F(c[0]), F(c[1]), F(c[2]), F(c[3]));
+			if (c.Length == 4) g.AddComponent<CustomColorIfForeign>().color = new Color(ParseFloat(c[0]), ParseFloat(c[1]), ParseFloat(c[2]), ParseFloat(c[3]));
 		}, typeof(MeshFilter), typeof(MeshRenderer), typeof(tk2dTextMesh), typeof(LocalizedTextMesh));
 		Host.Frame();
-		Print("English", Shown(go));
+		Print("English", TextShown(go));
 		LocalizationManager.CurrentLanguage = o.Str("language", "Japanese");
 		Host.Frame();
-		Print(LocalizationManager.CurrentLanguage, Shown(go));
+		Print(LocalizationManager.CurrentLanguage, TextShown(go));
 		go.GetComponent<tk2dTextMesh>().text = o.Str("newText", "Play again with friends");
 		Host.Frame();
-		Print("text changed", Shown(go));
+		Print("text changed", TextShown(go));
 		if (o.Str("second", "") != "") {
 			LocalizationManager.CurrentLanguage = o.Str("second", "");
 			Host.Frame();
-			Print(LocalizationManager.CurrentLanguage, Shown(go));
+			Print(LocalizationManager.CurrentLanguage, TextShown(go));
 		}
 		LocalizationManager.CurrentLanguage = "English";
 		Host.Frame();
-		Print("English again", Shown(go));
+		Print("English again", TextShown(go));
 	}
 
-	static string Shown(GameObject go) {
+	static string TextShown(GameObject go) {
 		TextMesh tm = go.GetComponent<TextMesh>();
 		tk2dTextMesh tk = go.GetComponent<tk2dTextMesh>();
 		MeshFilter filter = go.GetComponent<MeshFilter>();
@@ -329,7 +329,7 @@ public static partial class Program {
 	}
 
 	// ListOfMods lays out one entry per mod, 115 apart downward, each showing its mod's name.
-	// Mistake: mods= (none): an empty list.
+	// mods= (none): an empty list.
 	[Job("listofmods")]
 	static void ListOfModsJob(Options o) {
 		foreach (string name in o.Str("mods", "Big heads,Low gravity,Turbo").Split(','))
