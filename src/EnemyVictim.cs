@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// What is left of a gummy the hero landed on: thrown up and back (spinning when spin), it falls off the
+/// What is left of a gummy the hero landed on: thrown up and back (spinning with spin set), it falls off the
 /// screen and goes back to the pool.
 /// </summary>
 public class EnemyVictim : MonoBehaviour {
